@@ -1,0 +1,22 @@
+using DefinitionLibrary;
+using System.Collections.Generic;
+
+namespace DecoderLibrary
+{
+    /// <summary>
+    /// Each decoder subclass supplies its own lookup tables and the two lookups keyed by code and
+    /// request type.
+    /// </summary>
+    public abstract class abstraсtDecoderClass
+    {
+        public abstract dgDecoderMetod metodDecoder(string x,int typeRequest);
+        public abstract string metodNameParametersToMetod(string x, int typeRequest);
+        public abstract Dictionary<string, string> createdictayNameParameters();
+        public abstract Dictionary<string, dgDecoderMetod> createDictayDecoderMetod();
+
+        public abstract Dictionary<string, string> createdictayNameParametersToMetod();
+        public abstract Dictionary<string, dgDecoderMetod> createDictayDecoderMetodToMetod();
+
+        public abstract void createAllDictionary();
+    }
+}

@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+
+namespace DefinitionLibrary
+{
+    //Календарь активации -  план дат для перехода в другие календари
+    public class ClassActivCalendar
+    {
+        //Имя
+        public string nameCalendar { get; set; }
+        //Дата/Время
+        public string dateTimeActivCalendar { get; set; }
+        //Недельный профиль
+        public string week { get; set; }
+
+        public ClassActivCalendar() { }
+
+        public ClassActivCalendar(
+            string nameCalendar,
+            string dateTimeActivCalendar,
+            string week)
+        {
+            this.dateTimeActivCalendar = dateTimeActivCalendar;
+            this.nameCalendar = nameCalendar;
+            this.week = week;
+        }
+
+        public static ClassActivCalendar createClassActivCalendar(
+            string nameCalendar,
+            string dateTimeActivCalendar,
+            string week)
+        {
+            return new ClassActivCalendar(
+                nameCalendar,
+                dateTimeActivCalendar,
+                week);
+        }
+
+
+        /// <summary>
+        /// Проверка списка календарей активации на отсутствие повторений
+        /// true - если без повторений
+        /// false - если есть повторения
+        /// </summary>
+        /// <param name="t1"></param>
+        /// <returns></returns>
+        public static bool UniqueListWeekCalendar(List<ClassActivCalendar> t1)
+        {
+            // Consumes the list: each pass removes the head, so the caller's list ends with at
+            // most one element. An empty or one-item list returns true.
+            while (t1.Count > 1)
+            {
+                ClassActivCalendar t2 = t1[0];
+                t1.RemoveAt(0);
+
+                // Contains uses Equals, which this class does not override, so only the same
+                // instance counts as a repeat, not equal field values.
+                if (t1.Contains(t2))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+    }
+}

@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+
+namespace DefinitionLibrary
+{
+    //Недельный профиль - неделя (один профиль для каждого дня)
+    public class ClassWeekCalendar
+    {
+        //Имя
+        public string weekProfileName { get; set; }
+        //Понедельник
+        public string monday { get; set; }
+        //Вторник
+        public string tuesday { get; set; }
+        //Среда
+        public string wednesday { get; set; }
+        //Четверг
+        public string thursday { get; set; }
+        //Пятница
+        public string friday { get; set; }
+        //Суббота
+        public string saturday { get; set; }
+        //Воскресенье
+        public string sunday { get; set; }
+
+        public ClassWeekCalendar()
+        { }
+
+        public static ClassWeekCalendar createClassWeekCalendar()
+        {
+            return new ClassWeekCalendar();
+        }
+
+        /// <summary>
+        /// Compares the name and all seven day fields with string equality; null equals null.
+        /// Throws if either argument is null.
+        /// </summary>
+        public static bool EquivalentCalendar(ClassWeekCalendar t1, ClassWeekCalendar t2)
+        {
+            if (t1.weekProfileName == t2.weekProfileName &&
+             t1.monday == t2.monday &&
+             t1.friday == t2.friday &&
+             t1.saturday == t2.saturday &&
+             t1.sunday == t2.sunday &&
+             t1.thursday == t2.thursday &&
+             t1.tuesday == t2.tuesday &&
+             t1.wednesday == t2.wednesday)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+        /// <summary>
+        /// Проверка списка недельных профилей на отсутствие повторений
+        /// true - если без повторений
+        /// false - если есть повторения
+        /// </summary>
+        /// <param name="t1"></param>
+        /// <returns></returns>
+        public static bool UniqueListWeekCalendar(List<ClassWeekCalendar> t1)
+        {
+            // Destructive: removes items from the caller's list as it checks, leaving at most one.
+            while (t1.Count > 1)
+            {
+                ClassWeekCalendar t2 = t1[0];
+                t1.RemoveAt(0);
+
+                // Contains relies on reference equality here, not on EquivalentCalendar, so two
+                // separate profiles with the same days are not reported.
+                if (t1.Contains(t2))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+    }
+}

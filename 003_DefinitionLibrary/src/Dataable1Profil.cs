@@ -1,0 +1,9 @@
+namespace DefinitionLibrary
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    class Dataable1Profil
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace alsaVia {
+    
+    public partial class App : System.Windows.Application {
+        
+        public App() {
+        }
+    }
+}
