@@ -7,9 +7,9 @@ namespace DecoderLibrary
     /// Each decoder subclass supplies its own lookup tables and the two lookups keyed by code and
     /// request type.
     /// </summary>
-    public abstract class abstraсtDecoderClass
+    public abstract class AbstraсtDecoderClass
     {
-        public abstract dgDecoderMetod metodDecoder(string x,int typeRequest);
+        public abstract dgDecoderMetod MetodDecoder(string x,int typeRequest);
         public abstract string metodNameParametersToMetod(string x, int typeRequest);
         public abstract Dictionary<string, string> createdictayNameParameters();
         public abstract Dictionary<string, dgDecoderMetod> createDictayDecoderMetod();

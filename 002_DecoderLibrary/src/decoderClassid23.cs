@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using static DefinitionLibrary.BasicClass;
 using DefinitionLibrary;
-using static DefinitionLibrary.Register;
-using static DecoderLibrary.decoder;
 
 namespace DecoderLibrary
 {

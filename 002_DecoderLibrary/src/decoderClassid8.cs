@@ -189,7 +189,7 @@ namespace DecoderLibrary
                     return "Код ошибки не определен заголовок ответа";
                 // The two hex characters at index+6 are the result byte. Any non-zero value stops
                 // decoding before the payload is read.
-                byte[] error = BasicClass.str_To_Byte(answer.Substring(index + 6, 2));
+                List<byte> error = BasicClass.str_To_Byte(answer.Substring(index + 6, 2));
                 if (error[0] != 0)
                     return "код ошбки не 00";
 
@@ -265,7 +265,7 @@ namespace DecoderLibrary
                 index = answer.IndexOf(BasicClass.titleNormalAnswer);
                 if (index <= 0)
                     return "Код ошибки не определен заголовок ответа";
-                byte[] error = BasicClass.str_To_Byte(answer.Substring(index + 6, 2));
+                List<byte> error = BasicClass.str_To_Byte(answer.Substring(index + 6, 2));
                 if (error[0] != 0)
                     return "код ошбки не 00";
 
@@ -346,7 +346,7 @@ namespace DecoderLibrary
                 index = answer.IndexOf(BasicClass.titleNormalActionRequest);
                 if (index <= 0)
                     return "NOT FOUND titleNormalActionRequest";
-                byte[] error = BasicClass.str_To_Byte(answer.Substring(index + 6, 2));
+                List<byte> error = BasicClass.str_To_Byte(answer.Substring(index + 6, 2));
                 if (error[0] != 0)
                     return "код ошбки не 00";
 
@@ -373,7 +373,7 @@ namespace DecoderLibrary
                 index = answer.IndexOf(BasicClass.titleNormalAnswer);
                 if (index <= 0)
                     return "Код ошибки не определен заголовок ответа";
-                byte[] error = BasicClass.str_To_Byte(answer.Substring(index + 6, 2));
+                List<byte> error = BasicClass.str_To_Byte(answer.Substring(index + 6, 2));
                 if (error[0] != 0)
                     return "код ошбки не 00";
 
@@ -427,11 +427,11 @@ namespace DecoderLibrary
                 index = answer.IndexOf(BasicClass.titleNormalAnswer);
                 if (index <= 0)
                     return "Код ошибки не определен заголовок ответа";
-                byte[] error = BasicClass.str_To_Byte(answer.Substring(index + 6, 2));
+                List<byte> error = BasicClass.str_To_Byte(answer.Substring(index + 6, 2));
                 if (error[0] != 0)
                     return "код ошбки не 00";
 
-                byte[] ieo = BasicClass.str_To_Byte(answer.Substring(index + 8, 2));
+                List<byte> ieo = BasicClass.str_To_Byte(answer.Substring(index + 8, 2));
                 byte flags = ieo[0];
 
                 // Only the status byte at index+10..11 is read next; if it is out of range,
@@ -439,7 +439,7 @@ namespace DecoderLibrary
                 if (index + 4 > answer.Length)
                     return "incorrect response length";
 
-                byte[] ieo1 = BasicClass.str_To_Byte(answer.Substring(index + 10, 2));
+                List<byte> ieo1 = BasicClass.str_To_Byte(answer.Substring(index + 10, 2));
                 byte flags1 = ieo1[0];
 
                 // The high bit (0x80) of the status byte selects summer time. All other bits are
@@ -469,14 +469,14 @@ namespace DecoderLibrary
                 index = answer.IndexOf(BasicClass.titleNormalAnswer);
                 if (index <= 0)
                     return "Код ошибки не определен заголовок ответа";
-                byte[] error = BasicClass.str_To_Byte(answer.Substring(index + 6, 2));
+                List<byte> error = BasicClass.str_To_Byte(answer.Substring(index + 6, 2));
                 if (error[0] != 0)
                     return "код ошбки не 00";
 
-                byte[] ieo = BasicClass.str_To_Byte(answer.Substring(index + 8, 2));
+                List<byte> ieo = BasicClass.str_To_Byte(answer.Substring(index + 8, 2));
                 byte flags = ieo[0];
 
-                byte[] ieo1 = BasicClass.str_To_Byte(answer.Substring(index + 10, 2));
+                List<byte> ieo1 = BasicClass.str_To_Byte(answer.Substring(index + 10, 2));
                 // The byte after the tag is the length of the octet string that follows.
                 byte len = ieo1[0];
                 if (index + (2 * len) > answer.Length)
@@ -504,14 +504,14 @@ namespace DecoderLibrary
                 index = answer.IndexOf(BasicClass.titleNormalAnswer);
                 if (index <= 0)
                     return "Код ошибки не определен заголовок ответа";
-                byte[] error = BasicClass.str_To_Byte(answer.Substring(index + 6, 2));
+                List<byte> error = BasicClass.str_To_Byte(answer.Substring(index + 6, 2));
                 if (error[0] != 0)
                     return "код ошбки не 00";
 
-                byte[] ieo = BasicClass.str_To_Byte(answer.Substring(index + 8, 2));
+                List<byte> ieo = BasicClass.str_To_Byte(answer.Substring(index + 8, 2));
                 byte flags = ieo[0];
 
-                byte[] ieo1 = BasicClass.str_To_Byte(answer.Substring(index + 10, 2));
+                List<byte> ieo1 = BasicClass.str_To_Byte(answer.Substring(index + 10, 2));
                 // The byte after the tag is used as an index into BasicClass.clock_base. Values 6
                 // and above give an empty string instead of a lookup.
                 byte clockBase = ieo1[0];
@@ -541,14 +541,14 @@ namespace DecoderLibrary
                 index = answer.IndexOf(BasicClass.titleNormalAnswer);
                 if (index <= 0)
                     return "Код ошибки не определен заголовок ответа";
-                byte[] error = BasicClass.str_To_Byte(answer.Substring(index + 6, 2));
+                List<byte> error = BasicClass.str_To_Byte(answer.Substring(index + 6, 2));
                 if (error[0] != 0)
                     return "код ошбки не 00";
 
-                byte[] ieo = BasicClass.str_To_Byte(answer.Substring(index + 8, 2));
+                List<byte> ieo = BasicClass.str_To_Byte(answer.Substring(index + 8, 2));
                 byte flags = ieo[0];
 
-                byte[] ieo1 = BasicClass.str_To_Byte(answer.Substring(index + 10, 2));
+                List<byte> ieo1 = BasicClass.str_To_Byte(answer.Substring(index + 10, 2));
                 // The first value byte is returned unsigned, in the range 0–255.
                 byte deviation = ieo1[0];
 

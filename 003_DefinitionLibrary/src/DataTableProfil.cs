@@ -37,10 +37,10 @@ namespace DefinitionLibrary
             }
 
             // Adds one row per item, so the row count equals arrayList.Count. Every element must
-            // be an AnswerResultProfil or the cast throws.
+            // be a ResultAnswerProfil or the cast throws.
             for(int i=0; i < arrayList.Count; i++)
             {
-                AnswerResultProfil arp = (AnswerResultProfil)arrayList[i];
+                ResultAnswerProfil arp = (ResultAnswerProfil)arrayList[i];
                 DataRow dr = dtr.NewRow();
                 dtr.Rows.Add(dr);
             }

@@ -1,0 +1,91 @@
+using System.Collections.Generic;
+using DefinitionLibrary;
+
+namespace DecoderLibrary
+{
+    /// <summary>
+    /// Декодирует ответы расширенного регистра (класс 4): значение (атрибут 2), масштаб и единица (3),
+    /// статус (4) и время фиксации (5). Декодер выбирается по атрибуту, как в decoderClassidG3.
+    /// </summary>
+    public class DecoderClassId4 : AbstraсtDecoderClass
+    {
+        private dgaddItemListBox metodaddItemListBox;
+
+        public Dictionary<string, string> dictayNameParameters { get; set; }
+        public Dictionary<string, dgDecoderMetod> dictayDecoderMetod { get; set; }
+        public Dictionary<string, string> dictayNameParametersToMetod { get; set; }
+        public Dictionary<string, dgDecoderMetod> dictayDecoderMetodToMetod { get; set; }
+
+        public DecoderClassId4(dgaddItemListBox metodaddItemListBox)
+        {
+            this.metodaddItemListBox = metodaddItemListBox;
+            createAllDictionary();
+        }
+
+        public override void createAllDictionary()
+        {
+            this.createDictayDecoderMetod();
+            this.createdictayNameParameters();
+            this.createDictayDecoderMetodToMetod();
+            this.createdictayNameParametersToMetod();
+        }
+
+        /// <summary>Декодер чтения атрибута по ключу "04,OBIS,атрибут".</summary>
+        public dgDecoderMetod MetodDecoder(string x)
+        {
+            return MetodDecoder(x, (int)TypeR.getRequestBasic);
+        }
+
+        public override dgDecoderMetod MetodDecoder(string x, int typeRequest)
+        {
+            string[] temp = x.Split(',');
+            if (temp.Length != 3)
+                return null;
+            Dictionary<string, dgDecoderMetod> table =
+                typeRequest == (int)TypeR.getRequestBasic ? dictayDecoderMetod : dictayDecoderMetodToMetod;
+            dgDecoderMetod metod;
+            return table.TryGetValue(temp[2], out metod) ? metod : null;
+        }
+
+        public override string metodNameParametersToMetod(string x, int typeRequest)
+        {
+            string[] temp = x.Split(',');
+            string name;
+            if (temp.Length == 3 && typeRequest == (int)TypeR.getRequestBasic && dictayNameParameters.TryGetValue(temp[2], out name))
+                return name;
+            return string.Empty;
+        }
+
+        public override Dictionary<string, dgDecoderMetod> createDictayDecoderMetod()
+        {
+            dictayDecoderMetod = new Dictionary<string, dgDecoderMetod>();
+            dictayDecoderMetod.Add("02", decoderClassidG3.analysisValue03_00_00_00_00_00_255_02);
+            dictayDecoderMetod.Add("03", decoderClassidG3.analysis03_00_00_00_00_00_255_03);
+            dictayDecoderMetod.Add("04", decoderClassidG3.analysisValue03_00_00_00_00_00_255_02);
+            dictayDecoderMetod.Add("05", new decoderClassid8(metodaddItemListBox).analysis08_00_00_01_00_00_255_02);
+            return dictayDecoderMetod;
+        }
+
+        public override Dictionary<string, string> createdictayNameParameters()
+        {
+            dictayNameParameters = new Dictionary<string, string>();
+            dictayNameParameters.Add("02", "Значение");
+            dictayNameParameters.Add("03", "Масштаб и единица");
+            dictayNameParameters.Add("04", "Статус");
+            dictayNameParameters.Add("05", "Время фиксации");
+            return dictayNameParameters;
+        }
+
+        public override Dictionary<string, dgDecoderMetod> createDictayDecoderMetodToMetod()
+        {
+            dictayDecoderMetodToMetod = new Dictionary<string, dgDecoderMetod>();
+            return dictayDecoderMetodToMetod;
+        }
+
+        public override Dictionary<string, string> createdictayNameParametersToMetod()
+        {
+            dictayNameParametersToMetod = new Dictionary<string, string>();
+            return dictayNameParametersToMetod;
+        }
+    }
+}

@@ -1,0 +1,154 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using DefinitionLibrary;
+
+namespace DecoderLibrary
+{
+    /// <summary>
+    /// Декодирует ответы объектов профиля (класс 7): буфер (атрибут 2), список захватываемых
+    /// объектов (3), период захвата (4), число записей (7) и размер профиля (8).
+    /// Декодер выбирается по атрибуту, как в decoderClassidG3: ключ "07,OBIS,атрибут".
+    /// </summary>
+    public class decoderClassid7 : AbstraсtDecoderClass
+    {
+        private dgaddItemListBox metodaddItemListBox;
+
+        private Dictionary<string, string> dictayNameParameters = null;
+        private Dictionary<string, dgDecoderMetod> dictayDecoderMetod = null;
+        public Dictionary<string, string> dictayNameParametersToMetod = null;
+        public Dictionary<string, dgDecoderMetod> dictayDecoderMetodToMetod = null;
+
+        public decoderClassid7(dgaddItemListBox metodaddItemListBox)
+        {
+            this.metodaddItemListBox = metodaddItemListBox;
+        }
+        public decoderClassid7() { }
+
+        public override void createAllDictionary()
+        {
+            this.createDictayDecoderMetod();
+            this.createdictayNameParameters();
+            this.createDictayDecoderMetodToMetod();
+            this.createdictayNameParametersToMetod();
+        }
+
+        /// <summary>
+        /// Для чтения (typeRequest = 1) декодер выбирается по атрибуту ключа; выборочный доступ
+        /// после "$" в атрибуте не учитывается.
+        /// </summary>
+        public override dgDecoderMetod MetodDecoder(string x, int typeRequest)
+        {
+            string[] temp = x.Split(',');
+            if (temp.Length < 3)
+                return null;
+            string attribute = temp[2].Split('$')[0];
+            Dictionary<string, dgDecoderMetod> table =
+                typeRequest == (int)TypeR.getRequestBasic ? dictayDecoderMetod : dictayDecoderMetodToMetod;
+            dgDecoderMetod metod;
+            return table.TryGetValue(attribute, out metod) ? metod : null;
+        }
+
+        public override string metodNameParametersToMetod(string x, int typeRequest)
+        {
+            string[] temp = x.Split(',');
+            if (temp.Length < 3 || typeRequest != (int)TypeR.getRequestBasic)
+                return string.Empty;
+            string name;
+            return dictayNameParameters.TryGetValue(temp[2].Split('$')[0], out name) ? name : string.Empty;
+        }
+
+        public override Dictionary<string, dgDecoderMetod> createDictayDecoderMetod()
+        {
+            dictayDecoderMetod = new Dictionary<string, dgDecoderMetod>();
+            dictayDecoderMetod.Add("02", ClassFunctionDecoder.separationAnswer0702);
+            dictayDecoderMetod.Add("03", analysis07_XX_03);
+            dictayDecoderMetod.Add("04", analysis07_XX_04);
+            dictayDecoderMetod.Add("07", analysis07_XX_04);
+            dictayDecoderMetod.Add("08", analysis07_XX_04);
+            return dictayDecoderMetod;
+        }
+
+        public override Dictionary<string, string> createdictayNameParameters()
+        {
+            dictayNameParameters = new Dictionary<string, string>();
+            dictayNameParameters.Add("02", "Буфер профиля");
+            dictayNameParameters.Add("03", "Захватываемые объекты");
+            dictayNameParameters.Add("04", "Период захвата, с");
+            dictayNameParameters.Add("07", "Число записей");
+            dictayNameParameters.Add("08", "Размер профиля");
+            return dictayNameParameters;
+        }
+
+        public override Dictionary<string, dgDecoderMetod> createDictayDecoderMetodToMetod()
+        {
+            dictayDecoderMetodToMetod = new Dictionary<string, dgDecoderMetod>();
+            return dictayDecoderMetodToMetod;
+        }
+
+        public override Dictionary<string, string> createdictayNameParametersToMetod()
+        {
+            dictayNameParametersToMetod = new Dictionary<string, string>();
+            return dictayNameParametersToMetod;
+        }
+
+        /// <summary>
+        /// Целое значение атрибута (период захвата, число записей, размер профиля) в десятичном
+        /// виде; отказ счетчика — "Код ошибки XX", где XX — результат доступа к данным.
+        /// </summary>
+        public static string analysis07_XX_04(string answer)
+        {
+            answer = answer.Replace(" ", "");
+            try
+            {
+                int pos = answer.IndexOf(BasicClass.titleNormalAnswer);
+                if (answer.IndexOf("E6E700") <= 0 || pos <= 0)
+                    return string.Empty;
+                if (answer.Substring(pos + 6, 2) != "00")
+                    return "Код ошибки " + answer.Substring(pos + 8, 2);
+                return decoderClassidG3.analysisValue03_00_00_00_00_00_255_02(answer);
+            }
+            catch (SystemException)
+            {
+                return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Список захватываемых объектов: структуры "020412 класс 0906 OBIS 0F атрибут 12 индекс",
+        /// разделенные "$" (их разбирает ClassFunctionDecoder.obisCodColumnsProfil).
+        /// </summary>
+        public static string analysis07_XX_03(string answer)
+        {
+            answer = answer.Replace(" ", "");
+            if (answer.IndexOf("E6E700") <= 0)
+                return string.Empty;
+            const string sign = "020412";
+            string[] parts = Regex.Split(answer, sign);
+            return string.Join("$", parts.Skip(1).Select(s => sign + s));
+        }
+
+        /// <summary>
+        /// Описания команд класса 7 ("07,OBIS,атрибут[$...]") из ответов, без повторов.
+        /// </summary>
+        public static List<string> classid7(List<AnswerResult> listAnswerResult)
+        {
+            return listAnswerResult.Select(a => a.WtriteCommand.describCommand)
+                .Where(d => d != null && d.StartsWith("07,"))
+                .Distinct().ToList();
+        }
+
+        /// <summary>Описание команды списка захватываемых объектов (атрибут 3).</summary>
+        public static string obisKodNameColumns(List<string> listDescrib)
+        {
+            return listDescrib.FirstOrDefault(d => d.Split(',').Length >= 3 && d.Split(',')[2] == "03") ?? string.Empty;
+        }
+
+        /// <summary>Описание команды чтения буфера (атрибут 2, с выборкой или без) профиля obis.</summary>
+        public static string obisCaptureValue(List<string> listDescrib, string obis)
+        {
+            return listDescrib.FirstOrDefault(d => d.StartsWith("07," + obis + ",02")) ?? string.Empty;
+        }
+    }
+}
