@@ -1,7 +1,3 @@
-using alsaVia.Arguments;
-using alsaVia.Protocol.Classes;
-using alsaVia.Protocol.DLMSDataType;
-using alsaVia.Protocol.Logicalname;
 using System;
 using System.Windows;
 using System.Windows.Controls;

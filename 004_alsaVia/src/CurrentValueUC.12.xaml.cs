@@ -1,5 +1,4 @@
 using DefinitionLibrary;
-using DefinitionLibrary.Parameters;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using Microsoft.Office.Interop.Excel;

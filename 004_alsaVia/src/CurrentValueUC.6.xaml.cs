@@ -1,11 +1,8 @@
 using System;
 using System.Windows;
-using SyretecUser;
 using System.Windows.Controls;
-using static alsaVia.DataJSON;
 using System.Windows.Media;
 using DefinitionLibrary;
-using System.Windows.Controls.DataVisualization.Charting;
 
 namespace alsaVia
 {

@@ -16,9 +16,7 @@ using System.Reflection;
 using System.Net.Sockets;
 
 using System.Windows.Forms.DataVisualization.Charting;
-using System.Windows.Controls.DataVisualization.Charting;
 using System.Windows.Forms.DataVisualization.Charting.Utilities;
-using System.Windows.Controls.DataVisualization;
 
 using System.Diagnostics.Eventing.Reader;
 

@@ -11,14 +11,12 @@ using System.Windows.Input;
 using TPLLibrary;
 using DefinitionLibrary;
 using DecoderLibrary;
-using alsaVia.Properties;
 using Excel = Microsoft.Office.Interop.Excel;
 using Action = System.Action;
 using System.Collections;
 using System.Windows.Automation;
 using System.Windows.Automation.Peers;
 using System.Windows.Forms.Integration;
-using alsaVia.graphWindowsFormsHost;
 
 namespace alsaVia
 {

@@ -8,8 +8,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using TPLLibrary;
-using static DecoderLibrary.Helper;
-using static alsaVia.utilitypages.StaticMethodUtilities;
 
 namespace alsaVia
 {

@@ -1,10 +1,5 @@
 using DecoderLibrary;
 using DefinitionLibrary;
-using DefinitionLibrary.Model.App;
-using DefinitionLibrary.Service;
-using alsaVia.Entry;
-using alsaVia.Service;
-using alsaVia.Utilitys;
 using Microsoft.Win32;
 using System.Collections.Generic;
 using System.Net.Sockets;
@@ -19,7 +14,6 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using TPLLibrary;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.TaskbarClock;
-using static System.Windows.Forms.VisualStyles.VisualStyleElement.Tooltip;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.Window;
 using Application = System.Windows.Forms.Application;
 using Binding = System.Windows.Data.Binding;

@@ -3,14 +3,11 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using DefinitionLibrary;
-using DefinitionLibrary.Events;
 using DecoderLibrary;
-using alsaVia.DataBase;
 using System.Data.SqlClient;
 using TPLLibrary;
 using static NLog.LayoutRenderers.Wrappers.ReplaceLayoutRendererWrapper;
 using System.Windows.Controls.Primitives;
-using alsaVia.API;
 
 using NLog.Targets.Wrappers;
 

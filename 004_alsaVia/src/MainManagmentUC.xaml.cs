@@ -1,6 +1,5 @@
 using DecoderLibrary;
 using DefinitionLibrary;
-using Ini;
 using Microsoft.Win32;
 using System;
 using System.Windows;

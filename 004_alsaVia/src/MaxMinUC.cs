@@ -17,7 +17,6 @@ using System.Windows.Markup;
 using System.Xml.Serialization;
 using DecoderLibrary;
 using DefinitionLibrary;
-using alsaVia.Properties;
 using TPLLibrary;
 using Excel = Microsoft.Office.Interop.Excel;
 

@@ -6,8 +6,6 @@ using System.Windows.Documents;
 using TPLLibrary;
 using DefinitionLibrary;
 using DecoderLibrary;
-using graphShortTimeVAG;
-using alsaVia.UserControls;
 using Host = System.Windows.Forms.Integration.WindowsFormsHost;
 using Control = System.Windows.Forms.Control;
 using System.Threading;
