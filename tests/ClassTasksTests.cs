@@ -11,50 +11,9 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>ClassTasks against the meter stand-in over a loopback socket.</summary>
-    public class ClassTasksTests : IDisposable
+    /// <summary>ClassTasks against the meter stand-in.</summary>
+    public class ClassTasksTests : MeterTest
     {
-        internal const int Client = 0x21, Server = 0x03;
-        internal readonly MeterStandIn.MeterStandIn Meter = new MeterStandIn.MeterStandIn();
-        internal readonly Socket Socket;
-        internal readonly List<string> Log = new List<string>();
-
-        public ClassTasksTests()
-        {
-            Socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            Socket.Connect(IPAddress.Loopback, Meter.Port);
-        }
-
-        public void Dispose()
-        {
-            Socket.Dispose();
-            Meter.Dispose();
-        }
-
-        internal ClassTasks Tasks(int attempts = 2)
-        {
-            return new ClassTasks(Socket, null, Log.Add, Client, Server, null, attempts, 1000);
-        }
-
-        /// <summary>The connect sequence as the main window sends it: SNRM, then AARQ.</summary>
-        internal List<AnswerResult> Connect()
-        {
-            return Tasks().executeFlowCmmand(new List<Command>
-            {
-                Command.createCommand(CreateCommnadHDLC.CommandSNRM(Client, Server), "SNRM", 0),
-                Command.createCommand(CreateCommnadHDLC.requestAARQpublicClient(Client, Server, 0x10), "AARQ", 0)
-            });
-        }
-
-        internal static string Decode(AnswerResult answer)
-        {
-            string[] describ = answer.WtriteCommand.describCommand.Split(',');
-            AbstraсtDecoderClass decoder = fabricaDecoderClass.createFabricaDecoderClass(null)
-                .createSpecificCDecoder(0, Convert.ToInt32(describ[0]));
-            decoder.createAllDictionary();
-            return decoder.MetodDecoder(answer.WtriteCommand.describCommand, 1)(BasicClass.massivByteToString(answer.ReadAnswer));
-        }
-
         [Fact]
         public void ConnectThenReadCurrentValuesAsTheScreenDoes()
         {

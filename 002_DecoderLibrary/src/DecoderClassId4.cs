@@ -30,12 +30,6 @@ namespace DecoderLibrary
             this.createdictayNameParametersToMetod();
         }
 
-        /// <summary>Декодер чтения атрибута по ключу "04,OBIS,атрибут".</summary>
-        public dgDecoderMetod MetodDecoder(string x)
-        {
-            return MetodDecoder(x, (int)TypeR.getRequestBasic);
-        }
-
         public override dgDecoderMetod MetodDecoder(string x, int typeRequest)
         {
             string[] temp = x.Split(',');

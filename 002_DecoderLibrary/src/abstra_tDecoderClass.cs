@@ -18,5 +18,16 @@ namespace DecoderLibrary
         public abstract Dictionary<string, dgDecoderMetod> createDictayDecoderMetodToMetod();
 
         public abstract void createAllDictionary();
+
+        /// <summary>Декодер и имя параметра для чтения (typeRequest = 1).</summary>
+        public dgDecoderMetod MetodDecoder(string x)
+        {
+            return MetodDecoder(x, (int)TypeR.getRequestBasic);
+        }
+
+        public string metodNameParametersToMetod(string x)
+        {
+            return metodNameParametersToMetod(x, (int)TypeR.getRequestBasic);
+        }
     }
 }

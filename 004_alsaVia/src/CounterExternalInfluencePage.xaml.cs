@@ -323,7 +323,7 @@ namespace alsaVia
 
         private void TXTFile_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            MeasurementUC.CopyDataTableToTxtFile(CopyToDataTableAllRecord(GridCurrentEnergy));
+            DateTimeManagmentPage.CopyDataTableToTxtFile(CopyToDataTableAllRecord(GridCurrentEnergy));
         }
 
         /// <summary>
@@ -335,7 +335,7 @@ namespace alsaVia
         {
             // The table shape comes from the grid columns before the null check, so column index j
             // must match the IndexatorResultRead order.
-            DataTable dataTable = MeasurementUC.CreateDataTable(x);
+            DataTable dataTable = DateTimeManagmentPage.CreateDataTable(x);
             if (x.ItemsSource == null)
             {
                 return null;
@@ -364,12 +364,12 @@ namespace alsaVia
                 return;
             }
             Microsoft.Office.Interop.Excel.Worksheet worksheetRep = worksheet.get__Default(1) as Microsoft.Office.Interop.Excel.Worksheet;
-            MeasurementUC.ExportDateTableToXLS(CopyToDataTableAllRecord(GridCurrentEnergy), worksheetRep);
+            DateTimeManagmentPage.ExportDateTableToXLS(CopyToDataTableAllRecord(GridCurrentEnergy), worksheetRep);
         }
 
         private void XMLFile_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            MeasurementUC.CopyDataTableToXMLFile(CopyToDataTableAllRecord(GridCurrentEnergy));
+            DateTimeManagmentPage.CopyDataTableToXMLFile(CopyToDataTableAllRecord(GridCurrentEnergy));
         }
 
         private void BtnCurrentExrInfluence_PreviewKeyDown(object sender, KeyEventArgs e)

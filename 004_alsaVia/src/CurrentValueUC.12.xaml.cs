@@ -33,7 +33,7 @@ namespace alsaVia
         /// </summary>
         private void TXTFile_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            MeasurementUC.CopyDataTableToTxtFile(CopyToDataTableAllRecord(GridCurrentValue));
+            DateTimeManagmentPage.CopyDataTableToTxtFile(CopyToDataTableAllRecord(GridCurrentValue));
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace alsaVia
         private void XMLFile_Executed(object sender, ExecutedRoutedEventArgs e)
         {
 
-            MeasurementUC.CopyDataTableToXMLFile( CopyToDataTableAllRecord(GridCurrentValue));
+            DateTimeManagmentPage.CopyDataTableToXMLFile( CopyToDataTableAllRecord(GridCurrentValue));
         }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace alsaVia
             }
             // Data is written to the first sheet of the new workbook.
             Worksheet worksheet = excelsheets.Item[1] as Worksheet;
-            MeasurementUC.ExportDateTableToXLS(CopyToDataTableAllRecord(GridCurrentValue), worksheet);
+            DateTimeManagmentPage.ExportDateTableToXLS(CopyToDataTableAllRecord(GridCurrentValue), worksheet);
 
         }
 
@@ -68,7 +68,7 @@ namespace alsaVia
         /// </summary>
         private void TXTFileSelRow_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            MeasurementUC.CopyDataTableToTxtFile(CopyToDataTable(GridCurrentValue));
+            DateTimeManagmentPage.CopyDataTableToTxtFile(CopyToDataTable(GridCurrentValue));
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace alsaVia
         private void XMLFileSelRow_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             
-            MeasurementUC.CopyDataTableToXMLFile( CopyToDataTable(GridCurrentValue));
+            DateTimeManagmentPage.CopyDataTableToXMLFile( CopyToDataTable(GridCurrentValue));
         }
 
         /// <summary>
@@ -94,19 +94,19 @@ namespace alsaVia
 
             Worksheet worksheet = excelsheets.Item[1] as Worksheet;
 
-            MeasurementUC.ExportDateTableToXLS(CopyToDataTable(GridCurrentValue), worksheet);
+            DateTimeManagmentPage.ExportDateTableToXLS(CopyToDataTable(GridCurrentValue), worksheet);
         }
 
 
         public System.Data.DataTable CopyToDataTable(DataGrid gridCurrentValue)
         {
-            System.Data.DataTable dataTable = MeasurementUC.CreateDataTable(gridCurrentValue);
+            System.Data.DataTable dataTable = DateTimeManagmentPage.CreateDataTable(gridCurrentValue);
 
             // SelectedIndex is -1 when nothing is selected, and then an empty table with only the
             // headers is returned.
             if (gridCurrentValue.SelectedIndex >= 0)
             {
-                // Column order 0..4 must match the columns built by MeasurementUC.CreateDataTable.
+                // Column order 0..4 must match the columns built by DateTimeManagmentPage.CreateDataTable.
                 for (int i = 0; i <= gridCurrentValue.SelectedItems.Count- 1; i++)
                 {
                     // The cast assumes every grid item is a resultRead; any other item type
@@ -129,7 +129,7 @@ namespace alsaVia
         public System.Data.DataTable CopyToDataTableAllRecord(DataGrid gridCurrentValue)
         {
 
-            System.Data.DataTable dataTable = MeasurementUC.CreateDataTable(gridCurrentValue);
+            System.Data.DataTable dataTable = DateTimeManagmentPage.CreateDataTable(gridCurrentValue);
 
             // Returns null, not an empty table, when the grid has no source, and the export
             // helpers then get null.
@@ -239,7 +239,7 @@ namespace alsaVia
             for (int j = 0; j < currentValueDataTable.Columns.Count; j++)
             {
                 PdfPCell cell = new PdfPCell(new Phrase(new Phrase(currentValueDataTable.Columns[j].ColumnName, fontText)));
-                cell.BackgroundColor = iTextSharp.text.BaseColor.LIGHT_GRAY;
+                cell.BackgroundColor = iTextSharp.text.BaseColor.LightGray;
                 table.AddCell(cell);
             }
             for (int i = 0; i < currentValueDataTable.Rows.Count; i++)
@@ -290,7 +290,7 @@ namespace alsaVia
         }
         private void createPdfFile(string nameReport, string puthFile)
         {
-            System.Data.DataTable currentValueDataTable = MeasurementUC.CopyToDataTableAllRecord(GridCurrentValue);
+            System.Data.DataTable currentValueDataTable = DateTimeManagmentPage.CopyToDataTableAllRecord(GridCurrentValue);
 
             int number = currentValueDataTable.Rows.Count;
 

@@ -247,9 +247,9 @@ namespace alsaVia
                 }
 
                 List<resultRead> DisplayResult1 = DriverResults.createDriverResults().riverResults(listResult);
-                // The driver results are passed through FiltrBramefen before binding, and
+                // The driver results are passed through FiltrSmirnov before binding, and
                 // readCurrentValueAutomatic does the same.
-                List<resultRead> displayResult = FiltrBramefen(DisplayResult1);
+                List<resultRead> displayResult = FiltrSmirnov(DisplayResult1);
 
                 GridCurrentValue.ItemsSource = displayResult;
 
@@ -466,7 +466,7 @@ namespace alsaVia
 
                 // The same driver and filter steps as the manual grid are applied, then the rows
                 // are turned into an ArrayList for the report table.
-                ArrayList array = MeasurementUC.ConvertListToArray(FiltrBramefen(DriverResults.createDriverResults().riverResults(listResult)));
+                ArrayList array = MeasurementUC.ConvertListToArray(FiltrSmirnov(DriverResults.createDriverResults().riverResults(listResult)));
                 // The table is built under ReportParametersUC.puthDirectory with an empty third
                 // argument.
                 DataTable dt = ReportParametersUC.Grid_To_FileSelReportAutomatic(tq, array, string.Empty, ReportParametersUC.puthDirectory);

@@ -19,9 +19,6 @@ namespace alsaVia
     /// </summary>
     public partial class CurrentValueUC : UserControl
     {
-      
-        private CancellationToken token;
-        public ArgumentListProfil argument;
 
         #region Automatic
 

@@ -134,7 +134,7 @@ namespace alsaVia
 
 
                 // The label is drawn before the vector. The returned angle is not used afterwards.
-                double PhaseAngle = DrawingBranchText(130, 1.57, Brushes.Yellow, canVoltage, "UA");
+                DrawingBranchText(130, 1.57, Brushes.Yellow, canVoltage, "UA");
                 DrawingBranchAutomaticReport(130, 1.57, Brushes.Yellow, canVoltage, 2);
                 if (Math.Abs(current1) > 0)
                 {
@@ -200,7 +200,7 @@ namespace alsaVia
                     // 3.14·120/180 = 2.093, so UB is drawn at 1.57 − 2.093 = −0.523 rad.
                     double angleCurrentB = 3.14 * cornerBA / 180;
                     double angleFinish = 1.57 - (angleCurrentB);
-                    double PhaseAngle = DrawingBranchText(130, angleFinish, Brushes.Green, canVoltage, "UB");
+                    DrawingBranchText(130, angleFinish, Brushes.Green, canVoltage, "UB");
                     DrawingBranchAutomaticReport(130, angleFinish, Brushes.Green, canVoltage, 2);
 
 
@@ -252,7 +252,7 @@ namespace alsaVia
                     // conversion, giving 6.28 − 4.186 + 1.57 = 3.664 rad. This expects cornerCA to
                     // be in radians already (see phase B).
                     double anglePhaseCB = 6.28 - cornerCA + 1.57;
-                    double PhaseAngle = DrawingBranchText(130, anglePhaseCB, Brushes.Red, canVoltage, "UC");
+                    DrawingBranchText(130, anglePhaseCB, Brushes.Red, canVoltage, "UC");
                     DrawingBranchAutomaticReport(130, anglePhaseCB, Brushes.Red, canVoltage, 2);
 
 
@@ -368,7 +368,7 @@ namespace alsaVia
                 if (voltageA > 0)
                 {
                     
-                    double PhaseAngle = DrawingBranchText(130, 1.57, Brushes.Yellow, canVoltage, "UA");
+                    DrawingBranchText(130, 1.57, Brushes.Yellow, canVoltage, "UA");
                     DrawingBranch(130, 1.57, Brushes.Yellow, canVoltage, 2);
                     if (Math.Abs(currentSingle1) > 0)
                     {
@@ -542,7 +542,7 @@ namespace alsaVia
                 if (voltageA > 0)
                 {
 
-                    double PhaseAngle = DrawingBranchText(130, 1.57, Brushes.Yellow, canVoltageW, "UA");
+                    DrawingBranchText(130, 1.57, Brushes.Yellow, canVoltageW, "UA");
                     DrawingBranch(130, 1.57, Brushes.Yellow, canVoltageW, 2);
                     if (Math.Abs(currentSingle1) > 0)
                     {

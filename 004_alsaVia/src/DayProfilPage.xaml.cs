@@ -2827,14 +2827,14 @@ namespace alsaVia
         {
             DataTable dataTableSource = CopyToDataTableAllRecord(gcProfilD);
             if (dataTableSource == null) return;
-            MeasurementUC.CopyDataTableToTxtFile(dataTableSource);
+            DateTimeManagmentPage.CopyDataTableToTxtFile(dataTableSource);
         }
 
         private void XMLFile_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             DataTable dataTableSource = CopyToDataTableAllRecord(gcProfilD);
             if (dataTableSource == null) return;
-            MeasurementUC.CopyDataTableToXMLFile(dataTableSource);
+            DateTimeManagmentPage.CopyDataTableToXMLFile(dataTableSource);
         }
 
         private void XLSFile_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -2845,21 +2845,21 @@ namespace alsaVia
                 ("CommercialProfilDay");
             if (s == null) { return; }
             Excel.Worksheet worksheet = s.get__Default(1) as Excel.Worksheet;
-            MeasurementUC.ExportDateTableToXLS(dataTableSource, worksheet);
+            DateTimeManagmentPage.ExportDateTableToXLS(dataTableSource, worksheet);
         }
 
         private void TXTFileSelRow_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             DataTable dataTableSource = CopyToDataTable(gcProfilD);
             if (dataTableSource == null) return;
-            MeasurementUC.CopyDataTableToTxtFile(dataTableSource);
+            DateTimeManagmentPage.CopyDataTableToTxtFile(dataTableSource);
         }
 
         private void XMLFileSelRow_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             DataTable dataTableSource = CopyToDataTable(gcProfilD);
             if (dataTableSource == null) return;
-            MeasurementUC.CopyDataTableToXMLFile(dataTableSource);
+            DateTimeManagmentPage.CopyDataTableToXMLFile(dataTableSource);
         }
 
         private void XLSFileSelRow_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -2870,7 +2870,7 @@ namespace alsaVia
                 ("CommercialProfilDay");
             if (s == null) { return; }
             Excel.Worksheet worksheet = s.get__Default(1) as Excel.Worksheet;
-            MeasurementUC.ExportDateTableToXLS(dataTableSource, worksheet);
+            DateTimeManagmentPage.ExportDateTableToXLS(dataTableSource, worksheet);
         }
 
         /// <summary>
@@ -2879,7 +2879,7 @@ namespace alsaVia
         /// </summary>
         public DataTable CopyToDataTable(DataGrid x)
         {
-            DataTable dt = MeasurementUC.CreateDataTable(x);
+            DataTable dt = DateTimeManagmentPage.CreateDataTable(x);
             if (dt == null)
             {
                 return null;
@@ -2908,7 +2908,7 @@ namespace alsaVia
         public DataTable CopyToDataTableAllRecord(DataGrid x)
         {
             if (x == null) { return null; }
-            DataTable dt = MeasurementUC.CreateDataTable(x);
+            DataTable dt = DateTimeManagmentPage.CreateDataTable(x);
             if (x.ItemsSource == null) return null;
             // ItemsSource is always set to a List<ResultAnswerProfil> by ResultProfilToTable,
             // which this cast depends on.

@@ -591,12 +591,12 @@ namespace alsaVia
         /// </summary>
         private void TXTFile_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            MeasurementUC.CopyDataTableToTxtFile(CopyToDataTableAllRecord(GridEnergyEndOfPeriod));
+            DateTimeManagmentPage.CopyDataTableToTxtFile(CopyToDataTableAllRecord(GridEnergyEndOfPeriod));
         }
 
         private void XMLFile_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            MeasurementUC.CopyDataTableToXMLFile(CopyToDataTableAllRecord(GridEnergyEndOfPeriod));
+            DateTimeManagmentPage.CopyDataTableToXMLFile(CopyToDataTableAllRecord(GridEnergyEndOfPeriod));
         }
 
         /// <summary>
@@ -608,7 +608,7 @@ namespace alsaVia
             var sheets = Event3ParamPage.CrerateExcelSheet("GridEnergyEndOfPeriod");
             if (sheets == null) return;
             var excelSheet = sheets[1] as Worksheet;
-            MeasurementUC.ExportDateTableToXLS(CopyToDataTableAllRecord(GridEnergyEndOfPeriod), excelSheet);
+            DateTimeManagmentPage.ExportDateTableToXLS(CopyToDataTableAllRecord(GridEnergyEndOfPeriod), excelSheet);
         }
 
         /// <summary>
@@ -616,12 +616,12 @@ namespace alsaVia
         /// </summary>
         private void TXTFileSelRow_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            MeasurementUC.CopyDataTableToTxtFile(CopyToDataTable(GridEnergyEndOfPeriod));
+            DateTimeManagmentPage.CopyDataTableToTxtFile(CopyToDataTable(GridEnergyEndOfPeriod));
         }
 
         private void XMLFileSelRow_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            MeasurementUC.CopyDataTableToXMLFile(CopyToDataTable(GridEnergyEndOfPeriod));
+            DateTimeManagmentPage.CopyDataTableToXMLFile(CopyToDataTable(GridEnergyEndOfPeriod));
         }
 
         private void XLSFileSelRow_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -629,7 +629,7 @@ namespace alsaVia
             var sheets = Event3ParamPage.CrerateExcelSheet("CurrentEnergyValue");
             if (sheets == null) return;
             var excelSheet = sheets[1] as Worksheet;
-            MeasurementUC.ExportDateTableToXLS(CopyToDataTable(GridEnergyEndOfPeriod), excelSheet);
+            DateTimeManagmentPage.ExportDateTableToXLS(CopyToDataTable(GridEnergyEndOfPeriod), excelSheet);
         }
 
         /// <summary>
@@ -638,7 +638,7 @@ namespace alsaVia
         /// </summary>
         public DataTable CopyToDataTable(DataGrid x)
         {
-            var dataTable = MeasurementUC.CreateDataTable(x);
+            var dataTable = DateTimeManagmentPage.CreateDataTable(x);
             // SelectedIndex is -1 when nothing is selected, so the loop is skipped and an empty
             // table is returned.
             if (x.SelectedIndex >= 0)
@@ -666,7 +666,7 @@ namespace alsaVia
         /// </summary>
         public DataTable CopyToDataTableAllRecord(DataGrid x)
         {
-            var dataTable = MeasurementUC.CreateDataTable(x);
+            var dataTable = DateTimeManagmentPage.CreateDataTable(x);
             // Before any read, ItemsSource is null and the method returns null, not an empty
             // table. The export callers get null.
             if (x.ItemsSource == null) return null;
@@ -1532,7 +1532,7 @@ namespace alsaVia
         {
             // "EnergyEndOfPeriod" is the name passed to the PDF builder together with the grid
             // shown.
-            var ddd = ArgumentPDF.createArgumentPDF("EnergyEndOfPeriod", GridEnergyEndOfPeriod);
+            var ddd = ArgumentPDF.createArgumentPDF("EnergyEndOfPeriod", GridEnergyEndOfPeriod, null, null);
             DateTimeManagmentPage.CreatePdfFile(ddd);
         }
     }

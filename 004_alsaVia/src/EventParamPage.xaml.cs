@@ -3340,7 +3340,7 @@ namespace alsaVia
             {
                 return;
             }
-            MeasurementUC.CopyDataTableToTxtFile(table);
+            DateTimeManagmentPage.CopyDataTableToTxtFile(table);
         }
 
         /// <summary  
@@ -3353,7 +3353,7 @@ namespace alsaVia
             {
                 return;
             }
-            MeasurementUC.CopyDataTableToXMLFile(table);
+            DateTimeManagmentPage.CopyDataTableToXMLFile(table);
         }
 
         /// <summary
@@ -3377,7 +3377,7 @@ namespace alsaVia
 
             Worksheet xlWorksheet = xlSheets.get_Item(1) as Worksheet;
 
-            MeasurementUC.ExportDateTableToXLS(table, xlWorksheet);
+            DateTimeManagmentPage.ExportDateTableToXLS(table, xlWorksheet);
         }
 
         /// <summary>
@@ -3390,7 +3390,7 @@ namespace alsaVia
             {
                 return;
             }
-            MeasurementUC.CopyDataTableToTxtFile(table);
+            DateTimeManagmentPage.CopyDataTableToTxtFile(table);
         }
 
         /// <summary
@@ -3403,7 +3403,7 @@ namespace alsaVia
             {
                 return;
             }
-            MeasurementUC.CopyDataTableToXMLFile(table);
+            DateTimeManagmentPage.CopyDataTableToXMLFile(table);
         }
 
         /// <summary
@@ -3425,7 +3425,7 @@ namespace alsaVia
 
             Worksheet xlWorksheet = xlSheets.get_Item(1) as Worksheet;
 
-            MeasurementUC.ExportDateTableToXLS(table, xlWorksheet);
+            DateTimeManagmentPage.ExportDateTableToXLS(table, xlWorksheet);
         }
         #endregion
 
@@ -3437,7 +3437,7 @@ namespace alsaVia
         /// <returns></returns>
         public DataTable CopyToDataTable(DataGrid x)
         {
-            DataTable table = MeasurementUC.CreateDataTable(x);
+            DataTable table = DateTimeManagmentPage.CreateDataTable(x);
 
             // SelectedIndex is -1 when nothing is selected, and the table then comes back with
             // only its columns.
@@ -3471,7 +3471,7 @@ namespace alsaVia
         {
             // The table is created before the null checks, so a null grid reaches CreateDataTable
             // first.
-            DataTable table = MeasurementUC.CreateDataTable(x);
+            DataTable table = DateTimeManagmentPage.CreateDataTable(x);
             if (x == null)
             {
                 return null;

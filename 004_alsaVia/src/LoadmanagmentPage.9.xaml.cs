@@ -625,7 +625,7 @@ namespace alsaVia {
         private void PDFFileLimiters_Executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e) {
             // This PDF command writes the limiter table to a text file without a type name in the
             // file name.
-            MeasurementUC.CopyDataTableToTxtFile(this.CopyToDataTableAllRecord(dgrLimitrs));
+            DateTimeManagmentPage.CopyDataTableToTxtFile(this.CopyToDataTableAllRecord(dgrLimitrs));
         }
         #region File
         private void TXTLimitersFile_Executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e) {
@@ -634,11 +634,11 @@ namespace alsaVia {
             // the export's default name is used.
             if (!string.IsNullOrEmpty(cmbTypeLimiters.Text))
             {
-                MeasurementUC.CopyDataTableToTxtFile(Tb, cmbTypeLimiters.Text);
+                DateTimeManagmentPage.CopyDataTableToTxtFile(Tb, cmbTypeLimiters.Text);
             }
             else
             {
-                MeasurementUC.CopyDataTableToTxtFile(Tb);
+                DateTimeManagmentPage.CopyDataTableToTxtFile(Tb);
             }
         }
         #endregion
@@ -659,7 +659,7 @@ namespace alsaVia {
         /// </summary>
         public System.Data.DataTable CopyToDataTableAllRecord(System.Windows.Controls.DataGrid x) {
             //Creates new DataTable instance.
-            System.Data.DataTable dt = MeasurementUC.CreateDataTable(x);
+            System.Data.DataTable dt = DateTimeManagmentPage.CreateDataTable(x);
             //Checks whether DataGrids ItemsSource property is null.
             if (x.ItemsSource == null) {
                 return null;
@@ -685,7 +685,7 @@ namespace alsaVia {
         public System.Data.DataTable CopyToDataTableHDLCResult(System.Windows.Controls.DataGrid x)
         {
             //Creates new DataTable instance.
-            System.Data.DataTable dt = MeasurementUC.CreateDataTable(x);
+            System.Data.DataTable dt = DateTimeManagmentPage.CreateDataTable(x);
             //Checks whether DataGrids ItemsSource property is null.
             if (x.ItemsSource == null)
             {
@@ -712,7 +712,7 @@ namespace alsaVia {
         public System.Data.DataTable CopyToDataTableBreacker(System.Windows.Controls.DataGrid x)
         {
             //Creates new DataTable instance.
-            System.Data.DataTable dt = MeasurementUC.CreateDataTable(x);
+            System.Data.DataTable dt = DateTimeManagmentPage.CreateDataTable(x);
             //Checks whether DataGrids ItemsSource property is null.
             if (x.ItemsSource == null)
             {
@@ -746,7 +746,7 @@ namespace alsaVia {
         private void SyretecTXTFileBreacker_executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e) {
             // A null table from CopyToDataTableBreacker, returned when the settings grid has no
             // source, is passed through to the export unchanged.
-            MeasurementUC.CopyDataTableToTxtFile(CopyToDataTableBreacker(this.gcHDLCSetting), this.cmbTypeLimiters.Text);
+            DateTimeManagmentPage.CopyDataTableToTxtFile(CopyToDataTableBreacker(this.gcHDLCSetting), this.cmbTypeLimiters.Text);
         }
 
         private void CanSyretecTXTFileBreacker_executed(object sender, System.Windows.Input.CanExecuteRoutedEventArgs e) {

@@ -843,12 +843,12 @@ namespace alsaVia
 
         private void TXTFile_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            MeasurementUC.CopyDataTableToTxtFile((CopyToDataTableAllRecord(GridCurrentEnergy)));
+            DateTimeManagmentPage.CopyDataTableToTxtFile((CopyToDataTableAllRecord(GridCurrentEnergy)));
         }//
 
         private void XMLFile_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            MeasurementUC.CopyDataTableToXMLFile(CopyToDataTableAllRecord(GridCurrentEnergy));
+            DateTimeManagmentPage.CopyDataTableToXMLFile(CopyToDataTableAllRecord(GridCurrentEnergy));
         }//
 
         private void XLSFile_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -860,18 +860,18 @@ namespace alsaVia
             }
             Microsoft.Office.Interop.Excel.Worksheet sheet =
                 (Microsoft.Office.Interop.Excel.Worksheet)sheets.get_Item(1);
-            MeasurementUC.ExportDateTableToXLS(CopyToDataTableAllRecord(GridCurrentEnergy), sheet);
+            DateTimeManagmentPage.ExportDateTableToXLS(CopyToDataTableAllRecord(GridCurrentEnergy), sheet);
 
         }//
 
         private void TXTFileSelRow_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            MeasurementUC.CopyDataTableToTxtFile(CopyToDataTable(GridCurrentEnergy));
+            DateTimeManagmentPage.CopyDataTableToTxtFile(CopyToDataTable(GridCurrentEnergy));
         }//
 
         private void XMLFileSelRow_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            MeasurementUC.CopyDataTableToXMLFile(CopyToDataTable(GridCurrentEnergy));
+            DateTimeManagmentPage.CopyDataTableToXMLFile(CopyToDataTable(GridCurrentEnergy));
         }//
 
         private void XLSFileSelRow_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -883,7 +883,7 @@ namespace alsaVia
             }
             Microsoft.Office.Interop.Excel.Worksheet sheet =
                 (Microsoft.Office.Interop.Excel.Worksheet)sheets.get_Item(1);
-            MeasurementUC.ExportDateTableToXLS(CopyToDataTable(GridCurrentEnergy), sheet);
+            DateTimeManagmentPage.ExportDateTableToXLS(CopyToDataTable(GridCurrentEnergy), sheet);
         }//
 
         #endregion //export data to file
@@ -895,7 +895,7 @@ namespace alsaVia
         /// </summary>
         public System.Data.DataTable CopyToDataTable(DataGrid x)
         {
-            System.Data.DataTable dataTable = MeasurementUC.CreateDataTable(x);
+            System.Data.DataTable dataTable = DateTimeManagmentPage.CreateDataTable(x);
 
             if (x.SelectedIndex >= 0)
             {
@@ -922,7 +922,7 @@ namespace alsaVia
         /// </summary>
         public System.Data.DataTable CopyToDataTableAllRecord(DataGrid x)
         {
-            System.Data.DataTable dataTable = MeasurementUC.CreateDataTable(x);
+            System.Data.DataTable dataTable = DateTimeManagmentPage.CreateDataTable(x);
 
             if (x.ItemsSource == null)
             {

@@ -48,6 +48,8 @@ namespace alsaVia
             argument.SetReconAssociated = () => TestConnectProfil(AddItemListBox, AddAllItemListBox);
             argument.ReConnect = () => ReconnectProfil(AddItemListBox, AddAllItemListBox);
             argument.supportCoonection = SupportConnection;
+
+            tabMeasurement.Content = new MainMeasurementUC(argument);
         }
 
         #region Настройки
@@ -307,20 +309,27 @@ namespace alsaVia
         }
 
         /// <summary>
-        /// Номер счетчика, версия метрологического ПО (ее первая группа — число фаз) и коэффициенты
-        /// трансформации по току и напряжению.
+        /// Номер счетчика, номер версии метрологического ПО (последняя группа цифр), коэффициенты
+        /// трансформации по току и напряжению; фазность — по тому, есть ли у счетчика напряжение фазы B.
         /// </summary>
         private void ReadMeterIdentification()
         {
             List<string> commands = new List<string>
             {
-                "01,00.00.96.01.00.255,02", "01,00.00.96.01.02.255,02", "01,01.00.00.04.02.255,02", "01,01.00.00.04.03.255,02"
+                "01,00.00.96.01.00.255,02", "01,00.00.96.01.02.255,02", "01,01.00.00.04.02.255,02", "01,01.00.00.04.03.255,02",
+                "03,01.00.52.07.00.255,02"
             };
             decoderClassid1 decoder = new decoderClassid1(AddItemListBox);
             decoder.createAllDictionary();
             List<resultRead> results = new List<resultRead>();
             foreach (AnswerResult answer in Tasks().executeFlowCmmand(commands))
             {
+                if (answer.WtriteCommand.describCommand.StartsWith("03,"))
+                {
+                    bool phaseB = BasicClass.massivByteToString(answer.ReadAnswer).Contains("E6E700" + BasicClass.titleNormalAnswer + "00");
+                    BasicClass.typePhazSmirnov = phaseB ? 0 : 1;
+                    continue;
+                }
                 dgDecoderMetod metod = decoder.MetodDecoder(answer.WtriteCommand.describCommand, 1);
                 if (metod == null)
                     continue;
@@ -339,7 +348,7 @@ namespace alsaVia
                         BasicClass.workNumberMeter = value.Trim();
                         break;
                     case "01,00.00.96.01.02.255,02":
-                        BasicClass.vesionMetrPO = ToInt(new string(value.SkipWhile(c => !char.IsDigit(c)).TakeWhile(char.IsDigit).ToArray()), -1);
+                        BasicClass.vesionMetrPO = ToInt(new string(value.Reverse().SkipWhile(c => !char.IsDigit(c)).TakeWhile(char.IsDigit).Reverse().ToArray()), -1);
                         break;
                     case "01,01.00.00.04.02.255,02":
                         if (double.TryParse(value, out factor)) BasicClass.currentFactor = factor;

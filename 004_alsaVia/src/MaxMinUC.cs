@@ -1109,13 +1109,13 @@ namespace alsaVia
 		{
 			// CopyToDataTableAllRecord returns null before the first read. The file writer
 			// receives that null.
-			MeasurementUC.CopyDataTableToTxtFile(this.CopyToDataTableAllRecord(GridMaxMinValue));
+			DateTimeManagmentPage.CopyDataTableToTxtFile(this.CopyToDataTableAllRecord(GridMaxMinValue));
 
 		}
 
 		private void XMLFile_Executed(object sender, ExecutedRoutedEventArgs e)
 		{
-			MeasurementUC.CopyDataTableToXMLFile(CopyToDataTableAllRecord(GridMaxMinValue));
+			DateTimeManagmentPage.CopyDataTableToXMLFile(CopyToDataTableAllRecord(GridMaxMinValue));
 
 		}
 
@@ -1128,18 +1128,18 @@ namespace alsaVia
 			}
 
 			Excel.Worksheet d = s.Item[1] as Excel.Worksheet;
-			MeasurementUC.ExportDateTableToXLS(this.CopyToDataTableAllRecord(GridMaxMinValue), d);
+			DateTimeManagmentPage.ExportDateTableToXLS(this.CopyToDataTableAllRecord(GridMaxMinValue), d);
 		}
 
 		private void TXTFileSelRow_Executed(object sender, ExecutedRoutedEventArgs e)
 		{
-			MeasurementUC.CopyDataTableToTxtFile(this.CopyToDataTable(GridMaxMinValue));
+			DateTimeManagmentPage.CopyDataTableToTxtFile(this.CopyToDataTable(GridMaxMinValue));
 
 		}
 
 		private void XMLFileSelRow_Executed(object sender, ExecutedRoutedEventArgs e)
 		{
-			MeasurementUC.CopyDataTableToXMLFile(CopyToDataTable(GridMaxMinValue));
+			DateTimeManagmentPage.CopyDataTableToXMLFile(CopyToDataTable(GridMaxMinValue));
 
 		}
 
@@ -1152,7 +1152,7 @@ namespace alsaVia
 			}
 			Excel.Worksheet d = s.Item[1] as Excel.Worksheet;
 
-			MeasurementUC.ExportDateTableToXLS(this.CopyToDataTable(GridMaxMinValue), d);
+			DateTimeManagmentPage.ExportDateTableToXLS(this.CopyToDataTable(GridMaxMinValue), d);
 		}
 
 
@@ -1163,7 +1163,7 @@ namespace alsaVia
 		/// </summary>
 		public DataTable CopyToDataTable(DataGrid x)
 		{
-			DataTable table = MeasurementUC.CreateDataTable(x);
+			DataTable table = DateTimeManagmentPage.CreateDataTable(x);
 			// SelectedIndex < 0 means nothing is selected, and an empty table with headers is
 			// returned.
 			if (x.SelectedIndex >= 0)
@@ -1190,7 +1190,7 @@ namespace alsaVia
 		/// </summary>
 		public DataTable CopyToDataTableAllRecord(DataGrid x)
 		{
-			DataTable table = MeasurementUC.CreateDataTable(x);
+			DataTable table = DateTimeManagmentPage.CreateDataTable(x);
 			if (x.ItemsSource == null)
 			{
 				return null;

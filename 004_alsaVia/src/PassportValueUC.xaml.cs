@@ -994,13 +994,13 @@ namespace alsaVia
         private void TXTFile_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             //копировать весь грид в TX-файл
-            MeasurementUC.CopyDataTableToTxtFile(CopyToDataTableAllRecord(GridPassportValue));
+            DateTimeManagmentPage.CopyDataTableToTxtFile(CopyToDataTableAllRecord(GridPassportValue));
         }
 
         private void XMLFile_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             //копировать весь грид в XML-файл 
-            MeasurementUC.CopyDataTableToXMLFile(CopyToDataTableAllRecord(GridPassportValue));
+            DateTimeManagmentPage.CopyDataTableToXMLFile(CopyToDataTableAllRecord(GridPassportValue));
         }
 
         /// <summary>
@@ -1013,7 +1013,7 @@ namespace alsaVia
             if (pExcelSheet == null)
                 return;
             var objWorkSheet = pExcelSheet.Item[1];
-            MeasurementUC.ExportDateTableToXLS(CopyToDataTableAllRecord(GridPassportValue), objWorkSheet);
+            DateTimeManagmentPage.ExportDateTableToXLS(CopyToDataTableAllRecord(GridPassportValue), objWorkSheet);
         }
 
         /// <summary>
@@ -1022,13 +1022,13 @@ namespace alsaVia
         private void TXTFileSelRow_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             //копировать выделенные строки в TX-фаил
-            MeasurementUC.CopyDataTableToTxtFile(CopyToDataTable(GridPassportValue));
+            DateTimeManagmentPage.CopyDataTableToTxtFile(CopyToDataTable(GridPassportValue));
         }
 
         private void XMLFileSelRow_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             //копировать выделенные строки в XML-файл 
-            MeasurementUC.CopyDataTableToXMLFile(CopyToDataTable(GridPassportValue));
+            DateTimeManagmentPage.CopyDataTableToXMLFile(CopyToDataTable(GridPassportValue));
         }
 
         private void XLSFileSelRow_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -1038,7 +1038,7 @@ namespace alsaVia
             if (pExcelSheet == null)
                 return;
             var objWorkSheet = pExcelSheet.Item[1];
-            MeasurementUC.ExportDateTableToXLS(CopyToDataTable(GridPassportValue), objWorkSheet);
+            DateTimeManagmentPage.ExportDateTableToXLS(CopyToDataTable(GridPassportValue), objWorkSheet);
         }
 
         /// <summary>
@@ -1048,7 +1048,7 @@ namespace alsaVia
         public DataTable CopyToDataTable(DataGrid x)
         {
             //Create new Datatable
-            var dataTable = MeasurementUC.CreateDataTable(x);
+            var dataTable = DateTimeManagmentPage.CreateDataTable(x);
             // SelectedIndex below 0 means nothing is selected. The result is then an empty table
             // with columns only.
             if (x.SelectedIndex >= 0)
@@ -1077,7 +1077,7 @@ namespace alsaVia
         public DataTable CopyToDataTableAllRecord(DataGrid x)
         {
             //Create new Datatable
-            var dataTable = MeasurementUC.CreateDataTable(x);
+            var dataTable = DateTimeManagmentPage.CreateDataTable(x);
             if (x.ItemsSource == null) return null;
             // The direct cast requires ItemsSource to be a List<resultRead>, as assigned by the
             // read handlers.
@@ -1357,7 +1357,7 @@ namespace alsaVia
         private void PDFFile_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             DateTimeManagmentPage.CreatePdfFile(ArgumentPDF.createArgumentPDF("PassportValue",
-                GridPassportValue));
+                GridPassportValue, null, null));
         }
     }
 }

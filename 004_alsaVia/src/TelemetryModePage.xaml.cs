@@ -1204,7 +1204,7 @@ namespace alsaVia
  
     private void TXTFile_Executed(object sender, ExecutedRoutedEventArgs e)
     {
-        MeasurementUC.CopyDataTableToTxtFile(CopyToDataTableAllRecord(gcDateTime));
+        DateTimeManagmentPage.CopyDataTableToTxtFile(CopyToDataTableAllRecord(gcDateTime));
     }
     private void PDFFile_Executed(object sender, ExecutedRoutedEventArgs e)
     {
@@ -1222,7 +1222,7 @@ namespace alsaVia
         /// </summary>
         public DataTable CopyToDataTableAllRecord(System.Windows.Controls.DataGrid x)
         {
-            DataTable dt = MeasurementUC.CreateDataTable(x);
+            DataTable dt = DateTimeManagmentPage.CreateDataTable(x);
             if (x.ItemsSource == null)
             {
                 return null;

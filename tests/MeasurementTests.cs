@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using alsaVia;
+using DecoderLibrary;
+using DefinitionLibrary;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The measurement screens' reads: their command lists through ClassTasks, decoded as the screens decode them.</summary>
+    public class MeasurementTests : MeterTest
+    {
+        public MeasurementTests()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            // The unit table is read from pathExecFile + "\valuesForPhysicalUnits.xml".
+            string folder = Path.Combine(AppContext.BaseDirectory, "program");
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "valuesForPhysicalUnits.xml"), folder + "\\valuesForPhysicalUnits.xml", true);
+            BasicClass.pathExecFile = folder;
+            Connect();
+        }
+
+        /// <summary>Each answer decoded by its class's decoder, then post-processed by DriverResults, as the screens fill their grids.</summary>
+        private static List<resultRead> Rows(List<AnswerResult> answers)
+        {
+            var rows = new List<resultRead>();
+            foreach (AnswerResult answer in answers)
+            {
+                string describ = answer.WtriteCommand.describCommand;
+                AbstraсtDecoderClass decoder = fabricaDecoderClass.createFabricaDecoderClass(null)
+                    .createSpecificCDecoder(0, Convert.ToInt32(describ.Split(',')[0]));
+                decoder.createAllDictionary();
+                dgDecoderMetod metod = decoder.MetodDecoder(describ, 1);
+                if (metod == null) continue;
+                resultRead row = resultRead.createresultRead();
+                row.nameParameter = decoder.metodNameParametersToMetod(describ, 1);
+                row.descriptionParameter = describ;
+                row.valueParameter = metod(BasicClass.massivByteToString(answer.ReadAnswer));
+                rows.Add(row);
+            }
+            return DriverResults.createDriverResults().riverResults(rows);
+        }
+
+        private static resultRead Row(List<resultRead> rows, string describ) => rows.Single(r => r.descriptionParameter == describ);
+
+        [Fact]
+        public void CurrentValuesAreScaledWithTheirUnits()
+        {
+            Meter.Objects["03,01.00.32.07.00.255,02"] = "120916";
+            Meter.Objects["03,01.00.32.07.00.255,03"] = "02020FFF1623";
+            Meter.Objects["03,01.00.31.07.00.255,02"] = "06000003E8";
+            Meter.Objects["03,01.00.31.07.00.255,03"] = "02020FFD1621";
+            List<resultRead> rows = Rows(Tasks().executeFlowCmmand(CurrentValueCommand.ListCommandTelemetry0()));
+            resultRead voltage = Row(rows, "03,01.00.32.07.00.255,02");
+            Assert.Equal(232.6, double.Parse(voltage.valueParameter), 3);
+            Assert.Equal("В", voltage.typeParameter);
+            Assert.Equal(1.0, double.Parse(Row(rows, "03,01.00.31.07.00.255,02").valueParameter), 3);
+        }
+
+        [Fact]
+        public void EnergyRegistersPerTariff()
+        {
+            // CurrentEnergyUC's list: attribute 3, then 2, for the sum and each tariff.
+            var commands = new List<string>();
+            for (int tariff = 0; tariff <= 4; tariff++)
+            {
+                commands.Add("03,01.00.01.08.0" + tariff + ".255,03");
+                commands.Add("03,01.00.01.08.0" + tariff + ".255,02");
+                Meter.Objects["03,01.00.01.08.0" + tariff + ".255,03"] = "02020F00161E";
+                Meter.Objects["03,01.00.01.08.0" + tariff + ".255,02"] = "06" + (1000 * (tariff + 1)).ToString("X8");
+            }
+            List<resultRead> rows = Rows(Tasks().executeFlowCmmand(commands));
+            Assert.Equal("5000", Row(rows, "03,01.00.01.08.04.255,02").valueParameter);
+            Assert.Equal("Вт*ч", Row(rows, "03,01.00.01.08.00.255,02").typeParameter);
+        }
+
+        [Fact]
+        public void PassportDataAsText()
+        {
+            Meter.Objects["01,00.00.96.01.00.255,02"] = "0908" + "3132333435363738";
+            Meter.Objects["01,00.00.96.01.01.255,02"] = "0A04" + "54455354";
+            List<resultRead> rows = Rows(Tasks().executeFlowCmmand(ClassDataString.passportDataCounter08()));
+            Assert.Equal("12345678", Row(rows, "01,00.00.96.01.00.255,02").valueParameter);
+        }
+
+        [Fact]
+        public void PowerMaximumWithItsTime()
+        {
+            // MaxMinUC reads the value, scaler and unit, and capture time of each extended register.
+            Meter.Objects["04,01.00.01.06.00.255,02"] = "0600001F40";
+            Meter.Objects["04,01.00.01.06.00.255,03"] = "02020F00161B";
+            Meter.Objects["04,01.00.01.06.00.255,05"] = "090C07E8030F050A1E0000800000";
+            var answers = Tasks().executeFlowCmmand(new List<string>
+                { "04,01.00.01.06.00.255,02", "04,01.00.01.06.00.255,03", "04,01.00.01.06.00.255,05" });
+            var decoder = new DecoderClassId4(null);
+            string Decoded(int i) => decoder.MetodDecoder(answers[i].WtriteCommand.describCommand)(BasicClass.massivByteToString(answers[i].ReadAnswer));
+            Assert.Equal("8000", Decoded(0));
+            Assert.Equal("0,Вт,ватт", Decoded(1));
+            Assert.Equal(new DateTime(2024, 3, 15, 10, 30, 0).ToString(), Decoded(2));
+        }
+
+        [Fact]
+        public void ClockSetFromThePcThenReadBack()
+        {
+            // DateTimeManagmentPage's write: "090C" and the date-time with the zone's deviation and the season status.
+            var moment = new DateTime(2026, 12, 13, 18, 5, 9);
+            string timeZone = BasicClass.ConvertTimeZoneToShort("(UTC+03:00) Москва, Санкт-Петербург").ToString();
+            stCommand write = stCommand.createStCommand("08,00.00.01.00.00.255,02", 1);
+            write.signSetParameters = 1;
+            write.valueUanParameters = "090C" + BasicClass.octetStringDateTimeForDateTime(moment, timeZone, "00");
+            Tasks().executeFlowCmmand(CreateCommnadHDLC.createCommandForConnection(new List<stCommand> { write },
+                BasicClass.lastByteTypeFrame, Client, Server));
+
+            Assert.Equal("090C07EA0C0D07120509" + "00" + "00B4" + "00", Meter.Objects["08,00.00.01.00.00.255,02"]);
+            AnswerResult read = Tasks().executeFlowCmmand(new List<string> { "08,00.00.01.00.00.255,02" }).Single();
+            Assert.Equal(moment.ToString(), Decode(read));
+        }
+
+        [Fact]
+        public void TimeZoneTextGivesDeviationInMinutes()
+        {
+            Assert.Equal(-300, BasicClass.ConvertTimeZoneToShort("(UTC-05:00) Восточное время"));
+            Assert.Equal(330, BasicClass.ConvertTimeZoneToShort("(UTC+05:30) Ченнай"));
+            Assert.Equal(0, BasicClass.ConvertTimeZoneToShort("(UTC) Время в формате UTC"));
+            Assert.Equal(short.MinValue, BasicClass.ConvertTimeZoneToShort("Не использовать"));
+        }
+
+        [Fact]
+        public void FixedValuesInBlocksJoinIntoOneAnswer()
+        {
+            // Frozen values (1.0.94.7.0) read in DLMS blocks and HDLC segments, joined as for firmware 53 and newer.
+            string data = "0101" + "0203" + "090C07E8030F050A1E0000800000" + "06000003E8" + "120916";
+            Meter.Objects["07,01.00.94.07.00.255,02"] = data;
+            Meter.MaxBlock = 10;
+            Meter.MaxInformation = 16;
+            List<AnswerResult> answers = Tasks().executeFlowCmmand(new List<string> { "07,01.00.94.07.00.255,02" });
+            AnswerResult joined = BasicClass.ConvertStm32ToParticular(answers, "07,01.00.94.07.00.255,02", "", "").Single();
+            string hex = BasicClass.massivByteToString(joined.ReadAnswer);
+            Assert.Contains("E6E700C401C100" + data, hex);
+            Assert.Equal("090C07E8030F050A1E0000800000" + "06000003E8" + "120916", BasicClass.AnalysisItogProfil(hex));
+        }
+    }
+}
