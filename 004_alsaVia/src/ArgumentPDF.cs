@@ -286,11 +286,11 @@ namespace alsaVia
 
             if (ItemsSource != null && TypeDataGrid.FullName == "DefinitionLibrary.IndicationX")
             {
-                foreach (IndicationX temp in ItemsSource)
+                foreach (DefinitionLibrary.IndicationX temp in ItemsSource)
                 {
                     if (temp != null)
                     {
-                        IndicationX results = (IndicationX)temp;
+                        DefinitionLibrary.IndicationX results = (DefinitionLibrary.IndicationX)temp;
                         List<string> massivstroka = new List<string>();
                         foreach (string sortMemberPath1 in sortMemberPaths)
                         {

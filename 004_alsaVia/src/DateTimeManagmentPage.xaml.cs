@@ -165,13 +165,14 @@ namespace alsaVia
         /// копировать таблицу
         /// </summary>
         /// <param name="dataTable"></param>
-        public static void CopyDataTableToTxtFile(DataTable dataTable)
+        /// <param name="name">имя файла, предлагаемое в диалоге</param>
+        public static void CopyDataTableToTxtFile(DataTable dataTable, string name = "")
         {
             // Null or empty tables are skipped without a prompt. An empty path after the dialog
             // shows a warning.
             if (dataTable == null) return;
             if (dataTable.Rows.Count == 0) return;
-            var dlg = new OpenFileDialog {DefaultExt = "txt", AddExtension = true, CheckFileExists = false};
+            var dlg = new OpenFileDialog {DefaultExt = "txt", AddExtension = true, CheckFileExists = false, FileName = name};
             dlg.ShowDialog();
             var path = dlg.FileName;
             if (string.IsNullOrEmpty(path))

@@ -29,7 +29,7 @@ namespace alsaVia
             }
             // Resets the progress indicator before a new run; the same call also closes out every
             // exit path of the continuation.
-            argument.metosCircularProgressBar(0, (ulong)1);
+            argument.metosCircularProgressBar(0, 1);
             argument.metodClearListBox();
             int permission = -1;
             //Если есть алгоритм установки ассоциации то, выполнить его
@@ -61,7 +61,7 @@ namespace alsaVia
             }
             gcHDLCSetting.ItemsSource = null;
             TPLLibrary.ClassTasks classTasks = new TPLLibrary.ClassTasks(argument.socket, argument.serialPort, argument.metodAddItemListBox
-             , argument.clientAdress, argument.serverAdress, argument.metodAddAllItemListBox, (uint)argument.numberOfAttempts
+             , argument.clientAdress, argument.serverAdress, argument.metodAddAllItemListBox, argument.numberOfAttempts
              , argument.nextReading);
 
             List<string> inCommands = new List<string>();
@@ -272,14 +272,14 @@ namespace alsaVia
                     Imax = valueParameter("Максимальный ток", resultReads1);
                     Unom = valueParameter("Номинальное напряжение", resultReads1);
                     gcHDLCSetting.ItemsSource = resultHDLCs;
-                    argument.metosCircularProgressBar(0, (ulong)1);
+                    argument.metosCircularProgressBar(0, 1);
                 }
                 catch (System.SystemException sy)
                 {
                     // Any SystemException thrown while decoding is shown to the user in full, and
                     // the progress bar is reset so the page does not stay busy.
                     MessageBox.Show(sy.Message + sy.Source + sy.StackTrace.ToString());
-                    argument.metosCircularProgressBar(0, (ulong)1);
+                    argument.metosCircularProgressBar(0, 1);
                 }
             });
         }
@@ -317,11 +317,11 @@ namespace alsaVia
                 return;
             }
 
-            argument.metosCircularProgressBar(0, (ulong)1);
+            argument.metosCircularProgressBar(0, 1);
             argument.metodClearListBox();
             gcHDLCSetting.ItemsSource = null;
             TPLLibrary.ClassTasks classTasks = new TPLLibrary.ClassTasks(argument.socket, argument.serialPort, argument.metodAddItemListBox
-             , argument.clientAdress, argument.serverAdress, argument.metodAddAllItemListBox, (uint)argument.numberOfAttempts
+             , argument.clientAdress, argument.serverAdress, argument.metodAddAllItemListBox, argument.numberOfAttempts
              , argument.nextReading);
 
             List<string> inCommands = new List<string>();
@@ -366,7 +366,7 @@ namespace alsaVia
                     string[] numberByte = answerResult.WtriteCommand.describCommand.Split(',');
                     if (numberByte.Length < 3)
                     {
-                        argument.metosCircularProgressBar(0, (ulong)1);
+                        argument.metosCircularProgressBar(0, 1);
                         return;
                     }
                     int numberBytes = Convert.ToInt32(numberByte[0]);
@@ -377,7 +377,7 @@ namespace alsaVia
                     abstraсtDecoderClass.createAllDictionary();
                     if (abstraсtDecoderClass == null)
                     {
-                        argument.metosCircularProgressBar(0, (ulong)1);
+                        argument.metosCircularProgressBar(0, 1);
                         return;
 
                     }
@@ -387,7 +387,7 @@ namespace alsaVia
                     DefinitionLibrary.dgDecoderMetod dgDecoderMetod = abstraсtDecoderClass.MetodDecoder(answerResult.WtriteCommand.describCommand, 1);
                     if (dgDecoderMetod == null)
                     {
-                        argument.metosCircularProgressBar(0, (ulong)1);
+                        argument.metosCircularProgressBar(0, 1);
                         return;
                     }
 
@@ -406,17 +406,17 @@ namespace alsaVia
                         // The grid is cleared in both outcomes, so the state shown before the
                         // write is not left on screen.
                         gcHDLCSetting.ItemsSource = null;
-                        argument.metosCircularProgressBar(0, (ulong)1);
+                        argument.metosCircularProgressBar(0, 1);
                     }
                     else
                     {
                         MessageBox.Show("Новое значение режима контроля не записано");
                         gcHDLCSetting.ItemsSource = null;
-                        argument.metosCircularProgressBar(0, (ulong)1);
+                        argument.metosCircularProgressBar(0, 1);
                         return;
                     }
                 }
-                argument.metosCircularProgressBar(0, (ulong)1);
+                argument.metosCircularProgressBar(0, 1);
             });
         }
     }

@@ -15,85 +15,6 @@ namespace alsaVia {
     /// LoadmanagmentPage
     /// </summary>
     public partial class LoadmanagmentPage : global::System.Windows.Controls.Page, global::System.Windows.Markup.IComponentConnector {
-        private ArgumentListProfil argument;
-        
-        #line 49 "..\..\Classes\LoadmanagmentPage.xaml"
-        internal System.Windows.Controls.DataGrid gcHDLCSetting;
-        
-        #line default
-        #line hidden
-
-
-        #line 62 "..\..\Classes\LoadmanagmentPage.xaml"
-        internal System.Windows.Controls.ComboBox cmbTypeLimiters;
-
-        #line default
-        #line hidden
-
-        #line 87 "..\..\Classes\LoadmanagmentPage.xaml"
-        internal System.Windows.Controls.DataGrid dgrLimitrs;
-
-        #line default
-        #line hidden
-
-        #line 161 "..\..\Classes\LoadmanagmentPage.xaml"
-        internal System.Windows.Controls.TextBox tbxLimiterCurrentRead;
-
-        #line default
-        #line hidden
-        
-        #line 167 "..\..\Classes\LoadmanagmentPage.xaml"
-        internal System.Windows.Controls.TextBox tbxLimiterCurrentSave;
-
-        #line default
-        #line hidden
-        
-        #line 176 "..\..\Classes\LoadmanagmentPage.xaml"
-        internal System.Windows.Controls.TextBox tbxLimiterVoltageRead;
-
-        #line default
-        #line hidden
-        
-        #line 182 "..\..\Classes\LoadmanagmentPage.xaml"
-        internal System.Windows.Controls.TextBox tbxLimiterVoltageSave;
-
-        #line default
-        #line hidden
-        
-        #line 190 "..\..\Classes\LoadmanagmentPage.xaml"
-        internal System.Windows.Controls.TextBox tbxLimiterMagneticFieldRead;
-
-        #line default
-        #line hidden
-
-
-        #line 199 "..\..\Classes\LoadmanagmentPage.xaml"
-        internal System.Windows.Controls.TextBox tbxLimiterUbbalanceRead;
-
-        #line default
-        #line hidden
-        
-        #line 205 "..\..\Classes\LoadmanagmentPage.xaml"
-        internal System.Windows.Controls.TextBox tbxLimiterUbbalanceSave;
-
-        #line default
-        #line hidden
-        
-        #line 214 "..\..\Classes\LoadmanagmentPage.xaml"
-        internal System.Windows.Controls.TextBox tbxLimiterTemperatureRead;
-
-        #line default
-        #line hidden
-        
-        #line 220 "..\..\Classes\LoadmanagmentPage.xaml"
-        internal System.Windows.Controls.TextBox tbxLimiterTemperatureSave;
-
-        #line default
-        #line hidden
-
-        private bool _contentLoaded;
-
-        private int modeControlRead;
 
         private void ReadLimitersParameters_Executed(object sender, global::System.Windows.Input.ExecutedRoutedEventArgs e) {
             List<DefinitionLibrary.resultRead> listResultRead03 = new List<DefinitionLibrary.resultRead>();
@@ -753,24 +674,6 @@ namespace alsaVia {
             e.CanExecute = true;
         }
 
-        /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent() {
-            if (_contentLoaded) {
-                return;
-            }
-            _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/alsaVia;component/loadmanagmentpage.xaml", System.UriKind.Relative);
-            
-            #line 1 "..\..\Classes\LoadmanagmentPage.xaml"
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-            
-            #line default
-            #line hidden
-        }
     }
 }
 

@@ -58,6 +58,7 @@ namespace alsaVia
         public LoadmanagmentPage(ArgumentListProfil argument)
         {
             InitializeComponent();
+            InitializeLayout();
             this.argument = argument;
             TextBoxEnumerator();
 
@@ -186,11 +187,11 @@ namespace alsaVia
             {
                 stCommand st = stCommand.createStCommand(s, 1);
                 st.typeCommand = 0;
-                // The parameter is sent as a typed DLMS value, and valueUanParameters carries the
-                // tag and data bytes.
+                // The parameter is sent as a typed DLMS value, and matodParameters carries the tag
+                // and data bytes.
                 st.signSetParameters = 3;//Тэг вложенной структуры в котором целое чило
                 // Encodes the method argument as DLMS type 0x0F, integer, with value 0.
-                st.valueUanParameters = "0F00";
+                st.matodParameters = "0F00";
                 listSt.Add(st);
             }
 
@@ -285,7 +286,7 @@ namespace alsaVia
                     st.signSetParameters = 3;//Тэг вложенной структуры в котором целое чило
                     // Same integer(0) argument as the disconnect command. Both methods take only
                     // this placeholder parameter.
-                    st.valueUanParameters = "0F00";
+                    st.matodParameters = "0F00";
                     listSt.Add(st);
                 }
 

@@ -851,5 +851,64 @@ namespace alsaVia
         {
             e.CanExecute = true;
         }
+
+        /// <summary>
+        /// The page's commands do the work of the matching buttons: read the relay state, write the
+        /// control mode, write the auto-reconnect settings, disconnect and connect the load.
+        /// </summary>
+        private void ReadPowerParameters_Executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
+        {
+            btnReadStateManualBreaker_Click(sender, e);
+        }
+
+        private void SavePowerParameters_Executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
+        {
+            BtnWriteControlMode_Click(sender, e);
+        }
+
+        private void SavePowerParameters_CanExecuted(object sender, System.Windows.Input.CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = true;
+        }
+
+        /// <summary>
+        /// btnSaveAuto's own Click already saves, so the command saves only when it comes from
+        /// elsewhere.
+        /// </summary>
+        private void SaveAutoParameters_Executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
+        {
+            if (e.OriginalSource != btnSaveAuto)
+                btnSaveAuto_Click(sender, e);
+        }
+
+        private void SaveAutoParameters_CanExecuted(object sender, System.Windows.Input.CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = true;
+        }
+
+        private void CloseContacts_Executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
+        {
+            btnDisconnect_Click(sender, e);
+        }
+
+        private void CloseContacts_CanExecuted(object sender, System.Windows.Input.CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = true;
+        }
+
+        private void OpenContacts_Executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
+        {
+            btnConnect_Click(sender, e);
+        }
+
+        private void OpenContacts_CanExecuted(object sender, System.Windows.Input.CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = true;
+        }
+
+        private void ReadLimitersParameters_CanExecuted(object sender, System.Windows.Input.CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = true;
+        }
     }
 }

@@ -50,6 +50,9 @@ namespace alsaVia
             argument.supportCoonection = SupportConnection;
 
             tabMeasurement.Content = new MainMeasurementUC(argument);
+            MainManagmentUC managment = new MainManagmentUC(argument, this);
+            managment.SetPhysicalAdress = SetPhysicalAdress;
+            tabManagment.Content = managment;
         }
 
         #region Настройки
@@ -336,12 +339,18 @@ namespace alsaVia
                 resultRead read = resultRead.createresultRead();
                 read.descriptionParameter = answer.WtriteCommand.describCommand;
                 read.valueParameter = metod(BasicClass.massivByteToString(answer.ReadAnswer));
-                results.Add(read);
+                // Коэффициенты трансформации — целые в шестнадцатеричном виде, как их показывает TransformationRatioPage.
+                long factor;
+                if (read.descriptionParameter == "01,01.00.00.04.02.255,02" && TryHex(read.valueParameter, out factor))
+                    BasicClass.currentFactor = factor;
+                else if (read.descriptionParameter == "01,01.00.00.04.03.255,02" && TryHex(read.valueParameter, out factor))
+                    BasicClass.voltageFactor = factor;
+                else
+                    results.Add(read);
             }
             foreach (resultRead read in DriverResults.createDriverResults().riverResults(results))
             {
                 string value = read.valueParameter ?? string.Empty;
-                double factor;
                 switch (read.descriptionParameter)
                 {
                     case "01,00.00.96.01.00.255,02":
@@ -350,14 +359,15 @@ namespace alsaVia
                     case "01,00.00.96.01.02.255,02":
                         BasicClass.vesionMetrPO = ToInt(new string(value.Reverse().SkipWhile(c => !char.IsDigit(c)).TakeWhile(char.IsDigit).Reverse().ToArray()), -1);
                         break;
-                    case "01,01.00.00.04.02.255,02":
-                        if (double.TryParse(value, out factor)) BasicClass.currentFactor = factor;
-                        break;
-                    case "01,01.00.00.04.03.255,02":
-                        if (double.TryParse(value, out factor)) BasicClass.voltageFactor = factor;
-                        break;
                 }
             }
+        }
+        private static bool TryHex(string value, out long number)
+        {
+            number = 0;
+            try { number = BasicClass.HexToInt(value); return number > 0; }
+            catch (FormatException) { return false; }
+            catch (ArgumentException) { return false; }
         }
         #endregion
 

@@ -2,7 +2,7 @@
 // port and answers DLMS/COSEM over HDLC as far as ClassTasks and the decoders need: SNRM -> UA,
 // AARQ -> AARE, get (normal and with selective access by range or by entries, in blocks and HDLC
 // segments when long), set (stores the value), action (acknowledged; a profile's method 1 clears
-// it), get-next, DISC -> UA. Values come from the tables its caller fills.
+// it, a disconnector's methods 1 and 2 open and close its relay), get-next, DISC -> UA. Values come from the tables its caller fills.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -205,6 +205,14 @@ namespace MeterStandIn
                     Actions.Add(action);
                     if (action.StartsWith("07,") && action.EndsWith(",01"))
                         Profiles.Remove(action.Substring(0, action.Length - 2) + "02");
+                    // A disconnector (class 70): method 1 opens the relay, method 2 closes it
+                    // (output_state, attribute 2; control_state, attribute 3).
+                    if (action.StartsWith("70,"))
+                    {
+                        string state = action.EndsWith(",01") ? "00" : "01", obj = action.Substring(0, action.Length - 2);
+                        Objects[obj + "02"] = "03" + state;
+                        Objects[obj + "03"] = "16" + state;
+                    }
                     return Hex("C701C100");
                 default:
                     return Hex("C401C10102");

@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DecoderLibrary;
+using DefinitionLibrary;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The management pages' exchanges, built as the pages build them.</summary>
+    public class ManagmentTests : MeterTest
+    {
+        public ManagmentTests()
+        {
+            Connect();
+        }
+
+        /// <summary>LoadmanagmentPage's relay command: a method of the disconnector with integer(0) as its parameter.</summary>
+        private void RelayMethod(string method)
+        {
+            stCommand st = stCommand.createStCommand("70,00.00.96.03.10.255," + method, 1);
+            st.typeCommand = 0;
+            st.signSetParameters = 3;
+            st.matodParameters = "0F00";
+            var answers = Tasks().executeFlowCmmand(CreateCommnadHDLC.createCommandForConnection(new List<stCommand> { st },
+                BasicClass.lastByteTypeFrame, Client, Server));
+            Assert.Contains("E6E700C701C100", BasicClass.massivByteToString(answers.Single().ReadAnswer));
+        }
+
+        private string RelayState()
+        {
+            var answers = Tasks().executeFlowCmmand(ClassDataString.ReadManualBreacker());
+            return Decode(answers.Single(a => a.WtriteCommand.describCommand == "70,00.00.96.03.10.255,03"));
+        }
+
+        [Fact]
+        public void RelayDisconnectThenConnect()
+        {
+            RelayMethod("01");
+            Assert.Equal("0", RelayState());
+            Assert.Equal("70,00.00.96.03.10.255,01", Meter.Actions.Last());
+            RelayMethod("02");
+            Assert.Equal("1", RelayState());
+        }
+
+        [Fact]
+        public void LimiterThresholdRead()
+        {
+            // Threshold of the current limiter (class 71, 0.0.17.0.1), attribute 4: a long-unsigned.
+            Meter.Objects["71,00.00.17.00.01.255,04"] = "1201F4";
+            var answer = Tasks().executeFlowCmmand(new List<string> { "71,00.00.17.00.01.255,04" }).Single();
+            Assert.Equal("500", Decode(answer));
+        }
+
+        [Fact]
+        public void TransformerRatiosWrittenAndReadBack()
+        {
+            // TransformationRatioPage writes each ratio as a long-unsigned, then reads both back.
+            var writes = new List<stCommand>();
+            foreach (var (describ, ratio) in new[] { ("01,01.00.00.04.02.255,02", 40u), ("01,01.00.00.04.03.255,02", 100u) })
+            {
+                stCommand st = stCommand.createStCommand(describ, 1);
+                st.signSetParameters = 1;
+                st.valueUanParameters = "12" + BasicClass.intToHex2byte(ratio);
+                writes.Add(st);
+            }
+            Tasks().executeFlowCmmand(CreateCommnadHDLC.createCommandForConnection(writes, BasicClass.lastByteTypeFrame, Client, Server));
+            var read = Tasks().executeFlowCmmand(new List<string> { "01,01.00.00.04.02.255,02", "01,01.00.00.04.03.255,02" });
+            // The page shows the decoded hex as a number.
+            Assert.Equal(new long[] { 40, 100 }, read.Select(a => BasicClass.HexToInt(Decode(a))));
+        }
+
+        [Fact]
+        public void CommandPageReadsTheChosenAttribute()
+        {
+            // CommandPage joins the chosen class, OBIS and attribute into one command.
+            string command = "01" + "," + "00.00.96.01.01.255" + "," + "02";
+            Meter.Objects[command] = "0A03" + "414243";
+            var answer = Tasks().executeFlowCmmand(new List<string> { command }).Single();
+            Assert.Equal("ABC", Decode(answer));
+        }
+    }
+}
