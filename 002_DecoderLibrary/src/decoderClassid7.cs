@@ -150,5 +150,43 @@ namespace DecoderLibrary
         {
             return listDescrib.FirstOrDefault(d => d.StartsWith("07," + obis + ",02")) ?? string.Empty;
         }
+        /// <summary>Число из значения записи, умноженное на масштаб столбца; не число — как есть.</summary>
+        private static string scaled(List<ValueFixed> values, List<UnitScaleProfil> scales, int i)
+        {
+            if (i >= values.Count) return string.Empty;
+            double number;
+            if (values[i].typeValue == (int)DataTypes.DateTimeAlt || !double.TryParse(values[i].valueParam, out number))
+                return values[i].valueParam;
+            double pow = i < scales.Count && scales[i] != null ? scales[i].pow : 1;
+            return (number * pow).ToString();
+        }
+
+        private static DateTime commitTime(List<ValueFixed> values)
+        {
+            DateTime time;
+            return values.Count > 0 && DateTime.TryParse(values[0].valueParam, out time) ? time : DateTime.MinValue;
+        }
+
+        /// <summary>Запись профиля: время фиксации из первого значения, param1..param8 — следующие с масштабом.</summary>
+        public static ResultAnswerProfil ConvertFixedValueProfilValue(List<ValueFixed> values, List<UnitScaleProfil> scales)
+        {
+            return new ResultAnswerProfil
+            {
+                commitTime = commitTime(values),
+                param1 = scaled(values, scales, 1), param2 = scaled(values, scales, 2), param3 = scaled(values, scales, 3),
+                param4 = scaled(values, scales, 4), param5 = scaled(values, scales, 5), param6 = scaled(values, scales, 6),
+                param7 = scaled(values, scales, 7), param8 = scaled(values, scales, 8)
+            };
+        }
+
+        /// <summary>Запись журнала: время фиксации из первого значения, param1..param5 — следующие с масштабом.</summary>
+        public static ResultEvent ConvertFixedValueResultEventalue(List<ValueFixed> values, List<UnitScaleProfil> scales)
+        {
+            ResultEvent result = ResultEvent.createResultEvent();
+            result.commitTime = commitTime(values);
+            for (int i = 1; i <= 5; i++)
+                ResultEvent.NewEventValue(result, i, scaled(values, scales, i));
+            return result;
+        }
     }
 }

@@ -43,4 +43,11 @@ namespace DefinitionLibrary
             return new PresentValue { typeValue = type, Len = len, Value = value };
         }
     }
+
+    /// <summary>Масштаб и единица столбца профиля: множитель 10^scaler и обозначение единицы.</summary>
+    public class UnitScaleProfil
+    {
+        public double pow { get; set; } = 1;
+        public string unit { get; set; } = string.Empty;
+    }
 }

@@ -77,7 +77,7 @@ namespace alsaVia
             argument.metodManagmentColorButton = buttonMangmentColor;
             // The currents journal opens the three-parameter page. The page type must match the
             // column count produced by the decoder set above.
-            Event3ParamPage eventParamPage = new Event3ParamPage(argument);
+            EventParamPage eventParamPage = new EventParamPage(argument);
             eventParamPage.NameButton = button.Name;
             eventParamPage.Title = "Токов";
             eventParamPage.nameEventExport = "Журнал Токов";
@@ -124,7 +124,7 @@ namespace alsaVia
             argument.metodManagmentColorButton = buttonMangmentColor;
             argument.obisCodScaleProfile = "";
             argument.obisKodForValue = "00.00.99.98.02.255";
-            Event3ParamPage eventParamPage = new Event3ParamPage(argument);
+            EventParamPage eventParamPage = new EventParamPage(argument);
             // This handler assigns the button name to the page's Name property, where the other
             // handlers assign NameButton.
             eventParamPage.Name = button.Name;
@@ -149,7 +149,7 @@ namespace alsaVia
             argument.metodManagmentColorButton = buttonMangmentColor;
             // Data corrections open the four-parameter page, matching the shape produced by
             // resultEventDataCorrecion.
-            Event4ParamPage eventParamPage = new Event4ParamPage(argument);
+            EventParamPage eventParamPage = new EventParamPage(argument);
             eventParamPage.nameEventExport = "Журнал Коррекции данных";
             eventParamPage.NameButton = button.Name;
             eventParamPage.Title = "Коррекции данных";
@@ -170,7 +170,7 @@ namespace alsaVia
             argument.metodManagmentColorButton = buttonMangmentColor;
             argument.obisCodScaleProfile = "";
             argument.obisKodForValue = "00.00.99.98.04.255";
-            Event3ParamPage eventParamPage = new Event3ParamPage(argument);
+            EventParamPage eventParamPage = new EventParamPage(argument);
             eventParamPage.NameButton = button.Name;
             eventParamPage.nameEventExport = "Журнал Внешних воздействий ";
             eventParamPage.Title = "Внешних воздействий";
@@ -193,7 +193,7 @@ namespace alsaVia
             argument.obisCodScaleProfile = "";
             argument.obisKodForValue = "00.00.99.98.05.255";
             // Communication and access-control journals use the five-parameter page.
-            Event5ParamPage eventParamPage = new Event5ParamPage(argument);
+            EventParamPage eventParamPage = new EventParamPage(argument);
             eventParamPage.NameButton = button.Name;
             eventParamPage.nameEventExport = "Журнал Коммуникационных событий";
             eventParamPage.Title = "Коммуникационных";
@@ -213,7 +213,7 @@ namespace alsaVia
             argument.metodManagmentColorButton = buttonMangmentColor;
             argument.obisCodScaleProfile = "";
             argument.obisKodForValue = "00.00.99.98.06.255";
-            Event5ParamPage eventParamPage = new Event5ParamPage(argument);
+            EventParamPage eventParamPage = new EventParamPage(argument);
             eventParamPage.NameButton = button.Name;
             eventParamPage.nameEventExport = "Журнал Котроль доступа";
             eventParamPage.Title = "Контроль доступа";
@@ -233,7 +233,7 @@ namespace alsaVia
             argument.metodManagmentColorButton = buttonMangmentColor;
             argument.obisCodScaleProfile = "";
             argument.obisKodForValue = "00.00.99.98.07.255";
-            Event3ParamPage eventParamPage = new Event3ParamPage(argument);
+            EventParamPage eventParamPage = new EventParamPage(argument);
             eventParamPage.NameButton = button.Name;
             eventParamPage.nameEventExport = "Журнал Самодиагностики";
             eventParamPage.Title = "Самодиагностики";
@@ -253,7 +253,7 @@ namespace alsaVia
             argument.metodManagmentColorButton = buttonMangmentColor;
             argument.obisCodScaleProfile = "";
             argument.obisKodForValue = "00.00.99.98.08.255";
-            Event3ParamPage eventParamPage = new Event3ParamPage(argument);
+            EventParamPage eventParamPage = new EventParamPage(argument);
             eventParamPage.nameEventExport = "Журнал Превышения тангенса";
             eventParamPage.NameButton = button.Name;
             eventParamPage.Title = "Превышения тангенса";
@@ -273,7 +273,7 @@ namespace alsaVia
             argument.metodManagmentColorButton = buttonMangmentColor;
             argument.obisCodScaleProfile = "";
             argument.obisKodForValue = "00.00.99.98.09.255";
-            Event3ParamPage eventParamPage = new Event3ParamPage(argument);
+            EventParamPage eventParamPage = new EventParamPage(argument);
             eventParamPage.nameEventExport = "Журнал Качества сети";
             eventParamPage.NameButton = button.Name;
             eventParamPage.Title = "Качества сети";
@@ -357,9 +357,9 @@ namespace alsaVia
             argument.obisCodScaleProfile = "";
             argument.obisKodForValue = "00.00.99.98.13.255";
             argument.metodManagmentColorButton = buttonMangmentColor;
-            // EventCorrDateTimePage1 receives no export name, unlike the other journal pages
+            // The time-correction journal page receives no export name, unlike the other journal pages
             // opened by the buttons.
-            EventCorrDateTimePage1 eventParamPage = new EventCorrDateTimePage1(argument);
+            EventParamPage eventParamPage = new EventParamPage(argument);
             eventParamPage.NameButton = button.Name;
             eventParamPage.Title = "Коррекции времени";
             mainFrame.Navigate(eventParamPage);
@@ -553,10 +553,10 @@ namespace alsaVia
                 // on/off and so on), so a new journal normally needs a new fifth group here.
                 argument.obisKodForValue = "00.00.99.98.01.255";
                 argument.metodManagmentColorButton = buttonMangmentColor;
-                // Every ComboBox branch opens the same EventQualityParamNet page type. Only the
+                // Every ComboBox branch opens the same EventParamPage page type. Only the
                 // fields set on argument beforehand decide which journal it reads and how it
                 // decodes the rows.
-                EventQualityParamNet eventParamPage = new EventQualityParamNet(argument);
+                EventParamPage eventParamPage = new EventParamPage(argument);
                 // nameJournal is set only for the currents and voltages entries. The other entries
                 // leave it at whatever the page assigns itself.
                 eventParamPage.nameJournal = "Токов";
@@ -581,7 +581,7 @@ namespace alsaVia
                 argument.metodManagmentColorButton = buttonMangmentColor;
                 argument.obisCodScaleProfile = "01.00.94.07.05.255";
                 argument.obisKodForValue = "00.00.99.98.00.255";
-                EventQualityParamNet eventParamPage = new EventQualityParamNet(argument);
+                EventParamPage eventParamPage = new EventParamPage(argument);
                 eventParamPage.nameJournal = "Напряжений";
                 eventParamPage.nameEventExport = "Журнал Напряжений";
                 eventParamPage.Title = "Напряжений";
@@ -599,7 +599,7 @@ namespace alsaVia
                 argument.metodManagmentColorButton = buttonMangmentColor;
                 argument.obisCodScaleProfile = "";
                 argument.obisKodForValue = "00.00.99.98.02.255";
-                EventQualityParamNet eventParamPage = new EventQualityParamNet(argument);
+                EventParamPage eventParamPage = new EventParamPage(argument);
                 eventParamPage.nameEventExport = "Журнал Включений Выключений";
                 eventParamPage.Title = "Включений Выключений";
                 mainFrame.Navigate(eventParamPage);
@@ -616,7 +616,7 @@ namespace alsaVia
                 argument.obisCodScaleProfile = "";
                 argument.obisKodForValue = "00.00.99.98.03.255";
                 argument.metodManagmentColorButton = buttonMangmentColor;
-                EventQualityParamNet eventParamPage = new EventQualityParamNet(argument);
+                EventParamPage eventParamPage = new EventParamPage(argument);
                 eventParamPage.nameEventExport = "Журнал Коррекции данных";
                 eventParamPage.Title = "Коррекции данных";
                 mainFrame.Navigate(eventParamPage);
@@ -633,7 +633,7 @@ namespace alsaVia
                 argument.metodManagmentColorButton = buttonMangmentColor;
                 argument.obisCodScaleProfile = "";
                 argument.obisKodForValue = "00.00.99.98.04.255";
-                EventQualityParamNet eventParamPage = new EventQualityParamNet(argument);
+                EventParamPage eventParamPage = new EventParamPage(argument);
                 eventParamPage.nameEventExport = "Журнал Внешних воздействий ";
                 eventParamPage.Title = "Внешних воздействий";
                 mainFrame.Navigate(eventParamPage);
@@ -650,7 +650,7 @@ namespace alsaVia
                 argument.metodManagmentColorButton = buttonMangmentColor;
                 argument.obisCodScaleProfile = "";
                 argument.obisKodForValue = "00.00.99.98.05.255";
-                EventQualityParamNet eventParamPage = new EventQualityParamNet(argument);
+                EventParamPage eventParamPage = new EventParamPage(argument);
                 eventParamPage.nameEventExport = "Журнал Коммуникационных событий";
                 eventParamPage.Title = "Коммуникационных";
                 mainFrame.Navigate(eventParamPage);
@@ -667,7 +667,7 @@ namespace alsaVia
                 argument.metodManagmentColorButton = buttonMangmentColor;
                 argument.obisCodScaleProfile = "";
                 argument.obisKodForValue = "00.00.99.98.06.255";
-                EventQualityParamNet eventParamPage = new EventQualityParamNet(argument);
+                EventParamPage eventParamPage = new EventParamPage(argument);
                 eventParamPage.nameEventExport = "Журнал Котроль доступа";
                 eventParamPage.Title = "Контроль доступа";
                 mainFrame.Navigate(eventParamPage);
@@ -684,7 +684,7 @@ namespace alsaVia
                 argument.metodManagmentColorButton = buttonMangmentColor;
                 argument.obisCodScaleProfile = "";
                 argument.obisKodForValue = "00.00.99.98.07.255";
-                EventQualityParamNet eventParamPage = new EventQualityParamNet(argument);
+                EventParamPage eventParamPage = new EventParamPage(argument);
                 eventParamPage.nameEventExport = "Журнал Самодиагностики";
                 eventParamPage.Title = "Самодиагностики";
                 mainFrame.Navigate(eventParamPage);
@@ -701,7 +701,7 @@ namespace alsaVia
                 argument.metodManagmentColorButton = buttonMangmentColor;
                 argument.obisCodScaleProfile = "";
                 argument.obisKodForValue = "00.00.99.98.08.255";
-                EventQualityParamNet eventParamPage = new EventQualityParamNet(argument);
+                EventParamPage eventParamPage = new EventParamPage(argument);
                 eventParamPage.nameEventExport = "Журнал Превышения тангенса";
                 eventParamPage.Title = "Превышения тангенса";
                 mainFrame.Navigate(eventParamPage);
@@ -718,7 +718,7 @@ namespace alsaVia
                 argument.metodManagmentColorButton = buttonMangmentColor;
                 argument.obisCodScaleProfile = "";
                 argument.obisKodForValue = "00.00.99.98.09.255";
-                EventQualityParamNet eventParamPage = new EventQualityParamNet(argument);
+                EventParamPage eventParamPage = new EventParamPage(argument);
                 eventParamPage.nameEventExport = "Журнал Качества сети";
                 eventParamPage.Title = "Качества сети";
                 mainFrame.Navigate(eventParamPage);
@@ -737,7 +737,7 @@ namespace alsaVia
                 argument.obisCodScaleProfile = "";
                 argument.obisKodForValue = "00.00.99.98.13.255";
                 argument.metodManagmentColorButton = buttonMangmentColor;
-                EventQualityParamNet eventParamPage = new EventQualityParamNet(argument);
+                EventParamPage eventParamPage = new EventParamPage(argument);
 
                 eventParamPage.Title = "Коррекции времени";
                 mainFrame.Navigate(eventParamPage);
@@ -772,7 +772,7 @@ namespace alsaVia
                 argument.metodManagmentColorButton = buttonMangmentColor;
                 argument.obisCodScaleProfile = "";
                 argument.obisKodForValue = "00.00.99.98.15.255";
-                EventQualityParamNet eventParamPage = new EventQualityParamNet(argument);
+                EventParamPage eventParamPage = new EventParamPage(argument);
                 eventParamPage.nameEventExport = "Журнал Качества сети на расчётный период";
                 eventParamPage.Title = "Качества сети на расчётный период";
                 mainFrame.Navigate(eventParamPage);
@@ -789,7 +789,7 @@ namespace alsaVia
                 argument.metodManagmentColorButton = buttonMangmentColor;
                 argument.obisCodScaleProfile = "";
                 argument.obisKodForValue = "00.00.99.98.12.255";
-                EventQualityParamNet eventParamPage = new EventQualityParamNet(argument);
+                EventParamPage eventParamPage = new EventParamPage(argument);
                 eventParamPage.nameEventExport = "Журнал Выход тангенса за порог на интервале интегрирования";
                 eventParamPage.Title = "Выход тангенса за порог на интервале интегрирования";
                 mainFrame.Navigate(eventParamPage);
@@ -806,7 +806,7 @@ namespace alsaVia
                 argument.metodManagmentColorButton = buttonMangmentColor;
                 argument.obisCodScaleProfile = "";
                 argument.obisKodForValue = "00.00.99.98.16.255";
-                EventQualityParamNet eventParamPage = new EventQualityParamNet(argument);
+                EventParamPage eventParamPage = new EventParamPage(argument);
                 eventParamPage.nameEventExport = "Журнал Контроль мощности";
                 eventParamPage.Title = "Контроль мощности";
                 mainFrame.Navigate(eventParamPage);
@@ -823,7 +823,7 @@ namespace alsaVia
                 argument.metodManagmentColorButton = buttonMangmentColor;
                 argument.obisCodScaleProfile = "";
                 argument.obisKodForValue = "00.00.99.98.18.255";
-                EventQualityParamNet eventParamPage = new EventQualityParamNet(argument);
+                EventParamPage eventParamPage = new EventParamPage(argument);
                 eventParamPage.nameEventExport = "Контроль блокиратора реле нагрузки";
                 eventParamPage.Title = "Контроль блокиратора реле нагрузки";
                 mainFrame.Navigate(eventParamPage);
@@ -865,7 +865,7 @@ namespace alsaVia
                 argument.metodManagmentColorButton = buttonMangmentColor;
                 argument.obisCodScaleProfile = "";
                 argument.obisKodForValue = "00.00.99.98.17.255";
-                EventQualityParamNet eventParamPage = new EventQualityParamNet(argument);
+                EventParamPage eventParamPage = new EventParamPage(argument);
                 // For this and the following entries the object code is also written straight into
                 // the page's label after construction. The page has to be built first so that
                 // BasicJournalEventUC exists, and the label text must be kept equal to
@@ -892,7 +892,7 @@ namespace alsaVia
                 argument.metodManagmentColorButton = buttonMangmentColor;
                 argument.obisCodScaleProfile = "";
                 argument.obisKodForValue = "00.00.99.98.19.255";
-                EventQualityParamNet eventParamPage = new EventQualityParamNet(argument);
+                EventParamPage eventParamPage = new EventParamPage(argument);
                 eventParamPage.BasicJournalEventUC.lblObisKodJevent.Content = "00.00.99.98.19.255";
                 eventParamPage.nameEventExport = "Контроль температуры";
                 eventParamPage.Title = "Контроль температуры";
@@ -916,7 +916,7 @@ namespace alsaVia
                 argument.obisCodScaleProfile = "";
                 argument.obisKodForValue = "00.00.99.98.29.255";
 
-                EventQualityParamNet eventParamPage = new EventQualityParamNet(argument);
+                EventParamPage eventParamPage = new EventParamPage(argument);
                 eventParamPage.BasicJournalEventUC.lblObisKodJevent.Content = "00.00.99.98.29.255";
                 // An empty export name is passed for this entry and the next two, unlike the
                 // earlier entries, which all carry a journal name for export.
@@ -941,7 +941,7 @@ namespace alsaVia
                 argument.metodManagmentColorButton = buttonMangmentColor;
                 argument.obisCodScaleProfile = "";
                 argument.obisKodForValue = "00.00.99.98.14.255";
-                EventQualityParamNet eventParamPage = new EventQualityParamNet(argument);
+                EventParamPage eventParamPage = new EventParamPage(argument);
                 eventParamPage.BasicJournalEventUC.lblObisKodJevent.Content = "00.00.99.98.14.255";
                 eventParamPage.nameEventExport = "";
                 eventParamPage.Title = "На начало года";
@@ -964,7 +964,7 @@ namespace alsaVia
                 argument.metodManagmentColorButton = buttonMangmentColor;
                 argument.obisCodScaleProfile = "";
                 argument.obisKodForValue = "01.00.94.07.06.255";
-                EventQualityParamNet eventParamPage = new EventQualityParamNet(argument);
+                EventParamPage eventParamPage = new EventParamPage(argument);
                 eventParamPage.BasicJournalEventUC.lblObisKodJevent.Content = "01.00.94.07.06.255";
                 eventParamPage.nameEventExport = "";
                 eventParamPage.Title = "Телесигнализация";

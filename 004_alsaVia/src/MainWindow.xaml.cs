@@ -53,6 +53,8 @@ namespace alsaVia
             MainManagmentUC managment = new MainManagmentUC(argument, this);
             managment.SetPhysicalAdress = SetPhysicalAdress;
             tabManagment.Content = managment;
+            tabProfil.Content = new MainProfilUC(argument);
+            tabJournalEvent.Content = new MainJournalEvent(argument);
         }
 
         #region Настройки

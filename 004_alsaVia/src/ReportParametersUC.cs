@@ -44,13 +44,17 @@ namespace alsaVia
             return lengths;
         }
 
-        /// <summary>Строки автоматического отчета tq в таблицу (столбцы — свойства строк); при заданной папке — и в XML-файл.</summary>
-        public static DataTable Grid_To_FileSelReportAutomatic(ManualSelectedReport tq, ArrayList rows, string nameFile, string directory)
+        /// <summary>
+        /// Строки автоматического отчета tq в таблицу (столбцы — свойства строк, с заголовками headers, если они даны);
+        /// при заданной папке — и в XML-файл.
+        /// </summary>
+        public static DataTable Grid_To_FileSelReportAutomatic(ManualSelectedReport tq, ArrayList rows, string nameFile, string directory,
+            List<string> headers = null)
         {
             DataTable table = new DataTable(string.IsNullOrEmpty(tq.nameReport) ? "Report" : tq.nameReport);
             var properties = rows.Count > 0 ? rows[0].GetType().GetProperties() : new System.Reflection.PropertyInfo[0];
-            foreach (var property in properties)
-                table.Columns.Add(property.Name, typeof(string));
+            for (int i = 0; i < properties.Length; i++)
+                table.Columns.Add(headers != null && i < headers.Count && !table.Columns.Contains(headers[i]) ? headers[i] : properties[i].Name, typeof(string));
             foreach (object row in rows)
                 table.Rows.Add(properties.Select(p => (object)(p.GetValue(row)?.ToString() ?? string.Empty)).ToArray());
             WriteTable(table, table.TableName + nameFile, directory);
