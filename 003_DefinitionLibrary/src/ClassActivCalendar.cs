@@ -61,5 +61,15 @@ namespace DefinitionLibrary
             }
             return true;
         }
-    }
+    
+        /// <summary>Сезон из записи "0203 09 LL имя 09 0C начало 09 LL неделя" ответа класса 20.</summary>
+        public static ClassActivCalendar createFromRecord(string record)
+        {
+            int at = 4;
+            string name = BasicClass.octetStringText(record, ref at);
+            string start = BasicClass.timeActivationCalendar(record.Substring(at + 4, 24));
+            at += 28;
+            return new ClassActivCalendar(name, start, BasicClass.octetStringText(record, ref at));
+        }
+}
 }

@@ -44,5 +44,26 @@ namespace DefinitionLibrary
             }
             return true;
         }
-    }
+    
+        /// <summary>
+        /// Переключения суточного профиля из записи "020211 id 01 n (0203 09 04 время 09 06 имя скрипта 12 селектор)..."
+        /// ответа класса 20.
+        /// </summary>
+        public static List<ClassDayCalendar> createFromRecord(string record)
+        {
+            List<ClassDayCalendar> actions = new List<ClassDayCalendar>();
+            string dayId = BasicClass.HexToInt(record.Substring(6, 2)).ToString();
+            for (int at = record.IndexOf("02030904"); at >= 0 && at + 38 <= record.Length; at = record.IndexOf("02030904", at + 38))
+            {
+                actions.Add(new ClassDayCalendar
+                {
+                    dayId = dayId,
+                    startTime = BasicClass.HexToInt(record.Substring(at + 8, 2)).ToString("00") + ":" + BasicClass.HexToInt(record.Substring(at + 10, 2)).ToString("00"),
+                    scriptLogicalName = record.Substring(at + 20, 12),
+                    scriptSelector = BasicClass.HexToInt(record.Substring(at + 34, 4)).ToString()
+                });
+            }
+            return actions;
+        }
+}
 }

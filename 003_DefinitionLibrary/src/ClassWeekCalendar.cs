@@ -76,5 +76,18 @@ namespace DefinitionLibrary
             }
             return true;
         }
-    }
+    
+        /// <summary>Недельный профиль из записи "0208 09 LL имя 11 id x7" ответа класса 20.</summary>
+        public static ClassWeekCalendar createFromRecord(string record)
+        {
+            int at = 4;
+            ClassWeekCalendar week = new ClassWeekCalendar { weekProfileName = BasicClass.octetStringText(record, ref at) };
+            string[] days = new string[7];
+            for (int i = 0; i < 7; i++)
+                days[i] = BasicClass.HexToInt(record.Substring(at + 4 * i + 2, 2)).ToString();
+            week.monday = days[0]; week.tuesday = days[1]; week.wednesday = days[2]; week.thursday = days[3];
+            week.friday = days[4]; week.saturday = days[5]; week.sunday = days[6];
+            return week;
+        }
+}
 }

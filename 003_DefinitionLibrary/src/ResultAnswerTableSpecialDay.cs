@@ -8,5 +8,18 @@ namespace DefinitionLibrary
         public string index { get; set; } = string.Empty;
         public string specialDayDate { get; set; } = string.Empty;
         public string dayId { get; set; } = string.Empty;
-    }
+    
+        /// <summary>Запись "020312 12 номер 09 05 дата 11 id" ответа класса 11; год FFFF не указан.</summary>
+        public static ResultAnswerTableSpecialDay createFromRecord(string record)
+        {
+            string year = record.Substring(14, 4);
+            return new ResultAnswerTableSpecialDay
+            {
+                index = BasicClass.HexToInt(record.Substring(6, 4)).ToString(),
+                specialDayDate = BasicClass.HexToInt(record.Substring(20, 2)).ToString("00") + "." + BasicClass.HexToInt(record.Substring(18, 2)).ToString("00")
+                    + (year == "FFFF" ? string.Empty : "." + BasicClass.HexToInt(year)),
+                dayId = BasicClass.HexToInt(record.Substring(26, 2)).ToString()
+            };
+        }
+}
 }

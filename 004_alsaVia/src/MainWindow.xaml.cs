@@ -55,6 +55,7 @@ namespace alsaVia
             tabManagment.Content = managment;
             tabProfil.Content = new MainProfilUC(argument);
             tabJournalEvent.Content = new MainJournalEvent(argument);
+            tabTarificator.Content = new MainTarificatorUC(argument);
         }
 
         #region Настройки

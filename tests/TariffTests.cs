@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DecoderLibrary;
+using DefinitionLibrary;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The tariff pages' reads and the activation time, decoded as the pages decode them.</summary>
+    public class TariffTests : MeterTest
+    {
+        const string Calendar = "20,00.00.13.00.00.255,";
+
+        public TariffTests()
+        {
+            Connect();
+        }
+
+        /// <summary>The records of a class 20 or class 11 attribute, as the class's decoder gives them.</summary>
+        private IEnumerable<string> Records(string command, string marker)
+        {
+            AnswerResult answer = Tasks().executeFlowCmmand(new List<string> { command }).Single();
+            return Decode(answer).Split('$').Where(s => s.StartsWith(marker));
+        }
+
+        [Fact]
+        public void ActivationTimeSetAndReadBack()
+        {
+            // ActivationCalendarPage writes the chosen moment to attribute 10 and shows what it reads back.
+            var moment = new DateTime(2027, 1, 1, 0, 0, 0);
+            stCommand write = stCommand.createStCommand(ClassDataString.ReadActivationTimeCalendar()[0], 1);
+            write.signSetParameters = 1;
+            write.valueUanParameters = BasicClass.dateTime12OctetString(moment.ToString());
+            Tasks().executeFlowCmmand(CreateCommnadHDLC.createCommandForConnection(new List<stCommand> { write }, BasicClass.lastByteTypeFrame, Client, Server));
+
+            AnswerResult read = Tasks().executeFlowCmmand(ClassDataString.ReadActivationTimeCalendar()).Single();
+            Assert.Equal(moment.ToString(), BasicClass.timeActivationCalendar(Decode(read)));
+        }
+
+        [Fact]
+        public void SeasonTableOfTheActiveCalendar()
+        {
+            Meter.Objects[Calendar + "03"] = "0102"
+                + "0203" + "090101" + "090C" + "FFFF0401FF000000FF8000FF" + "090101"
+                + "0203" + "090102" + "090C" + "FFFF0A01FF000000FF8000FF" + "090102";
+            List<ClassActivCalendar> seasons = Records(Calendar + "03", "020309").Select(ClassActivCalendar.createFromRecord).ToList();
+            Assert.Equal(new[] { "01", "02" }, seasons.Select(s => s.nameCalendar));
+            Assert.Equal("FFFF0A01FF000000FF8000FF", seasons[1].dateTimeActivCalendar);
+            Assert.Equal("02", seasons[1].week);
+        }
+
+        [Fact]
+        public void WeekAndDayProfiles()
+        {
+            Meter.Objects[Calendar + "04"] = "0101" + "0208" + "090101" + "1101110111011101110111021102" + "1102";
+            Meter.Objects[Calendar + "05"] = "0101" + "0202" + "1101" + "0102"
+                + "0203" + "090407000000" + "09060000" + "0A0064FF" + "120001"
+                + "0203" + "090417000000" + "09060000" + "0A0064FF" + "120002";
+            ClassWeekCalendar week = Records(Calendar + "04", "020809").Select(ClassWeekCalendar.createFromRecord).Single();
+            Assert.Equal(new[] { "1", "2" }, new[] { week.monday, week.sunday });
+            List<ClassDayCalendar> day = Records(Calendar + "05", "020211").SelectMany(ClassDayCalendar.createFromRecord).ToList();
+            Assert.Equal(new[] { "07:00", "23:00" }, day.Select(d => d.startTime));
+            Assert.Equal(new[] { "1", "2" }, day.Select(d => d.scriptSelector));
+        }
+
+        [Fact]
+        public void SpecialDaysTable()
+        {
+            Meter.Objects["11,00.00.11.00.00.255,02"] = "0102"
+                + "0203" + "120001" + "0905" + "FFFF0101FF" + "1103"
+                + "0203" + "120002" + "0905" + "07EB0509FF" + "1103";
+            List<ResultAnswerTableSpecialDay> days = Records(ClassDataString.tableSpecialDate()[0], "020312")
+                .Select(ResultAnswerTableSpecialDay.createFromRecord).ToList();
+            Assert.Equal(new[] { "01.01", "09.05.2027" }, days.Select(d => d.specialDayDate));
+            Assert.Equal("3", days[1].dayId);
+        }
+    }
+}
