@@ -37,6 +37,13 @@ namespace alsaVia
 
         protected override IEnumerable Present(List<resultRead> rows, List<AnswerResult> answers)
         {
+            Remember(answers);
+            return DriverResults.createDriverResults().riverResultsThersholdFixing(rows);
+        }
+
+        /// <summary>Тип значения каждого прочитанного атрибута и масштаб порогов класса 3 — для записи.</summary>
+        protected void Remember(List<AnswerResult> answers)
+        {
             types.Clear();
             scalers.Clear();
             foreach (AnswerResult answer in answers)
@@ -47,7 +54,6 @@ namespace alsaVia
                 if (describ.EndsWith(",03") && int.TryParse(decoderClassidG3.analysis03_00_00_00_00_00_255_03(hex).Split(',')[0], out scaler))
                     scalers[describ.Substring(0, describ.Length - 2) + "02"] = scaler;
             }
-            return DriverResults.createDriverResults().riverResultsThersholdFixing(rows);
         }
 
         /// <summary>
@@ -71,7 +77,7 @@ namespace alsaVia
         }
 
         /// <summary>Значение в шестнадцатеричном виде по длине типа DLMS.</summary>
-        protected static string HexOf(int type, long value)
+        private static string HexOf(int type, long value)
         {
             int length = BasicClass.LenValueToStringPresent(type);
             return length == 16 ? BasicClass.intToHex8byte(value) : length == 8 ? BasicClass.intToHex4byte(value)
@@ -79,11 +85,9 @@ namespace alsaVia
         }
     }
 
-    /// <summary>Пороги фиксации событий (объекты класса 1 0.0.97.98.x).</summary>
+    /// <summary>Пороги фиксации событий (объекты класса 1 0.0.97.98.x), без масштаба.</summary>
     public class ThresholdFixingEvent : ThresholdFixingUC
     {
-        private readonly Dictionary<string, string> types = new Dictionary<string, string>();
-
         public ThresholdFixingEvent(ArgumentListProfil argument)
             : base(argument, CustomCommands.ReadThresholdFixingEvent, CustomCommands.SaveThresholdFixingEvent)
         {
@@ -96,23 +100,8 @@ namespace alsaVia
 
         protected override IEnumerable Present(List<resultRead> rows, List<AnswerResult> answers)
         {
-            types.Clear();
-            foreach (AnswerResult answer in answers)
-                types[answer.WtriteCommand.describCommand] = decoderClassidG3.analysisValueTypeValue(BasicClass.massivByteToString(answer.ReadAnswer));
+            Remember(answers);
             return rows;
-        }
-
-        protected override List<stCommand> SaveCommands(object selected, string value)
-        {
-            resultRead row = selected as resultRead;
-            long number;
-            string type;
-            if (row == null || !long.TryParse(value, out number) || !types.TryGetValue(row.descriptionParameter, out type))
-            {
-                MessageBox.Show("Выберите порог и введите целое число", "Внимание!!!");
-                return null;
-            }
-            return WriteValue(row.descriptionParameter, Convert.ToInt32(type).ToString("X2"), HexOf(Convert.ToInt32(type), number));
         }
     }
 }

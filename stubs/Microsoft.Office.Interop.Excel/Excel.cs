@@ -31,7 +31,7 @@ namespace Microsoft.Office.Interop.Excel
 
     public class Workbooks : List<Workbook>
     {
-        public new Workbook Add() { Workbook book = new Workbook(); base.Add(book); return book; }
+        public Workbook Add() { Workbook book = new Workbook(); base.Add(book); return book; }
         public Workbook Add(object template) { return Add(); }
     }
 
