@@ -1,6 +1,8 @@
 using DefinitionLibrary;
 using Microsoft.Office.Interop.Excel;
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 using System.Data;
 using System.Windows.Controls;
 using DataTable = System.Data.DataTable;
@@ -31,16 +33,25 @@ namespace alsaVia
             return array;
         }
 
-        /// <summary>Все строки таблицы экрана с заголовками ее столбцов, в порядке столбцов.</summary>
+        /// <summary>
+        /// Все строки таблицы экрана, в порядке ее столбцов: значение столбца — свойство строки, к которому он
+        /// привязан; заголовок — заголовок столбца или, если задан только шаблон заголовка, это свойство.
+        /// </summary>
         public static DataTable CopyToDataTableAllRecordCarValue(DataGrid x)
         {
             if (x == null) return null;
-            ArgumentPDF rows = ArgumentPDF.createArgumentPDF(x.Name, x, null, null);
             DataTable table = new DataTable(x.Name);
-            foreach (string column in rows.nameColumns)
-                table.Columns.Add(column, typeof(string));
-            foreach (var row in rows.vs)
-                table.Rows.Add(row.ToArray());
+            List<string> paths = new List<string>();
+            foreach (DataGridColumn column in x.Columns)
+            {
+                string header = column.Header?.ToString() ?? column.SortMemberPath;
+                while (table.Columns.Contains(header)) header += " ";
+                table.Columns.Add(header, typeof(string));
+                paths.Add(column.SortMemberPath);
+            }
+            if (x.ItemsSource != null)
+                foreach (object item in x.ItemsSource)
+                    table.Rows.Add(paths.Select(p => (object)(item?.GetType().GetProperty(p ?? string.Empty)?.GetValue(item)?.ToString() ?? string.Empty)).ToArray());
             return table;
         }
 
