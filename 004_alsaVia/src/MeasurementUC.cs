@@ -51,7 +51,7 @@ namespace alsaVia
             }
             if (x.ItemsSource != null)
                 foreach (object item in x.ItemsSource)
-                    table.Rows.Add(paths.Select(p => (object)(item?.GetType().GetProperty(p ?? string.Empty)?.GetValue(item)?.ToString() ?? string.Empty)).ToArray());
+                    table.Rows.Add(paths.Select(p => (object)BasicClass.memberValue(item, p)).ToArray());
             return table;
         }
 
