@@ -55,6 +55,16 @@ namespace Tests
             List<string> rows = ClassFunctionDecoder.separationValueColumnsLoadProfil(Decode(answers[0]));
             Assert.Equal(new[] { "3", "4", "5" }, rows.Select(r => r.Split('$')[1]));
             Assert.Equal("03,01.00.01.08.00.255,02", ClassFunctionDecoder.obisCodColumnsProfil(Decode(answers[1])));
+            // The last capture object ends with its data: no checksum and flag of the frame.
+            Assert.EndsWith("020412000309060100010800FF0F02120000", Decode(answers[1]));
+        }
+
+        [Fact]
+        public void NoLinkActsAsALinkWithoutAnswer()
+        {
+            // A screen opened before "Соединить": no socket and no serial port.
+            var tasks = new ClassTasks(null, null, Log.Add, Client, Server, null, 2, 1000);
+            Assert.Empty(tasks.executeFlowCmmandProfil(new List<string> { "07,00.00.99.98.00.255,03" }, CancellationToken.None));
         }
 
         [Fact]

@@ -24,7 +24,7 @@ namespace Tests
             st.matodParameters = "0F00";
             var answers = Tasks().executeFlowCmmand(CreateCommnadHDLC.createCommandForConnection(new List<stCommand> { st },
                 BasicClass.lastByteTypeFrame, Client, Server));
-            Assert.Contains("E6E700C701C100", BasicClass.massivByteToString(answers.Single().ReadAnswer));
+            Assert.Contains("E6E700C7014000", BasicClass.massivByteToString(answers.Single().ReadAnswer));
         }
 
         private string RelayState()

@@ -98,8 +98,11 @@ namespace Tests
             var decoder = new DecoderClassId4(null);
             string Decoded(int i) => decoder.MetodDecoder(answers[i].WtriteCommand.describCommand)(BasicClass.massivByteToString(answers[i].ReadAnswer));
             Assert.Equal("8000", Decoded(0));
-            Assert.Equal("0,Вт,ватт", Decoded(1));
             Assert.Equal(new DateTime(2024, 3, 15, 10, 30, 0).ToString(), Decoded(2));
+            // MaxMinUC's row: the scaler and the unit split on "$", the unit and its name on ",".
+            string[] scaleUnit = Decoded(1).Split('$');
+            Assert.Equal(8000.0, 8000 * Math.Pow(10, Convert.ToDouble(scaleUnit[0])));
+            Assert.Equal(new[] { "Вт", "ватт" }, scaleUnit[1].Split(','));
         }
 
         [Fact]

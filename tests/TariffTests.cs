@@ -39,6 +39,20 @@ namespace Tests
         }
 
         [Fact]
+        public void ActivationOfThePassiveCalendarIsConfirmed()
+        {
+            // "Активировать": method 1 of the activity calendar, sent and checked as ActivationCalendarPage does.
+            stCommand action = stCommand.createStCommand(ClassDataString.SetActivationCalendar()[0], 1);
+            action.typeCommand = 0;
+            action.signSetParameters = 3;
+            action.matodParameters = string.Empty;
+            AnswerResult answer = Tasks().executeFlowCmmand(CreateCommnadHDLC.createCommandForConnection(new List<stCommand> { action },
+                BasicClass.lastByteTypeFrame, Client, Server)).Single();
+            Assert.Equal(Calendar + "01", Meter.Actions.Single());
+            Assert.Equal("00", DecoderClassId20.analysisMetod20_00_00_13_00_00_255_01(BasicClass.massivByteToString(answer.ReadAnswer)));
+        }
+
+        [Fact]
         public void SeasonTableOfTheActiveCalendar()
         {
             Meter.Objects[Calendar + "03"] = "0102"

@@ -229,10 +229,10 @@ namespace DecoderLibrary
                     string[] arrBM = Regex.Split(answer, detectedStartTimeSignature);
                     if (arrBM.Length == 2)
                     {
-                        // With one record, the trailing two hex digits are cut off. With more
-                        // records, the last piece is truncated to the length of the first so that
-                        // trailing data after the last record is dropped.
-                        buffer = buffer +"$"+ detectedEndTimeSignature+arrBM[1].Substring(0, arrBM[1].Length-2);
+                        // With one record, the frame's checksum and flag (six hex digits) are cut off.
+                        // With more records, the last piece is truncated to the length of the first so
+                        // that trailing data after the last record is dropped.
+                        buffer = buffer +"$"+ detectedEndTimeSignature+arrBM[1].Substring(0, arrBM[1].Length-6);
                         sAnwer = buffer;
                         return sAnwer;
                     }
@@ -258,7 +258,7 @@ namespace DecoderLibrary
                 string[] arrBMDay = Regex.Split(answer, detectedEndTimeSignatureDay);
                 if (arrBMDay.Length == 2)
                 {
-                    buffer = buffer + "$" + detectedEndTimeSignatureRefDay + arrBMDay[1].Substring(0,arrBMDay[1].Length-2);
+                    buffer = buffer + "$" + detectedEndTimeSignatureRefDay + arrBMDay[1].Substring(0,arrBMDay[1].Length-6);
                     sAnwer = buffer;
                     return sAnwer;
                 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using DefinitionLibrary;
 
 namespace DecoderLibrary
@@ -44,9 +45,8 @@ namespace DecoderLibrary
         public override string metodNameParametersToMetod(string x, int typeRequest)
         {
             string[] temp = x.Split(',');
-            string name;
-            if (temp.Length == 3 && typeRequest == (int)TypeR.getRequestBasic && dictayNameParameters.TryGetValue(temp[2], out name))
-                return name;
+            if (temp.Length == 3 && typeRequest == (int)TypeR.getRequestBasic)
+                return dictayNameParameters.FirstOrDefault(p => p.Key.EndsWith("," + temp[2])).Value ?? string.Empty;
             return string.Empty;
         }
 
@@ -54,7 +54,7 @@ namespace DecoderLibrary
         {
             dictayDecoderMetod = new Dictionary<string, dgDecoderMetod>();
             dictayDecoderMetod.Add("02", decoderClassidG3.analysisValue03_00_00_00_00_00_255_02);
-            dictayDecoderMetod.Add("03", decoderClassidG3.analysis03_00_00_00_00_00_255_03);
+            dictayDecoderMetod.Add("03", analysis04_XX_03);
             dictayDecoderMetod.Add("04", decoderClassidG3.analysisValue03_00_00_00_00_00_255_02);
             dictayDecoderMetod.Add("05", new decoderClassid8(metodaddItemListBox).analysis08_00_00_01_00_00_255_02);
             return dictayDecoderMetod;
@@ -63,11 +63,19 @@ namespace DecoderLibrary
         public override Dictionary<string, string> createdictayNameParameters()
         {
             dictayNameParameters = new Dictionary<string, string>();
-            dictayNameParameters.Add("02", "Значение");
-            dictayNameParameters.Add("03", "Масштаб и единица");
-            dictayNameParameters.Add("04", "Статус");
-            dictayNameParameters.Add("05", "Время фиксации");
+            dictayNameParameters.Add("04,01.00.01.06.00.255,02", "Значение");
+            dictayNameParameters.Add("04,01.00.01.06.00.255,03", "Масштаб и единица");
+            dictayNameParameters.Add("04,01.00.01.06.00.255,04", "Статус");
+            dictayNameParameters.Add("04,01.00.01.06.00.255,05", "Время фиксации");
             return dictayNameParameters;
+        }
+
+        /// <summary>Масштаб и единица в виде "масштаб$единица,наименование", как их делят MaxMinUC и EnergyEndPeriodUC.</summary>
+        public static string analysis04_XX_03(string answer)
+        {
+            string value = decoderClassidG3.analysis03_00_00_00_00_00_255_03(answer);
+            int comma = value.IndexOf(',');
+            return comma < 0 ? value : value.Substring(0, comma) + "$" + value.Substring(comma + 1);
         }
 
         public override Dictionary<string, dgDecoderMetod> createDictayDecoderMetodToMetod()

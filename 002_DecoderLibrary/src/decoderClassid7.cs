@@ -47,7 +47,8 @@ namespace DecoderLibrary
             Dictionary<string, dgDecoderMetod> table =
                 typeRequest == (int)TypeR.getRequestBasic ? dictayDecoderMetod : dictayDecoderMetodToMetod;
             dgDecoderMetod metod;
-            return table.TryGetValue(attribute, out metod) ? metod : null;
+            return table.TryGetValue(temp[0] + "," + temp[1] + "," + attribute, out metod) || table.TryGetValue(attribute, out metod)
+                ? metod : null;
         }
 
         public override string metodNameParametersToMetod(string x, int typeRequest)
@@ -55,14 +56,15 @@ namespace DecoderLibrary
             string[] temp = x.Split(',');
             if (temp.Length < 3 || typeRequest != (int)TypeR.getRequestBasic)
                 return string.Empty;
-            string name;
-            return dictayNameParameters.TryGetValue(temp[2].Split('$')[0], out name) ? name : string.Empty;
+            string attribute = temp[2].Split('$')[0];
+            return dictayNameParameters.FirstOrDefault(p => p.Key.EndsWith("," + attribute)).Value ?? string.Empty;
         }
 
         public override Dictionary<string, dgDecoderMetod> createDictayDecoderMetod()
         {
             dictayDecoderMetod = new Dictionary<string, dgDecoderMetod>();
             dictayDecoderMetod.Add("02", ClassFunctionDecoder.separationAnswer0702);
+            dictayDecoderMetod.Add("07,01.00.94.07.00.255,02", analysis07_94_07_00_02);
             dictayDecoderMetod.Add("03", analysis07_XX_03);
             dictayDecoderMetod.Add("04", analysis07_XX_04);
             dictayDecoderMetod.Add("07", analysis07_XX_04);
@@ -73,17 +75,19 @@ namespace DecoderLibrary
         public override Dictionary<string, string> createdictayNameParameters()
         {
             dictayNameParameters = new Dictionary<string, string>();
-            dictayNameParameters.Add("02", "Буфер профиля");
-            dictayNameParameters.Add("03", "Захватываемые объекты");
-            dictayNameParameters.Add("04", "Период захвата, с");
-            dictayNameParameters.Add("07", "Число записей");
-            dictayNameParameters.Add("08", "Размер профиля");
+            dictayNameParameters.Add("07,01.00.99.01.00.255,02", "Буфер профиля");
+            dictayNameParameters.Add("07,01.00.99.01.00.255,03", "Захватываемые объекты");
+            dictayNameParameters.Add("07,01.00.99.01.00.255,04", "Период захвата, с");
+            dictayNameParameters.Add("07,01.00.99.01.00.255,07", "Число записей");
+            dictayNameParameters.Add("07,01.00.99.01.00.255,08", "Размер профиля");
             return dictayNameParameters;
         }
 
         public override Dictionary<string, dgDecoderMetod> createDictayDecoderMetodToMetod()
         {
             dictayDecoderMetodToMetod = new Dictionary<string, dgDecoderMetod>();
+            // Метод 1 (reset): результат действия, "00" — выполнено.
+            dictayDecoderMetodToMetod.Add("01", new decoderClassid8(metodaddItemListBox).analysisMetod08_00_00_01_00_00_255_02);
             return dictayDecoderMetodToMetod;
         }
 
@@ -116,8 +120,20 @@ namespace DecoderLibrary
         }
 
         /// <summary>
-        /// Список захватываемых объектов: структуры "020412 класс 0906 OBIS 0F атрибут 12 индекс",
-        /// разделенные "$" (их разбирает ClassFunctionDecoder.obisCodColumnsProfil).
+        /// Буфер зафиксированных значений (1.0.94.7.0): значения одним рядом "тег значение ...", завершенные
+        /// тегом 00, как их разбирает экран текущих значений; у ПО версии 53 и новее перед ними стоит
+        /// число элементов массива (экран его пропускает).
+        /// </summary>
+        public static string analysis07_94_07_00_02(string answer)
+        {
+            string values = BasicClass.AnalysisItogProfil(answer);
+            return values.Length == 0 ? values : (BasicClass.vesionMetrPO >= 53 ? "01" : string.Empty) + values + "00";
+        }
+
+        /// <summary>
+        /// Список захватываемых объектов: структуры "020412 класс 0906 OBIS 0F атрибут 12 индекс"
+        /// (по 18 байт), разделенные "$" (их разбирает ClassFunctionDecoder.obisCodColumnsProfil);
+        /// контрольная сумма и флаг кадра за последней структурой отбрасываются.
         /// </summary>
         public static string analysis07_XX_03(string answer)
         {
@@ -126,7 +142,7 @@ namespace DecoderLibrary
                 return string.Empty;
             const string sign = "020412";
             string[] parts = Regex.Split(answer, sign);
-            return string.Join("$", parts.Skip(1).Select(s => sign + s));
+            return string.Join("$", parts.Skip(1).Select(s => sign + s.Substring(0, Math.Min(s.Length, 30))));
         }
 
         /// <summary>

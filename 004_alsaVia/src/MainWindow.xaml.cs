@@ -330,14 +330,15 @@ namespace alsaVia
             List<resultRead> results = new List<resultRead>();
             foreach (AnswerResult answer in Tasks().executeFlowCmmand(commands))
             {
+                // Значения берутся только из обычного ответа, не из отказа счетчика.
+                bool normal = BasicClass.massivByteToString(answer.ReadAnswer).Contains("E6E700" + BasicClass.titleNormalAnswer + "00");
                 if (answer.WtriteCommand.describCommand.StartsWith("03,"))
                 {
-                    bool phaseB = BasicClass.massivByteToString(answer.ReadAnswer).Contains("E6E700" + BasicClass.titleNormalAnswer + "00");
-                    BasicClass.typePhazSmirnov = phaseB ? 0 : 1;
+                    BasicClass.typePhazSmirnov = normal ? 0 : 1;
                     continue;
                 }
                 dgDecoderMetod metod = decoder.MetodDecoder(answer.WtriteCommand.describCommand, 1);
-                if (metod == null)
+                if (metod == null || !normal)
                     continue;
                 resultRead read = resultRead.createresultRead();
                 read.descriptionParameter = answer.WtriteCommand.describCommand;

@@ -44,11 +44,6 @@ namespace TPLLibrary
         public dgReconnectProfil TestConnectionProfil;
         public dgReconnectProfil ReconnectProfil;
         public dgaddItemListBox addItemListBoxCommand;
-        public string valueParameter;
-        public string typeParameter;
-        public string nameParameter;
-        public string descriptionParameter;
-        public string dateParameters;
 
         public ClassTasks(Socket socket, SerialPort serialPort, dgaddItemListBox addItem, int clientAdress, int serverAdress,
             dgaddItemListBox addAllItem, int numberOfAttempts, ushort nextReading)
@@ -152,6 +147,8 @@ namespace TPLLibrary
             int attribute = Convert.ToInt32(param[2]);
             List<List<string>> blocks = new List<List<string>> { new List<string>() };
             int length = 0;
+            // Пустой элемент (пустая таблица записывается как [""]) элементом массива не считается.
+            data = data.Where(element => element.Length > 0).ToList();
             foreach (string element in data)
             {
                 if (length + element.Length / 2 > maxBlockLength && blocks.Last().Count > 0)
@@ -317,6 +314,9 @@ namespace TPLLibrary
         /// </summary>
         private byte[] transfer(byte[] request, int timeout)
         {
+            // Канал не открыт: как канал, не получивший ответа.
+            if (socket == null && serialPort == null)
+                return null;
             bool information = (controlByte(request) & 0x01) == 0;
             if (information)
             {
@@ -470,10 +470,13 @@ namespace TPLLibrary
         }
         #endregion
 
+        /// <summary>Сообщение в журнал; addItem программы сам передает его и в полный журнал.</summary>
         private void log(string text)
         {
-            addItem?.Invoke(text);
-            logAll(text);
+            if (addItem != null)
+                addItem(text);
+            else
+                logAll(text);
         }
 
         private void logAll(string text)

@@ -34,15 +34,26 @@ namespace MeterStandIn
         private readonly Queue<byte[]> segments = new Queue<byte[]>();
         private readonly List<byte[]> blocks = new List<byte[]>();
 
-        public MeterStandIn()
+        /// <summary>Listens on the loopback port given (0: any free port).</summary>
+        public MeterStandIn(int port = 0)
         {
-            listener = new TcpListener(IPAddress.Loopback, 0);
+            listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             thread = new Thread(Serve) { IsBackground = true };
             thread.Start();
         }
 
         public int Port => ((IPEndPoint)listener.LocalEndpoint).Port;
+
+        /// <summary>Runs a meter with empty tables on the loopback port given as the argument until Enter.</summary>
+        public static void Main(string[] args)
+        {
+            using (MeterStandIn meter = new MeterStandIn(int.Parse(args[0])))
+            {
+                Console.WriteLine("Meter stand-in on 127.0.0.1:" + meter.Port + "; Enter stops it.");
+                Console.ReadLine();
+            }
+        }
 
         public void Dispose()
         {
@@ -213,7 +224,8 @@ namespace MeterStandIn
                         Objects[obj + "02"] = "03" + state;
                         Objects[obj + "03"] = "16" + state;
                     }
-                    return Hex("C701C100");
+                    // action-response-normal: the request's invoke-id, result 0, no return parameters.
+                    return Hex("C701" + a[2].ToString("X2") + "0000");
                 default:
                     return Hex("C401C10102");
             }

@@ -26,7 +26,6 @@ namespace Microsoft.Office.Interop.Excel
     {
         public bool Visible { get; set; }
         public Workbooks Workbooks { get; } = new Workbooks();
-        public void Quit() { }
     }
 
     public class Workbooks : List<Workbook>
@@ -61,13 +60,6 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public dynamic get__Default(object index) { return get_Item(index); }
-
-        public object Add()
-        {
-            Worksheet sheet = new Worksheet { Name = "Лист" + (sheets.Count + 1) };
-            sheets.Insert(0, sheet);
-            return sheet;
-        }
     }
 
     public class Worksheet
@@ -79,7 +71,6 @@ namespace Microsoft.Office.Interop.Excel
         public Range Columns => Cells;
         public Range Rows => Cells;
         public Indexed2<Range> Range => new Indexed2<Range>((a, b) => ((Range)a).Join((Range)b));
-        public void Activate() { }
 
         internal Range Cell(int row, int column)
         {
@@ -116,7 +107,6 @@ namespace Microsoft.Office.Interop.Excel
         public Range EntireColumn => new Range(sheet, 1, Column, int.MaxValue, LastColumn);
         public Range EntireRow => new Range(sheet, Row, 1, LastRow, int.MaxValue);
         public Interior Interior { get; } = new Interior();
-        public Font Font { get; } = new Font();
         public object NumberFormat { get; set; }
         public object ColumnWidth { get; set; }
         public object HorizontalAlignment { get; set; }
@@ -163,13 +153,5 @@ namespace Microsoft.Office.Interop.Excel
     public class Interior
     {
         public object ColorIndex { get; set; }
-        public object Color { get; set; }
-    }
-
-    public class Font
-    {
-        public object Bold { get; set; }
-        public object Color { get; set; }
-        public object Size { get; set; }
     }
 }

@@ -13,10 +13,9 @@ namespace Xceed.Wpf.Toolkit
     /// <summary>How a date/time picker shows and reads its value.</summary>
     public enum DateTimeFormat { FullDateTime, LongDate, LongTime, ShortDate, ShortTime, Custom }
 
-    /// <summary>A text box whose text the caller checks; Mask is the pattern shown to the user.</summary>
+    /// <summary>A text box whose text the caller checks.</summary>
     public class MaskedTextBox : TextBox
     {
-        public string Mask { get; set; }
     }
 }
 
