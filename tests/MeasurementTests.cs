@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using alsaVia;
 using DecoderLibrary;
 using DefinitionLibrary;
@@ -132,18 +133,31 @@ namespace Tests
         }
 
         [Fact]
-        public void FixedValuesInBlocksJoinIntoOneAnswer()
+        public void FrozenValuesReadBackAsTheScreenParsesThem()
         {
-            // Frozen values (1.0.94.7.0) read in DLMS blocks and HDLC segments, joined as for firmware 53 and newer.
-            string data = "0101" + "0203" + "090C07E8030F050A1E0000800000" + "06000003E8" + "120916";
-            Meter.Objects["07,01.00.94.07.00.255,02"] = data;
+            // After a freeze (1.0.94.7.0), "Прочитать зафиксированные значения" reads the buffer, its capture objects and
+            // scales; version 53 answers in DLMS blocks and HDLC segments, joined by ConvertStm32ToParticular.
+            const string values = "090C07E8030F050A1E0000800000" + "06000003E8" + "120916";
+            Meter.Objects["07,01.00.94.07.00.255,02"] = "0101" + "0203" + values;
+            Meter.Objects["07,01.00.94.07.00.255,03"] = "0103" + "020412000809060000010000FF0F02120000"
+                + "020412000309060100010700FF0F02120000" + "020412000309060100200700FF0F02120000";
             Meter.MaxBlock = 10;
             Meter.MaxInformation = 16;
-            List<AnswerResult> answers = Tasks().executeFlowCmmand(new List<string> { "07,01.00.94.07.00.255,02" });
-            AnswerResult joined = BasicClass.ConvertStm32ToParticular(answers, "07,01.00.94.07.00.255,02", "", "").Single();
-            string hex = BasicClass.massivByteToString(joined.ReadAnswer);
-            Assert.Contains("E6E700C401C100" + data, hex);
-            Assert.Equal("090C07E8030F050A1E0000800000" + "06000003E8" + "120916", BasicClass.AnalysisItogProfil(hex));
+            var commands = new List<string> { "07,01.00.94.07.00.255,02", "07,01.00.94.07.00.255,03" };
+            var decoder = new decoderClassid7(null);
+            decoder.createAllDictionary();
+            foreach (int version in new[] { 53, 52 })
+            {
+                BasicClass.vesionMetrPO = version;
+                List<AnswerResult> answers = BasicClass.ConvertStm32ToParticular(Tasks().executeFlowCmmandProfil(commands, CancellationToken.None),
+                    commands[0], commands[1], "07,01.00.94.07.03.255,02");
+                string Decoded(int i) => decoder.MetodDecoder(commands[i], 1)(BasicClass.massivByteToString(answers[i].ReadAnswer));
+                // CreateListPresentValue skips two characters from version 53 on and stops at a 00 tag.
+                Assert.Equal((version >= 53 ? "01" : "") + values + "00", Decoded(0));
+                Assert.Equal(new[] { "08,00.00.01.00.00.255,02", "03,01.00.01.07.00.255,02", "03,01.00.32.07.00.255,02" },
+                    System.Text.RegularExpressions.Regex.Split(Decoded(1), "02041200").Skip(1).Select(ClassFunctionDecoder.obisCodColumnsProfilFixedValue));
+            }
+            BasicClass.vesionMetrPO = -1;
         }
     }
 }

@@ -896,10 +896,9 @@ namespace alsaVia
 
                 try
                     {
-                    // Byte 16 of the first command's answer equal to 0 is taken as success. An
-                    // empty result or a shorter answer throws and shows the "not fixed" message.
-                    // Any nonzero byte shows no message at all.
-                    if(result[0].ReadAnswer[16] == 0x00) {
+                    // Success: result 0 right after the action answer's header. An empty result
+                    // throws and shows the "not fixed" message; a refusal shows no message at all.
+                    if(BasicClass.massivByteToString(result[0].ReadAnswer).Contains("E6E700" + BasicClass.titleNormalActionRequest + "00")) {
                         MessageBox.Show("Значения зафиксированны ", "Внимание!!!");
                         // A click on the read button is simulated, so the fixed values are read
                         // back right after a successful fix.

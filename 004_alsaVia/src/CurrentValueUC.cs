@@ -116,6 +116,7 @@ namespace alsaVia
 			// The continuation below is registered through TaskAwaiter.OnCompleted, which resumes
 			// on the captured synchronization context. That is the WPF dispatcher here, so the
 			// grid, text box and canvases can be touched directly.
+			token = (cancelTokenSource = new System.Threading.CancellationTokenSource()).Token;
 			TaskAwaiter<List<AnswerResult>> awaiter = classTasks.executeFlowCmmandAsync(list, token).GetAwaiter();
 			// Set after the asynchronous read has been started, not after it finishes.
 			MainWindow.endAsyncTask = 1;
@@ -482,6 +483,7 @@ namespace alsaVia
 			BasicClass.lastByteTypeFrame.ToString();
 			// For example, 29 single-phase commands give maxRecord 29.
 			classTasks.maxRecord = list.Count;
+			token = (cancelTokenSource = new System.Threading.CancellationTokenSource()).Token;
 			TaskAwaiter<List<AnswerResult>> awaiter = classTasks.executeFlowCmmandAsync(list, token).GetAwaiter();
 			MainWindow.endAsyncTask = 1;
 			awaiter.OnCompleted(delegate

@@ -295,7 +295,8 @@ namespace alsaVia {
 			// maxRecord is the total number of commands, for example 90 entries for TypeCounter 0,
 			// and presumably sets the progress range.
 			classTasks.maxRecord = lst.Count;
-			var awaiter = classTasks.executeFlowCmmandAsync(lst).GetAwaiter();
+			token = (cancelTokenSource = new CancellationTokenSource()).Token;
+			var awaiter = classTasks.executeFlowCmmandAsync(lst, token).GetAwaiter();
 			// Set before the task completes so the rest of the window can tell a read is in
 			// progress.
 			MainWindow.endAsyncTask = 1;

@@ -647,7 +647,8 @@ namespace alsaVia
             // Marks a measurement flow as running. Every path that sets it to 1 sets it back to 0
             // when it finishes.
             MainWindow.endAsyncTask = 1; //открываем поток измерений
-            var ww = at.executeFlowCmmandAsync(listStringCommand);
+            token = (cancelTokenSourceDateTimeManagmentPage = new CancellationTokenSource()).Token;
+            var ww = at.executeFlowCmmandAsync(listStringCommand, token);
             var awaiter = ww.GetAwaiter();
             // The continuation runs after the asynchronous exchange finishes. It builds the rows,
             // re-enables the button and resets endAsyncTask. Until then the button stays disabled.
@@ -1211,9 +1212,8 @@ namespace alsaVia
             }
 
             MainWindow.endAsyncTask = 1; //открываем поток измерений
-            // The page-wide cancellation token is passed here, so the stop button can end this
-            // flow. The token source is static and is never recreated after Cancel, so later reads
-            // on any page instance get an already-cancelled token.
+            // A fresh token source for each read: the stop button ends this read only.
+            token = (cancelTokenSourceDateTimeManagmentPage = new CancellationTokenSource()).Token;
             var ww = at.executeFlowCmmandAsync(listStringCommand, token);
             var awaiter = ww.GetAwaiter();
             awaiter.OnCompleted(() =>
@@ -1431,6 +1431,7 @@ namespace alsaVia
             MainWindow.endAsyncTask = 1; //открываем поток измерений
             // Same flow as ReadDateTimeParametersReports, but the result goes to the report file
             // instead of a PDF.
+            token = (cancelTokenSourceDateTimeManagmentPage = new CancellationTokenSource()).Token;
             var ww = at.executeFlowCmmandAsync(listStringCommand, token);
             var awaiter = ww.GetAwaiter();
             awaiter.OnCompleted(() =>
@@ -1978,8 +1979,7 @@ namespace alsaVia
 
             if (MessageBox.Show(messageBoxText, caption, button, icon) == MessageBoxResult.Yes)
             {
-                // Cancels the shared static source. Every flow that took `token` from it stays
-                // cancelled from then on.
+                // Cancels the running read; the next read takes a fresh source.
                 cancelTokenSourceDateTimeManagmentPage.Cancel();
                 // Resets the progress indicator at once. The flow itself stops only where it
                 // observes the token.

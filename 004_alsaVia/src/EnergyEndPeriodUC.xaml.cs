@@ -24,14 +24,12 @@ namespace alsaVia
     public partial class EnergyEndPeriodUC : UserControl
     {
         /// <summary>
-        /// The source is static, so every instance of this control shares it. Nothing here replaces
-        /// it after Cancel, so once the stop button is confirmed, every later run that gets this
-        /// token starts out cancelled.
+        /// The source is static, so every instance of this control shares it; each read replaces it,
+        /// so the stop button ends the running read only.
         /// </summary>
         private static CancellationTokenSource cancelTokenSourceEnergyEndPeriodUC = new CancellationTokenSource();
         /// <summary>
-        /// The token is copied from the static source when the instance is built. It follows that
-        /// source's cancelled state, not a source made per read.
+        /// The token of the running read's source.
         /// </summary>
         private CancellationToken token = cancelTokenSourceEnergyEndPeriodUC.Token;
         /// <summary>
@@ -168,7 +166,8 @@ namespace alsaVia
 
             // The awaiter is taken directly so the continuation below can run when the command
             // stream ends, without blocking this handler.
-            var answerTask = taskClass.executeFlowCmmandAsync(cmdListEnergyEndOfMonth).GetAwaiter();
+            token = (cancelTokenSourceEnergyEndPeriodUC = new CancellationTokenSource()).Token;
+            var answerTask = taskClass.executeFlowCmmandAsync(cmdListEnergyEndOfMonth, token).GetAwaiter();
             // In a WPF handler the continuation resumes on the UI thread's context. That is why it
             // can set ItemsSource and enable the button.
             answerTask.OnCompleted(() =>
@@ -1300,8 +1299,8 @@ namespace alsaVia
             MainWindow.endAsyncTask = 1;
 
 
-            // The token lets "Остановить чтение" stop the stream. Once the shared source is
-            // cancelled, the same token is cancelled for every later run too.
+            // The token lets "Остановить чтение" stop the stream; each run takes a fresh source.
+            token = (cancelTokenSourceEnergyEndPeriodUC = new CancellationTokenSource()).Token;
             var answerTask = taskClass.executeFlowCmmandAsync(cmdListEnergyEndOfMonth, token).GetAwaiter();
             // Runs on the UI context after the stream ends, including after a stop. Whatever
             // answers came back are then shown.
@@ -1521,8 +1520,7 @@ namespace alsaVia
                     button,
                     image) == MessageBoxResult.Yes)
             {
-                // Every instance and every later read that uses this token sees it as cancelled,
-                // because the source is never replaced.
+                // Cancels the running read; the next read takes a fresh source.
                 cancelTokenSourceEnergyEndPeriodUC.Cancel();
                 argument.metosCircularProgressBar(0, 1);
             }

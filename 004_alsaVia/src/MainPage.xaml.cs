@@ -183,7 +183,7 @@ namespace alsaVia
             classtask.maxRecord = flowCommand.Count;
             //Задача выполняющая обработку потока команд
             MainWindow.endAsyncTask = 1;
-            var task1 = classtask.executeFlowCmmandAsync(flowCommand);
+            var task1 = classtask.executeFlowCmmandAsync(flowCommand, (cancelTokenSource = new CancellationTokenSource()).Token);
             var awaiter = task1.GetAwaiter();
             // The callback runs after executeFlowCmmandAsync completes. GridCurrentEnergy and the
             // button are touched inside it, so it must run on the UI thread; that holds only if
@@ -1114,7 +1114,7 @@ namespace alsaVia
             classtask.maxRecord = flowCommand.Count;
             //Задача выполняющая обработку потока команд
             MainWindow.endAsyncTask = 1;
-            var task1 = classtask.executeFlowCmmandAsync(flowCommand);
+            var task1 = classtask.executeFlowCmmandAsync(flowCommand, (cancelTokenSource = new CancellationTokenSource()).Token);
             var awaiter = task1.GetAwaiter();
             // Same continuation as in BtnCurrentEnergy_OnClick, but there is no button to
             // re-enable here. An exception inside is only shown in a message box, and endAsyncTask
@@ -1191,8 +1191,7 @@ namespace alsaVia
 
         /// <summary>
         /// Stop handler: after a Yes it cancels the control's shared token source and resets the
-        /// progress bar. The source is created once with the control and is never replaced here, so
-        /// after one cancel its token stays cancelled for any later reading that is given it.
+        /// progress bar. Each read takes a fresh source, so a stop ends the running read only.
         /// </summary>
         private void BtnStopRead_Click(object sender, RoutedEventArgs e)
         {

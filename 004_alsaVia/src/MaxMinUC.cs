@@ -200,7 +200,8 @@ namespace alsaVia
 
 			// maxRecord is set from the list size. It is assigned before the read starts.
 			ct.maxRecord = listUOC.Count;
-			var awaiter = ct.executeFlowCmmandAsync(listUOC).GetAwaiter();
+			token = (cancelTokenSource = new CancellationTokenSource()).Token;
+			var awaiter = ct.executeFlowCmmandAsync(listUOC, token).GetAwaiter();
 			// The continuation runs once the read task completes, and it assigns ItemsSource and
 			// re-enables the button. These are UI objects, so it relies on the awaiter resuming on
 			// the dispatcher thread that started the read.
@@ -1393,8 +1394,8 @@ namespace alsaVia
 			}
 
 			ct.maxRecord = listUOC.Count;
-			// The token field is what gets passed to the read here. Cancellation through
-			// BtnStopRead_Click reaches this read only if that token comes from cancelTokenSource.
+			// A fresh source for each read, so BtnStopRead_Click ends this read only.
+			token = (cancelTokenSource = new CancellationTokenSource()).Token;
 			var awaiter = ct.executeFlowCmmandAsync(listUOC, token).GetAwaiter();
 			awaiter.OnCompleted(() =>
 			{
@@ -1464,8 +1465,7 @@ namespace alsaVia
 
 
 		/// <summary>
-		/// Confirms, then cancels the shared token source. A CancellationTokenSource cannot be
-		/// reset, so once cancelled it stays cancelled for the life of this control.
+		/// Confirms, then cancels the running read's token source; the next read takes a fresh one.
 		/// </summary>
 		private void BtnStopRead_Click(object sender, RoutedEventArgs e)
 		{

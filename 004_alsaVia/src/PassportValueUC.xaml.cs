@@ -134,7 +134,8 @@ namespace alsaVia
             taskConnect.maxRecord = listAtribute.Count;
 
             //событие конец выполнения 
-            var awaiter = taskConnect.executeFlowCmmandAsync(listAtribute).GetAwaiter();
+            token = (cancelTokenSource = new CancellationTokenSource()).Token;
+            var awaiter = taskConnect.executeFlowCmmandAsync(listAtribute, token).GetAwaiter();
             // This continuation runs when the async read completes. Everything that touches the
             // grid, the progress bar and the button has to stay inside it, because the read result
             // does not exist before then.
@@ -1209,6 +1210,7 @@ namespace alsaVia
             taskConnect.maxRecord = listAtribute.Count;
 
             //событие конец выполнения 
+            token = (cancelTokenSource = new CancellationTokenSource()).Token;
             var awaiter = taskConnect.executeFlowCmmandAsync(listAtribute, token).GetAwaiter();
             awaiter.OnCompleted(() =>
             {
