@@ -27,20 +27,50 @@ namespace Tests
             Assert.Contains("E6E700C7014000", BasicClass.massivByteToString(answers.Single().ReadAnswer));
         }
 
-        private string RelayState()
+        /// <summary>A row of LoadmanagmentPage's read, chosen by its command as the page chooses it.</summary>
+        private string BreakerRow(string command)
         {
             var answers = Tasks().executeFlowCmmand(ClassDataString.ReadManualBreacker());
-            return Decode(answers.Single(a => a.WtriteCommand.describCommand == "70,00.00.96.03.10.255,03"));
+            return Decode(answers.Single(a => a.WtriteCommand.describCommand == command));
         }
+
+        private string RelayState() => BreakerRow("70,00.00.96.03.10.255,03");
 
         [Fact]
         public void RelayDisconnectThenConnect()
         {
+            Meter.Objects["01,00.00.96.98.00.255,02"] = "12003C";
+            Meter.Objects["70,00.00.96.03.10.255,01"] = "0906" + "0000600A0AFF";
+            Meter.Objects["70,00.00.96.03.10.255,04"] = "1604";
+            Assert.Equal("4", BreakerRow("70,00.00.96.03.10.255,04"));
             RelayMethod("01");
             Assert.Equal("0", RelayState());
             Assert.Equal("70,00.00.96.03.10.255,01", Meter.Actions.Last());
             RelayMethod("02");
             Assert.Equal("1", RelayState());
+            Assert.Equal("1", BreakerRow("70,00.00.96.03.10.255,02"));
+        }
+
+        [Fact]
+        public void AutoReconnectWrittenInTheTypeReadAndReadBack()
+        {
+            // btnSaveAuto: each value in the data type its read gives (long-unsigned here), then the page's read shows it.
+            Meter.Objects["01,00.00.96.98.00.255,02"] = "12003C";
+            Meter.Objects["01,00.00.96.98.02.255,02"] = "12001E";
+            var writes = new List<stCommand>();
+            foreach (var (obis, seconds) in new[] { ("01,00.00.96.98.00.255,02", 300u), ("01,00.00.96.98.02.255,02", 45u) })
+            {
+                string answer = BasicClass.massivByteToString(Tasks().executeFlowCmmand(new List<string> { obis }).Single().ReadAnswer);
+                int at = answer.IndexOf("E6E700" + BasicClass.titleNormalAnswer + "00");
+                string tag = answer.Substring(at + 14, 2);
+                stCommand st = stCommand.createStCommand(obis, 1);
+                st.signSetParameters = 1;
+                st.valueUanParameters = tag + seconds.ToString("X" + BasicClass.LenValueToStringPresent((int)BasicClass.HexToInt(tag)));
+                writes.Add(st);
+            }
+            Tasks().executeFlowCmmand(CreateCommnadHDLC.createCommandForConnection(writes, BasicClass.lastByteTypeFrame, Client, Server));
+            Assert.Equal("300", BreakerRow("01,00.00.96.98.00.255,02"));
+            Assert.Equal("45", BreakerRow("01,00.00.96.98.02.255,02"));
         }
 
         [Fact]

@@ -93,8 +93,7 @@ namespace alsaVia
                     DecoderLibrary.fabricaDecoderClass fabricaD = DecoderLibrary.fabricaDecoderClass.createFabricaDecoderClass(argument.metodAddItemListBox);
 
                     // i counts decoded answers starting at 1 and is incremented only when a
-                    // decoder delegate was found, so the case labels below depend on the position
-                    // of each decodable answer in the command list, not on the command text.
+                    // decoder delegate was found; it keys the grid rows before position 5.
                     int i = 1;
                     int numberTypeCounters = 0;
                     foreach (DefinitionLibrary.AnswerResult answerResult in answerResults)
@@ -127,11 +126,12 @@ namespace alsaVia
                                 String sourceString = DefinitionLibrary.BasicClass.massivByteToString(answerResult.ReadAnswer);
                                 valueParameters = dgDecoderMetod.Invoke(sourceString);
 
-                                // Position 2 is a closed/open state and position 3 is a connection
-                                // state. Any value not listed here is shown unchanged.
-                                switch (i)
+                                // The disconnector's output state (attribute 2) is closed/open and its
+                                // control state (attribute 3) a connection state. Any value not listed
+                                // here is shown unchanged.
+                                switch (answerResult.WtriteCommand.describCommand)
                                 {
-                                    case 2:
+                                    case "70,00.00.96.03.10.255,02":
                                         {
                                             if (valueParameters == "1")
                                                 valueParameters = "Замкнуто";
@@ -139,7 +139,7 @@ namespace alsaVia
                                                 valueParameters = "Разомкнуто";
                                             break;
                                         }
-                                    case 3:
+                                    case "70,00.00.96.03.10.255,03":
                                         {
                                             if (valueParameters == "1")
                                                 valueParameters = "Подключено";
@@ -213,18 +213,16 @@ namespace alsaVia
                             }
                         }
                     }
-                    // The fourth grid row is treated as the control mode only when its key is 4.
-                    // That row comes from the positional branch, so it is the fourth decoded
-                    // answer. Modes below 5 label the time field as the minimum
-                    // threshold-reduction duration; 5 and above label it as the auto-reconnect
-                    // timeout.
-                    if (resultHDLCs.Count >= 4)
+                    // The control mode is the disconnector's attribute 4. Modes below 5 label the
+                    // time field as the minimum threshold-reduction duration; 5 and above label it
+                    // as the auto-reconnect timeout.
+                    DefinitionLibrary.ResultHDLC modeRow = resultHDLCs.Find(r => r.obisKod == "70,00.00.96.03.10.255,04");
+                    if (modeRow != null)
                     {
-                        if (resultHDLCs[3].numberAttribut == 4)
                         {
                             // Convert.ToInt32 throws FormatException on non-numeric text; it is
                             // caught below as a SystemException.
-                            int modRead = Convert.ToInt32(resultHDLCs[3].valueParameter);
+                            int modRead = Convert.ToInt32(modeRow.valueParameter);
                             modeControlRead = modRead;
                             if (modRead < 5)
                                 labelMode.Content = "Минимальная длительность снижения порога";
@@ -394,9 +392,10 @@ namespace alsaVia
                     string sourceString = DefinitionLibrary.BasicClass.massivByteToString(answerResult.ReadAnswer);
                     String readContUse = dgDecoderMetod(sourceString);
                     int mm = 1;
-                    // The write counts as accepted only when the decoded reply parses as an
-                    // integer. The parsed number itself is not used.
-                    if (Int32.TryParse(readContUse, out mm) == true)
+                    // The write counts as accepted when the set answer (C5 01, invoke-id) carries
+                    // result 0.
+                    int setAnswer = sourceString.IndexOf("E6E700C501");
+                    if (setAnswer > 0 && sourceString.Substring(setAnswer + 12, 2) == "00")
                     {
                         modeControlRead = Convert.ToInt32(cmbControlMode.Text);
                         if (modeControlRead < 5)

@@ -532,8 +532,33 @@ namespace alsaVia {
             MessageBox.Show("Процесс записи параметров закончен", "Внимание!!!");
         }
 
+        /// <summary>
+        /// Writes the auto-reconnect timer (0.0.96.98.0.255) and its initial value (0.0.96.98.2.255), in seconds,
+        /// each in the data type its read gives; a box that is not a number is refused.
+        /// </summary>
         private void btnSaveAuto_Click(object sender, System.Windows.RoutedEventArgs e) {
-
+            ClassTasks tasksW = new ClassTasks(argument.socket, argument.serialPort,
+                argument.metodAddItemListBox, argument.clientAdress, argument.serverAdress, argument.metodAddAllItemListBox, argument.numberOfAttempts, argument.nextReading);
+            List<DefinitionLibrary.stCommand> listCommand = new List<DefinitionLibrary.stCommand>();
+            foreach (var (box, obis) in new[] { (tbxAutoParameters, "01,00.00.96.98.00.255,02"), (tbxInitialValue, "01,00.00.96.98.02.255,02") }) {
+                if (string.IsNullOrEmpty(box.Text)) continue;
+                uint value;
+                List<DefinitionLibrary.AnswerResult> read = uint.TryParse(box.Text, out value) ? tasksW.executeFlowCmmand(new List<string> { obis }) : null;
+                string answer = read != null && read.Count == 1 ? DefinitionLibrary.BasicClass.massivByteToString(read[0].ReadAnswer) : string.Empty;
+                int at = answer.IndexOf("E6E700" + DefinitionLibrary.BasicClass.titleNormalAnswer + "00");
+                int width = at < 0 ? 0 : DefinitionLibrary.BasicClass.LenValueToStringPresent((int)DefinitionLibrary.BasicClass.HexToInt(answer.Substring(at + 14, 2)));
+                string hex = value.ToString("X" + width);
+                if (width == 0 || hex.Length > width) {
+                    MessageBox.Show("Введено неверное значение таймера автовключения: " + box.Text, "Внимание!!!");
+                    continue;
+                }
+                DefinitionLibrary.stCommand stCommand = DefinitionLibrary.stCommand.createStCommand(obis, 1);
+                stCommand.signSetParameters = 1;
+                stCommand.valueUanParameters = answer.Substring(at + 14, 2) + hex;
+                listCommand.Add(stCommand);
+            }
+            tasksW.executeFlowCmmand(DefinitionLibrary.CreateCommnadHDLC.createCommandForConnection(listCommand, DefinitionLibrary.BasicClass.lastByteTypeFrame, argument.clientAdress, argument.serverAdress));
+            MessageBox.Show("Процесс записи параметров закончен", "Внимание!!!");
         }
 
         private void TXTFileSelRow_Executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e) {

@@ -107,7 +107,6 @@ namespace alsaVia
             btnWriteControlMode.Command = CustomCommands.SavePowerParameters;
             BtnReadLimitersParameters.Command = CustomCommands.ReadLimitersParameters;
             btnReadLimirers.Command = CustomCommands.ReadThresholdValueLimiuters;
-            btnSaveLimirers.Command = CustomCommands.SaveThresholdValueLimiuters;
             btnSaveAuto.Command = CustomCommands.SaveAutoParameter;
 
             // With typeTelemetry at 0 the telemetry-related control modes are dropped from the
@@ -218,9 +217,8 @@ namespace alsaVia
                 gcHDLCSetting.ItemsSource = null;
                 // Gives the meter three seconds to switch the relay before its state is read back.
                 Thread.Sleep(3000);
-                // Raises Click on the read-state button, so handlers attached to that button run
-                // and refresh the displayed relay state.
-                btnReadStateManualBreaker.RaiseEvent(new RoutedEventArgs(Button.ClickEvent)); 
+                // Reads the relay state again, as the read-state button does, to refresh it.
+                btnReadStateManualBreaker_Click(btnReadStateManualBreaker, new RoutedEventArgs());
             });
         }
 
@@ -315,7 +313,7 @@ namespace alsaVia
                     gcHDLCSetting.ItemsSource = null;
                     // The same three-second settle delay before the state is read back.
                     Thread.Sleep(3000);
-                    btnReadStateManualBreaker.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
+                    btnReadStateManualBreaker_Click(btnReadStateManualBreaker, new RoutedEventArgs());
                     
                 });
             }

@@ -2,6 +2,7 @@ using DecoderLibrary;
 using DefinitionLibrary;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Controls;
 using TPLLibrary;
 using System.Windows;
@@ -727,7 +728,9 @@ namespace alsaVia
                                                                                       argument.clientAdress,
                                                                                       argument.serverAdress);
 
-            List<AnswerResult> listResultOnePress = class3.executeFlowCmmand(readCommand);
+            // The disconnector's four attributes (class 70) of the list; the 96.98 objects before them are not used here.
+            List<AnswerResult> listResultOnePress = class3.executeFlowCmmand(readCommand)
+                .Where(a => a.WtriteCommand.describCommand.StartsWith("70,")).ToList();
 
             // As in the click handler, the power limit, control mode and limiter actions are
             // written only when all four breaker reads answered.
