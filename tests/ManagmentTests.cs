@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DecoderLibrary;
 using DefinitionLibrary;
+using alsaVia;
 using Xunit;
 
 namespace Tests
@@ -71,6 +72,36 @@ namespace Tests
             Tasks().executeFlowCmmand(CreateCommnadHDLC.createCommandForConnection(writes, BasicClass.lastByteTypeFrame, Client, Server));
             Assert.Equal("300", BreakerRow("01,00.00.96.98.00.255,02"));
             Assert.Equal("45", BreakerRow("01,00.00.96.98.02.255,02"));
+        }
+
+        [Fact]
+        public void ThresholdFixingRowsScaledByTheirRegisters()
+        {
+            // ThresholdFixingUC reads value and scaler of each "Порог фиксации" register and pairs them in riverResultsThersholdFixing.
+            List<string> commands = new decoderClassidG3().dictayNameParameters.Where(p => p.Value.StartsWith("Порог фиксации"))
+                .SelectMany(p => new[] { p.Key, p.Key.Substring(0, p.Key.Length - 2) + "02" }).Take(4).ToList();
+            Meter.Objects[commands[0]] = "02020FFF1623";
+            Meter.Objects[commands[1]] = "1208FC";
+            List<resultRead> rows = DriverResults.createDriverResults().riverResultsThersholdFixing(RawRows(Tasks().executeFlowCmmand(commands)));
+            resultRead row = rows.Single();
+            Assert.Equal(commands[1], row.descriptionParameter);
+            Assert.Equal(230.0, double.Parse(row.valueParameter), 3);
+            Assert.Equal("В", row.typeParameter);
+        }
+
+        [Fact]
+        public void MeteringDirectionsWrittenAndDecoded()
+        {
+            // TransformationRatioPage's SaveModeTransform: bit 0 "Применяется", bit 1 "2 направления".
+            const string mode = "01,00.00.135.220.00.255,02";
+            foreach (var (written, shown) in new[] { ("02", "Не применяется#2 направления"), ("01", "Применяется#1 направление") })
+            {
+                stCommand st = stCommand.createStCommand(mode, 1);
+                st.signSetParameters = 1;
+                st.valueUanParameters = "11" + written;
+                Tasks().executeFlowCmmand(CreateCommnadHDLC.createCommandForConnection(new List<stCommand> { st }, BasicClass.lastByteTypeFrame, Client, Server));
+                Assert.Equal(shown, Decode(Tasks().executeFlowCmmand(new List<string> { mode }).Single()));
+            }
         }
 
         [Fact]

@@ -16,34 +16,11 @@ namespace Tests
     {
         public MeasurementTests()
         {
-            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-            // The unit table is read from pathExecFile + "\valuesForPhysicalUnits.xml".
-            string folder = Path.Combine(AppContext.BaseDirectory, "program");
-            File.Copy(Path.Combine(AppContext.BaseDirectory, "valuesForPhysicalUnits.xml"), folder + "\\valuesForPhysicalUnits.xml", true);
-            BasicClass.pathExecFile = folder;
             Connect();
         }
 
         /// <summary>Each answer decoded by its class's decoder, then post-processed by DriverResults, as the screens fill their grids.</summary>
-        private static List<resultRead> Rows(List<AnswerResult> answers)
-        {
-            var rows = new List<resultRead>();
-            foreach (AnswerResult answer in answers)
-            {
-                string describ = answer.WtriteCommand.describCommand;
-                AbstraсtDecoderClass decoder = fabricaDecoderClass.createFabricaDecoderClass(null)
-                    .createSpecificCDecoder(0, Convert.ToInt32(describ.Split(',')[0]));
-                decoder.createAllDictionary();
-                dgDecoderMetod metod = decoder.MetodDecoder(describ, 1);
-                if (metod == null) continue;
-                resultRead row = resultRead.createresultRead();
-                row.nameParameter = decoder.metodNameParametersToMetod(describ, 1);
-                row.descriptionParameter = describ;
-                row.valueParameter = metod(BasicClass.massivByteToString(answer.ReadAnswer));
-                rows.Add(row);
-            }
-            return DriverResults.createDriverResults().riverResults(rows);
-        }
+        private static List<resultRead> Rows(List<AnswerResult> answers) => DriverResults.createDriverResults().riverResults(RawRows(answers));
 
         private static resultRead Row(List<resultRead> rows, string describ) => rows.Single(r => r.descriptionParameter == describ);
 

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -21,6 +23,11 @@ namespace Tests
 
         protected MeterTest()
         {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            // The unit table is read from pathExecFile + "\valuesForPhysicalUnits.xml".
+            string folder = Path.Combine(AppContext.BaseDirectory, "program");
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "valuesForPhysicalUnits.xml"), folder + "\\valuesForPhysicalUnits.xml", true);
+            BasicClass.pathExecFile = folder;
             Socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             Socket.Connect(IPAddress.Loopback, Meter.Port);
         }
@@ -53,6 +60,27 @@ namespace Tests
                 .createSpecificCDecoder(0, Convert.ToInt32(describ[0]));
             decoder.createAllDictionary();
             return decoder.MetodDecoder(answer.WtriteCommand.describCommand, 1)(BasicClass.massivByteToString(answer.ReadAnswer));
+        }
+
+        /// <summary>Each answer decoded by its class's decoder, as it comes (ManagmentReadPage.DecodeRows).</summary>
+        internal static List<resultRead> RawRows(List<AnswerResult> answers)
+        {
+            var rows = new List<resultRead>();
+            foreach (AnswerResult answer in answers)
+            {
+                string describ = answer.WtriteCommand.describCommand;
+                AbstraсtDecoderClass decoder = fabricaDecoderClass.createFabricaDecoderClass(null)
+                    .createSpecificCDecoder(0, Convert.ToInt32(describ.Split(',')[0]));
+                decoder.createAllDictionary();
+                dgDecoderMetod metod = decoder.MetodDecoder(describ, 1);
+                if (metod == null) continue;
+                resultRead row = resultRead.createresultRead();
+                row.nameParameter = decoder.metodNameParametersToMetod(describ, 1);
+                row.descriptionParameter = describ;
+                row.valueParameter = metod(BasicClass.massivByteToString(answer.ReadAnswer));
+                rows.Add(row);
+            }
+            return rows;
         }
     }
 }

@@ -1988,15 +1988,14 @@ namespace DecoderLibrary
                     // Only the lowest bit of the single byte sets the first half of the result;
                     // the two halves are joined with '#', for example "Применяется#2 направления".
                     int bit4 = value_int & 1;
-                    // Shifting left by one and masking with 1 always yields 0, so bit5 is always 0
-                    // and the second half of the result is always the two-direction text.
-                    int bit5 = (value_int << 1) & 1;
+                    // Bit 1 is the two-direction flag that SaveModeTransform writes (value 2).
+                    int bit5 = (value_int >> 1) & 1;
                     string val = String.Empty;
                     string val1 = String.Empty;
                     if (bit4 == 1) { val = "Применяется"; }
                     if (bit4 == 0) { val = "Не применяется"; }
-                    if (bit5 == 1) { val1 = "1 направление"; }
-                    if (bit5 == 0) { val1 = "2 направления"; }
+                    if (bit5 == 0) { val1 = "1 направление"; }
+                    if (bit5 == 1) { val1 = "2 направления"; }
                     return val + "#" + val1;
                 }
                 else if ((typeAnswer == 0x17) && (str_byte.Count == 4))

@@ -26,7 +26,7 @@ namespace alsaVia
 
         /// <summary>
         /// Command bindings are added after InitializeComponent so the buttons exist when their
-        /// Command is assigned; the third button gets no command here.
+        /// Command is assigned.
         /// </summary>
         public ControlInfluencePage(ArgumentListProfil argument)
         {
@@ -42,6 +42,7 @@ namespace alsaVia
             this.CommandBindings.Add(saveMagneticsAndRFFixations);
             btnReadControlInfluence.Command = CustomCommands.ReadInfluence;
             btnSaveElectrplombObjatie.Command = CustomCommands.PerformCompressionElectronicSeals;
+            btnSaveFixsingField.Command = CustomCommands.RemoveTheMagneticAndRFFieldFixation;
         }
 
         private void BtnReadControlInfluence_Click(object sender, RoutedEventArgs e)

@@ -8,18 +8,22 @@ namespace alsaVia
 {
     /// <summary>
     /// Параметры, выводимые на индикатор: список захватываемых объектов (атрибут 3) профиля индикации
-    /// argument.obisKodForValue (класс 7), по строке IndicationX на параметр.
+    /// (класс 7, argument.obisKodForValue при создании страницы), по строке IndicationX на параметр.
     /// </summary>
     public class IndicationPage : ManagmentReadPage
     {
+        /// <summary>Профиль индикации, заданный при создании страницы (общее поле argument меняют и журналы).</summary>
+        private readonly string obisProfile;
+
         public IndicationPage(ArgumentListProfil argument)
             : base(argument, CustomCommands.ReadAllIndicationObject, "Прочитать параметры индикации", null, null)
         {
+            obisProfile = argument.obisKodForValue;
         }
 
         protected override List<string> ReadCommands()
         {
-            return new List<string> { "07," + argument.obisKodForValue + ",03" };
+            return new List<string> { "07," + obisProfile + ",03" };
         }
 
         protected override IEnumerable Present(List<resultRead> rows, List<AnswerResult> answers)
@@ -40,6 +44,9 @@ namespace alsaVia
                     item.obis = parts[1];
                     item.atribut = parts[2];
                     item.describ = decoder?.metodNameParametersToMetod(column, 1) ?? string.Empty;
+                    // Регистр называется своим объектом (имя при атрибуте 3), а не именем значения "Value".
+                    if (item.describ == "Value")
+                        item.describ = decoder.metodNameParametersToMetod(parts[0] + "," + parts[1] + ",03", 1);
                     list.Add(item);
                 }
             }

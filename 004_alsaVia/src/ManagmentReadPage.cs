@@ -88,6 +88,12 @@ namespace alsaVia
         /// <summary>Каждый ответ декодируется декодером своего класса; значения обрабатывает DriverResults.</summary>
         public static List<resultRead> Decode(List<AnswerResult> answers, dgaddItemListBox addItem)
         {
+            return DriverResults.createDriverResults().riverResults(DecodeRows(answers, addItem));
+        }
+
+        /// <summary>Каждый ответ, декодированный декодером своего класса, как он есть (без DriverResults).</summary>
+        public static List<resultRead> DecodeRows(List<AnswerResult> answers, dgaddItemListBox addItem)
+        {
             List<resultRead> rows = new List<resultRead>();
             fabricaDecoderClass factory = fabricaDecoderClass.createFabricaDecoderClass(addItem);
             foreach (AnswerResult answer in answers)
@@ -105,7 +111,7 @@ namespace alsaVia
                 row.dateParameters = System.DateTime.Now.ToString();
                 rows.Add(row);
             }
-            return DriverResults.createDriverResults().riverResults(rows);
+            return rows;
         }
 
         protected async Task Read()

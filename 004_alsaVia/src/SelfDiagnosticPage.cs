@@ -24,7 +24,8 @@ namespace alsaVia
         protected override IEnumerable Present(List<resultRead> rows, List<AnswerResult> answers)
         {
             List<SelfDiagnosticResult> errors = new List<SelfDiagnosticResult>();
-            foreach (resultRead row in rows)
+            // Слово состояния берется числом, как его дал декодер (DriverResults прочел бы его как текст).
+            foreach (resultRead row in DecodeRows(answers, argument.metodAddItemListBox))
             {
                 string hex = row.valueParameter ?? string.Empty;
                 if (hex.Length % 2 != 0 || hex.Any(c => !System.Uri.IsHexDigit(c)))

@@ -38,7 +38,8 @@ namespace alsaVia
         protected override IEnumerable Present(List<resultRead> rows, List<AnswerResult> answers)
         {
             Remember(answers);
-            return DriverResults.createDriverResults().riverResultsThersholdFixing(rows);
+            // Значение и масштаб каждого порога сводит riverResultsThersholdFixing, поэтому ответы берутся как есть.
+            return DriverResults.createDriverResults().riverResultsThersholdFixing(DecodeRows(answers, argument.metodAddItemListBox));
         }
 
         /// <summary>Тип значения каждого прочитанного атрибута и масштаб порогов класса 3 — для записи.</summary>
@@ -65,7 +66,10 @@ namespace alsaVia
             resultRead row = selected as resultRead;
             double number;
             string type;
-            if (row == null || !double.TryParse(value, out number) || !types.TryGetValue(row.descriptionParameter, out type))
+            int typeTag;
+            // A threshold the meter did not give (its read is an error text) has no type to write in.
+            if (row == null || !double.TryParse(value, out number) || !types.TryGetValue(row.descriptionParameter, out type)
+                || !int.TryParse(type, out typeTag))
             {
                 MessageBox.Show("Выберите порог и введите число", "Внимание!!!");
                 return null;
@@ -73,7 +77,7 @@ namespace alsaVia
             int scaler;
             scalers.TryGetValue(row.descriptionParameter, out scaler);
             long raw = (long)Math.Round(number / Math.Pow(10, scaler));
-            return WriteValue(row.descriptionParameter, Convert.ToInt32(type).ToString("X2"), HexOf(Convert.ToInt32(type), raw));
+            return WriteValue(row.descriptionParameter, typeTag.ToString("X2"), HexOf(typeTag, raw));
         }
 
         /// <summary>Значение в шестнадцатеричном виде по длине типа DLMS.</summary>
@@ -102,6 +106,14 @@ namespace alsaVia
         {
             Remember(answers);
             return rows;
+        }
+
+        /// <summary>Пороги показаны в шестнадцатеричном виде, и введенное значение читается так же.</summary>
+        protected override List<stCommand> SaveCommands(object selected, string value)
+        {
+            long number;
+            return base.SaveCommands(selected, long.TryParse(value, System.Globalization.NumberStyles.HexNumber, null, out number)
+                ? number.ToString() : string.Empty);
         }
     }
 }

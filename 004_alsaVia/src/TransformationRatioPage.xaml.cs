@@ -1480,7 +1480,7 @@ namespace alsaVia
                                     cmxSetRatioVoltageI.Text = "Учитывать";
 
                                 if (bitDirection == 0)
-                                    cmxSetRatioVoltageI.Text = "Не yчитывать";
+                                    cmxSetRatioVoltageI.Text = "Не учитывать";
 
 
                             }
