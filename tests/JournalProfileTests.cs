@@ -51,14 +51,33 @@ namespace Tests
         }
 
         [Fact]
-        public void JournalByDateRange()
+        public void JournalByRecordsAndByDatesIntoThePageRows()
         {
-            // EventParamPage's range descriptor on the clock column.
-            string selector = "01 01 02 04 02 04 12 00 08 09 06 00 00 01 00 00 FF 0F 02 12 00 00"
+            // EventParamPage's reads: the buffer with an entry or a range descriptor, and the capture objects; the answers are
+            // joined and named by ConvertStm32ToParticular, then parsed into the rows of its grid.
+            Meter.Objects["07," + Voltage + ",03"] = "0106" + string.Concat(new[] { "000809060000010000FF0F02", "000109060000600B00FF0F02",
+                "000109060000600B14FF0F02", "000109060000600B15FF0F02", "000309060000600800FF0F02", "000309060000600801FF0F02" }
+                .Select(c => "020412" + c + "120000"));
+            string byRecords = "020406" + BasicClass.IntToHexLength(2, 8) + "06" + BasicClass.IntToHexLength(3, 8) + "1200011200" + "06";
+            string byDates = "01 01 02 04 02 04 12 00 08 09 06 00 00 01 00 00 FF 0F 02 12 00 00"
                 + ClassFunctionDecoder.compactString090CDateTimeBeginPeriod(new DateTime(2024, 3, 15, 4, 0, 0))
                 + ClassFunctionDecoder.compactString090CDateTimeEndPeriod(new DateTime(2024, 3, 15, 5, 0, 0)) + "01 00";
-            AnswerResult answer = Tasks().executeFlowCmmandProfil(new List<string> { "07," + Voltage + ",02$01$" + selector }, default).Single();
-            Assert.Equal(new[] { 4, 5 }, Journal(answer, Voltage).Select(r => r.commitTime.Hour));
+            foreach (var (selector, hours) in new[] { ("$02$" + byRecords, new[] { 2, 3 }), ("$01$" + byDates, new[] { 4, 5 }) })
+            {
+                List<AnswerResult> answers = BasicClass.ConvertStm32ToParticular(Tasks().executeFlowCmmandProfil3Argumenta(
+                    new List<string> { "07," + Voltage + ",02" + selector }, new List<string>(), new List<string> { "07," + Voltage + ",03" }, default),
+                    "", "07," + Voltage + ",02", "07," + Voltage + ",03");
+                string columns = BasicClass.ColumnAnalusis03(BasicClass.massivByteToString(
+                    BasicClass.listAnswerResultObisKod(answers, "07," + Voltage + ",03").Single().ReadAnswer)).answer;
+                string buffer = BasicClass.ColumnAnalusis02ValueP(BasicClass.massivByteToString(
+                    BasicClass.listAnswerResultObisKod(answers, "07," + Voltage + ",02").Single().ReadAnswer)).answer;
+                int count = Regex.Split(columns, "0204").Count(c => c.Length > 0);
+                List<ResultEvent> rows = Regex.Split(buffer, "02" + BasicClass.intToHex1byte(count) + "090C").Where(r => r.Length > 0)
+                    .Select(r => decoderClassid7.ConvertFixedValueResultEventalue(BasicClass.SeparationAnswerProfil("090C" + r), new List<UnitScaleProfil>()))
+                    .ToList();
+                Assert.Equal(hours, rows.Select(r => r.commitTime.Hour));
+                Assert.Equal(hours.Select(h => (60 * h).ToString()), rows.Select(r => r.param5));
+            }
         }
 
         [Fact]
@@ -95,10 +114,13 @@ namespace Tests
             string selector = "01 01 02 04 02 04 12 00 08 09 06 00 00 01 00 00 FF 0F 02 12 00 00"
                 + ClassFunctionDecoder.compactString090CDateTimeBeginPeriod(new DateTime(2024, 3, 15, 1, 0, 0))
                 + ClassFunctionDecoder.compactString090CDateTimeEndPeriod(new DateTime(2024, 3, 15, 2, 0, 0)) + "01 00";
-            string values = "07," + Profile + ",02$01$" + selector;
-            var answers = Tasks().executeFlowCmmandProfil3Argumenta(new List<string> { values },
-                new List<string> { "07,01.00.94.07.04.255,02" }, new List<string> { "07," + Profile + ",03" }, default);
-            var (columns, rows) = Table(answers, values);
+            // DayProfilPage by dates: the profile's attributes and its own capture objects, its scaler profile, its buffer.
+            List<string> attributes = ClassDataString.paramProfileLoad(Profile);
+            attributes.Add("07," + Profile + ",03");
+            var answers = BasicClass.ConvertStm32ToParticular(Tasks().executeFlowCmmandProfil3Argumenta(attributes,
+                new List<string> { "07,01.00.94.07.04.255,02" }, new List<string> { "07," + Profile + ",02$01$" + selector }, default),
+                "07,01.00.94.07.04.255,02", "07," + Profile + ",02", "07," + Profile + ",03");
+            var (columns, rows) = Table(answers, "07," + Profile + ",02");
             Assert.Equal(new[] { "08,00.00.01.00.00.255,02", "03,01.00.01.08.00.255,02", "03,01.00.02.08.00.255,02" }, columns);
             Assert.Equal(new[] { 1, 2 }, rows.Select(r => r.commitTime.Hour));
             // The second column's scaler is -3, the third's 0.

@@ -1391,10 +1391,11 @@ namespace alsaVia
             List<string> answerReadProfil = new List<string>();
             List<string> result0x = new List<string>();
             List<string> result07 = decoderClassid7.classid7(listAnswerResult);
-            // The source and columns are cleared first so that a re-read does not append a second
-            // set of columns.
+            // The source, columns and graph series names are cleared first so that a re-read does
+            // not append a second set of columns.
             gcProfilD.ItemsSource = null;
             gcProfilD.Columns.Clear();
+            nameColumnsToBuildGraph.Clear();
             string obisKodNameColumns = string.Empty;
             string obisKodCaptureValue = string.Empty;
             List<ColumnAnalusis> result02 = new List<ColumnAnalusis>();
@@ -2229,7 +2230,7 @@ namespace alsaVia
 
             obisCodProfil = ClassDataString.paramProfileLoad
                 (BasisProfilUcD.LabelOBISProfil.Content.ToString());
-            obisCodProfil.Add("07,01.00.98.02.00.255,03");
+            obisCodProfil.Add("07," + BasisProfilUcD.LabelOBISProfil.Content.ToString() + ",03");
 
             List<stCommand> listCommand = new List<stCommand>();
             foreach (string command in obisCodProfil)
@@ -2648,6 +2649,8 @@ namespace alsaVia
             string command090c = BasicClass.convertToOBIScod(OBIS, 1);
             // "$00" is the method parameter sent with the reset call.
             obisCodProfil.Add("07," + command090c + ",01$00");
+            // A fresh source: a stop ends the running read only.
+            token = (cancelTokenSource = new CancellationTokenSource()).Token;
             var awaiter =
                 cs.executeFlowCmmandProfilAsync(obisCodProfil, token).
                 GetAwaiter();

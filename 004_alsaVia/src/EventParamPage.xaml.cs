@@ -656,7 +656,9 @@ namespace alsaVia
 
             // The scale profile's buffer is read as a third list. It is passed to the task, but
             // PresentationResults does not use it; units there come from ReadUanCommand.
-            stringListParameters4.Add(("07," + argument.obisCodScaleProfile + ",02"));
+            // Sent only for a journal that has a scale profile.
+            if (!string.IsNullOrEmpty(argument.obisCodScaleProfile))
+                stringListParameters4.Add(("07," + argument.obisCodScaleProfile + ",02"));
             foreach (var item in stringListParameters3)
             {
                 stCommand command2 = DefinitionLibrary.stCommand.createStCommand(item, 1);
@@ -1082,7 +1084,8 @@ namespace alsaVia
                 listCommand.Add(command2);
             }
 
-            stringsScale.Add(("07," + argument.obisCodScaleProfile + ",02"));
+            if (!string.IsNullOrEmpty(argument.obisCodScaleProfile))
+                stringsScale.Add(("07," + argument.obisCodScaleProfile + ",02"));
             foreach (var item in strings3)
             {
                 stCommand command2 = DefinitionLibrary.stCommand.createStCommand(item, 1);
@@ -2194,11 +2197,12 @@ namespace alsaVia
                     {
                         int codeEvent;
                         // Codes that do not parse as int are left unchanged. Parsed codes are
-                        // replaced by the event name for this journal.
+                        // replaced by the event name for this journal, where it has one.
                         if (int.TryParse(ResultEvent.EventIndexator(resultEvent, indexEvent), out codeEvent))
                         {
                             string nameEvent = ClassDefinitionToDecoder.NameEventObisKod(argument.obisKodForValue, codeEvent);
-                            resultEvent = ResultEvent.NewEventValue(resultEvent, indexEvent, nameEvent);
+                            if (!string.IsNullOrEmpty(nameEvent))
+                                resultEvent = ResultEvent.NewEventValue(resultEvent, indexEvent, nameEvent);
                         }
 
                         uint workSeconds;
@@ -3445,17 +3449,12 @@ namespace alsaVia
             {
                 for (int i = 0; i <= x.SelectedItems.Count - 1; i++)
                 {
-                    // Fixed seven-column layout: commitTime, param1 to param5 and timeSec. The
-                    // table from CreateDataTable needs at least seven columns, or row[6] throws.
+                    // The columns the table has, in the ResultEvent field order (0 = commitTime),
+                    // as CopyToDataTableAllRecord fills them.
                     ResultEvent resultData = (ResultEvent) x.SelectedItems[i];
                     DataRow row = table.NewRow();
-                    row[0] = BasicClass.CheckingUnicodeStringEvent(resultData.commitTime.ToString());
-                    row[1] = BasicClass.CheckingUnicodeStringEvent(resultData.param1.ToString());
-                    row[2] = BasicClass.CheckingUnicodeStringEvent(resultData.param2.ToString());
-                    row[3] = BasicClass.CheckingUnicodeStringEvent(resultData.param3.ToString());
-                    row[4] = BasicClass.CheckingUnicodeStringEvent(resultData.param4.ToString());
-                    row[5] = BasicClass.CheckingUnicodeStringEvent(resultData.param5.ToString());
-                    row[6] = BasicClass.CheckingUnicodeStringEvent(resultData.timeSec.ToString());
+                    for (int j = 0; j < table.Columns.Count; j++)
+                        row[j] = BasicClass.CheckingUnicodeStringEvent(ResultEvent.EventIndexator(resultData, j));
                     table.Rows.Add(row);
                 }
             }
