@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DecoderLibrary;
 using DefinitionLibrary;
+using alsaVia;
 using Xunit;
 
 namespace Tests
@@ -17,11 +18,49 @@ namespace Tests
             Connect();
         }
 
-        /// <summary>The records of a class 20 or class 11 attribute, as the class's decoder gives them.</summary>
+        /// <summary>The records of a class 20 or class 11 attribute as the table pages read them: frames joined, decoded, DriverResults.</summary>
         private IEnumerable<string> Records(string command, string marker)
         {
-            AnswerResult answer = Tasks().executeFlowCmmand(new List<string> { command }).Single();
-            return Decode(answer).Split('$').Where(s => s.StartsWith(marker));
+            List<AnswerResult> answers = BasicClass.ConvertListSegment(Tasks().executeFlowCmmand(new List<string> { command }));
+            return DriverResults.createDriverResults().riverResults(RawRows(answers)).Single().valueParameter.Split('$').Where(s => s.StartsWith(marker));
+        }
+
+        /// <summary>A table page's save: the grid's rows as array elements, written whole by executeFlowWritteBlock.</summary>
+        private void WriteTable(string command, List<string> records)
+        {
+            List<AnswerResult> answers = Tasks().executeFlowWritteBlock(records, command);
+            Assert.True(BasicClass.setAccepted(BasicClass.massivByteToString(answers.Last().ReadAnswer)));
+        }
+
+        [Fact]
+        public void PassiveCalendarAndSpecialDaysWrittenAndReadBack()
+        {
+            var seasons = new List<ClassActivCalendar> { new ClassActivCalendar("01", "FFFF0401FF000000FF8000FF", "01"),
+                new ClassActivCalendar("S2", new DateTime(2027, 6, 1).ToString(), "02"), new ClassActivCalendar("03", "FFFF0A01FF000000FF8000FF", "01") };
+            var weeks = new[] { "1111122", "3333333" }.Select((d, i) => new ClassWeekCalendar { weekProfileName = "0" + (i + 1), monday = d.Substring(0, 1),
+                tuesday = d.Substring(1, 1), wednesday = d.Substring(2, 1), thursday = d.Substring(3, 1), friday = d.Substring(4, 1), saturday = d.Substring(5, 1),
+                sunday = d.Substring(6, 1) }).ToList();
+            // Three day profiles with 5, 2 and 1 switches: longer than one block.
+            var days = new[] { (1, 5), (2, 2), (3, 1) }.SelectMany(p => Enumerable.Range(0, p.Item2).Select(k => new ClassDayCalendar { dayId = p.Item1.ToString(),
+                startTime = (6 + 3 * k).ToString("00") + ":30", scriptLogicalName = "00000A0064FF", scriptSelector = (k + 1).ToString() })).ToList();
+            var specialDays = Enumerable.Range(1, 12).Select(i => new ResultAnswerTableSpecialDay { index = i.ToString(),
+                specialDayDate = i.ToString("00") + "." + i.ToString("00") + (i % 2 == 0 ? ".2027" : ""), dayId = (i % 3 + 1).ToString() }).ToList();
+            // The pages' checks before a write.
+            Assert.True(ClassActivCalendar.UniqueListWeekCalendar(seasons.ToList()) && ClassWeekCalendar.UniqueListWeekCalendar(weeks.ToList())
+                && ClassDayCalendar.UniqueListWeekCalendar(days.ToList()));
+            WriteTable(Calendar + "07", seasons.Select(r => r.toRecord()).ToList());
+            WriteTable(Calendar + "08", weeks.Select(r => r.toRecord()).ToList());
+            WriteTable(Calendar + "09", ClassDayCalendar.toRecords(days));
+            WriteTable(ClassDataString.tableSpecialDate()[0], specialDays.Select(r => r.toRecord()).ToList());
+
+            Assert.Equal(seasons.Select(r => (r.nameCalendar, r.dateTimeActivCalendar, r.week)),
+                Records(Calendar + "07", "020309").Select(ClassActivCalendar.createFromRecord).Select(r => (r.nameCalendar, r.dateTimeActivCalendar, r.week)));
+            Assert.Equal(weeks.Select(r => r.weekProfileName + r.monday + r.saturday + r.sunday),
+                Records(Calendar + "08", "020809").Select(ClassWeekCalendar.createFromRecord).Select(r => r.weekProfileName + r.monday + r.saturday + r.sunday));
+            Assert.Equal(days.Select(r => (r.dayId, r.startTime, r.scriptLogicalName, r.scriptSelector)),
+                Records(Calendar + "09", "020211").SelectMany(ClassDayCalendar.createFromRecord).Select(r => (r.dayId, r.startTime, r.scriptLogicalName, r.scriptSelector)));
+            Assert.Equal(specialDays.Select(r => (r.index, r.specialDayDate, r.dayId)), Records(ClassDataString.tableSpecialDate()[0], "020312")
+                .Select(ResultAnswerTableSpecialDay.createFromRecord).Select(r => (r.index, r.specialDayDate, r.dayId)));
         }
 
         [Fact]

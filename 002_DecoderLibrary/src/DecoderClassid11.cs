@@ -218,10 +218,10 @@ namespace DecoderLibrary
                     int nDay = 0;
                     int nMonth = 0;
 
-                    // Convert.ToInt32 reads these two characters as decimal, so hex digits A–F
-                    // throw here. nDay and nMonth are used only as that check.
+                    // The array tag and its element count (hex, as the other counts); nDay and
+                    // nMonth are used only as a check that they parse.
                     nDay = Convert.ToInt32(answer.Substring(0, 2));
-                    nMonth = Convert.ToInt32(answer.Substring(2, 2));
+                    nMonth = (int)BasicClass.HexToInt(answer.Substring(2, 2));
                     string sCod = answer.Substring(4, 6);
 
                     string[] strParam;

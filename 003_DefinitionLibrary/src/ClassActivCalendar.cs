@@ -71,5 +71,12 @@ namespace DefinitionLibrary
             at += 28;
             return new ClassActivCalendar(name, start, BasicClass.octetStringText(record, ref at));
         }
+
+        /// <summary>Запись сезона для записи в счетчик, обратная createFromRecord.</summary>
+        public string toRecord()
+        {
+            return "0203" + BasicClass.octetStringRecord(nameCalendar) + BasicClass.dateTimeRecord(dateTimeActivCalendar)
+                + BasicClass.octetStringRecord(week);
+        }
 }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace DefinitionLibrary
 {
@@ -64,6 +65,18 @@ namespace DefinitionLibrary
                 });
             }
             return actions;
+        }
+
+        /// <summary>
+        /// Записи суточных профилей для записи в счетчик, обратные createFromRecord: переключения одного
+        /// идентификатора — один профиль, в порядке таблицы.
+        /// </summary>
+        public static List<string> toRecords(List<ClassDayCalendar> actions)
+        {
+            return actions.GroupBy(a => a.dayId).Select(day => "0202" + "11" + BasicClass.intToHex1byte(int.Parse(day.Key)) + "01"
+                + BasicClass.intToHex1byte(day.Count()) + string.Concat(day.Select(a => "0203" + "0904"
+                    + BasicClass.intToHex1byte(int.Parse(a.startTime.Split(':')[0])) + BasicClass.intToHex1byte(int.Parse(a.startTime.Split(':')[1])) + "0000"
+                    + "0906" + a.scriptLogicalName + "12" + BasicClass.intToHex2byte(long.Parse(a.scriptSelector))))).ToList();
         }
 }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace DefinitionLibrary
 {
@@ -88,6 +89,13 @@ namespace DefinitionLibrary
             week.monday = days[0]; week.tuesday = days[1]; week.wednesday = days[2]; week.thursday = days[3];
             week.friday = days[4]; week.saturday = days[5]; week.sunday = days[6];
             return week;
+        }
+
+        /// <summary>Запись недельного профиля для записи в счетчик, обратная createFromRecord.</summary>
+        public string toRecord()
+        {
+            return "0208" + BasicClass.octetStringRecord(weekProfileName) + string.Concat(new[] { monday, tuesday, wednesday, thursday, friday, saturday, sunday }
+                .Select(day => "11" + BasicClass.intToHex1byte(int.Parse(day))));
         }
 }
 }

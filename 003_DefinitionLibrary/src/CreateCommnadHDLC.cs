@@ -1062,11 +1062,12 @@ namespace DefinitionLibrary
             if (numberBlock == 1 && numLastBlock > 0)
             {
 
-                if ((identIIK == 20) && (attribut == 9))
+                if ((identIIK == 20) && (attribut == 9) && identPassisDayRasp >= 0)
                 {
-                    // For class 20, attribute 9 the block also holds 8 bytes that listCommand does
-                    // not. These are the five bytes 01 01 02 02 11, one identifier byte, and the
-                    // 01 with the counter byte (5 + 1 + 2 = 8).
+                    // For class 20, attribute 9 with a day profile id, the block also holds 8 bytes
+                    // that listCommand does not: one day profile 01 01 02 02 11, its identifier byte,
+                    // and the 01 with the counter byte (5 + 1 + 2 = 8). A negative id writes the
+                    // elements as the whole table.
                     lenghtCommands += 8;
                     resStr = resStr + " " + BasicClass.singleAttributeWithBlockTransfer;
                     string identString = BasicClass.intToHex2byte(identIIK);
@@ -1112,7 +1113,7 @@ namespace DefinitionLibrary
                 resStr += BasicClass.intToHex1byte(lenghtCommands);
                 
                 //длина всего после блока
-                if ((identIIK == 20) && (attribut == 9))
+                if ((identIIK == 20) && (attribut == 9) && identPassisDayRasp >= 0)
                 {
                     resStr = resStr + "0101020211" + BasicClass.intToHex1byte(identPassisDayRasp);
 

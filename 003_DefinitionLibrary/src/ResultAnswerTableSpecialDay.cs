@@ -21,5 +21,13 @@ namespace DefinitionLibrary
                 dayId = BasicClass.HexToInt(record.Substring(26, 2)).ToString()
             };
         }
+
+        /// <summary>Запись специального дня для записи в счетчик, обратная createFromRecord ("дд.ММ" или "дд.ММ.гггг").</summary>
+        public string toRecord()
+        {
+            string[] date = specialDayDate.Split('.');
+            return "020312" + BasicClass.intToHex2byte(long.Parse(index)) + "0905" + (date.Length > 2 ? BasicClass.intToHex2byte(long.Parse(date[2])) : "FFFF")
+                + BasicClass.intToHex1byte(int.Parse(date[1])) + BasicClass.intToHex1byte(int.Parse(date[0])) + "FF" + "11" + BasicClass.intToHex1byte(int.Parse(dayId));
+        }
 }
 }

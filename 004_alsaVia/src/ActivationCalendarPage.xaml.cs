@@ -336,12 +336,10 @@ namespace alsaVia
                 // answers ends the handler silently.
                 if (selectResultListAnswer.Count == 1)
                 {
-                    if (selectResultListAnswer[0].ReadAnswer.Length == 19)
                     {
-                        // Byte 15 of the 19-byte reply is taken as the result code, and only 0
-                        // counts as success. A reply of any other count or length, or a nonzero
-                        // code, shows no message at all.
-                        if (selectResultListAnswer[0].ReadAnswer[15] == 0)
+                        // The set result right after the set answer's header (C5 01, invoke-id); only
+                        // 0 counts as success. A nonzero code shows no message at all.
+                        if (BasicClass.setAccepted(BasicClass.massivByteToString(selectResultListAnswer[0].ReadAnswer)))
                         {
                             MessageBox.Show("Новое время активации календаря установлено", "Внимание!!!");
                         }

@@ -273,9 +273,27 @@ namespace alsaVia
             e.CanExecute = true;
         }
 
+        /// <summary>
+        /// Writes the emergency tariff: the read shows the meter's number plus one, so the number in
+        /// the box less one goes to 0.0.96.5.131.255 attribute 2; a box that is not a number is refused.
+        /// </summary>
         private void SetAlertProfil_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-
+            byte number;
+            if (!byte.TryParse(tbxNumberAlertTarif.Text, out number) || number == 0)
+            {
+                MessageBox.Show("Номер аварийного тарифа должен быть числом от 1", "Внимание!!!");
+                return;
+            }
+            stCommand write = stCommand.createStCommand("01,00.00.96.05.131.255,02", 1);
+            write.signSetParameters = 1;
+            write.valueUanParameters = "11" + BasicClass.intToHex1byte(number - 1);
+            TPLLibrary.ClassTasks classTasks = new TPLLibrary.ClassTasks(argument.socket, argument.serialPort, argument.metodAddItemListBox, argument.clientAdress, argument.serverAdress, argument.metodAddAllItemListBox,
+                argument.numberOfAttempts, argument.nextReading);
+            List<AnswerResult> answers = classTasks.executeFlowCmmand(CreateCommnadHDLC.createCommandForConnection(new List<stCommand> { write },
+                BasicClass.lastByteTypeFrame, argument.clientAdress, argument.serverAdress));
+            bool written = answers.Count == 1 && BasicClass.setAccepted(BasicClass.massivByteToString(answers[0].ReadAnswer));
+            MessageBox.Show(written ? "Номер аварийного тарифа записан" : "Номер аварийного тарифа не записан", "Внимание!!!");
         }
 
         #endregion

@@ -394,8 +394,7 @@ namespace alsaVia
                     int mm = 1;
                     // The write counts as accepted when the set answer (C5 01, invoke-id) carries
                     // result 0.
-                    int setAnswer = sourceString.IndexOf("E6E700C501");
-                    if (setAnswer > 0 && sourceString.Substring(setAnswer + 12, 2) == "00")
+                    if (DefinitionLibrary.BasicClass.setAccepted(sourceString))
                     {
                         modeControlRead = Convert.ToInt32(cmbControlMode.Text);
                         if (modeControlRead < 5)

@@ -66,6 +66,45 @@ namespace alsaVia
         /// <summary>Вызывается после записи, принятой счетчиком.</summary>
         protected virtual void Saved(string value) { }
 
+        /// <summary>Кнопка записи таблицы страницы целиком; таблица в сетке становится редактируемой.</summary>
+        protected void AddTableSave(ICommand save, string saveText, Dictionary<string, string> headers)
+        {
+            CommandBindings.Add(new CommandBinding(save, async (s, e) => await SaveTable(), CanExecute));
+            tools.Children.Add(new Button { Content = saveText, Command = save, Margin = new Thickness(5), Padding = new Thickness(5, 2, 5, 2) });
+            grid.AutoGeneratingColumn += (s, e) => e.Column.Header = headers.TryGetValue(e.PropertyName, out string header) ? header : e.PropertyName;
+        }
+
+        /// <summary>Строки таблицы в сетке (и добавленные в ней).</summary>
+        protected List<T> GridRows<T>() => (grid.ItemsSource as IEnumerable)?.OfType<T>().ToList() ?? new List<T>();
+
+        /// <summary>Атрибут "класс,OBIS,атрибут" и элементы массива таблицы для записи; null — записывать нечего.</summary>
+        protected virtual KeyValuePair<string, List<string>>? TableToWrite() => null;
+
+        /// <summary>Таблица записывается через executeFlowWritteBlock (блоками, если длиннее одного блока), затем читается снова.</summary>
+        private async Task SaveTable()
+        {
+            grid.CommitEdit(DataGridEditingUnit.Row, true);
+            KeyValuePair<string, List<string>>? table;
+            try
+            {
+                table = TableToWrite();
+            }
+            catch (System.SystemException)
+            {
+                MessageBox.Show("Неверное значение в таблице", "ВНИМАНИЕ!!!");
+                return;
+            }
+            if (table == null || !await Associated()) return;
+            BasicClass.executionThread = 1;
+            List<AnswerResult> answers = await Task.Run(() => Tasks().executeFlowWritteBlock(table.Value.Value, table.Value.Key));
+            BasicClass.executionThread = 0;
+            argument.metosCircularProgressBar(0, 1);
+            if (answers.Count > 0 && BasicClass.setAccepted(BasicClass.massivByteToString(answers.Last().ReadAnswer)))
+                await Read();
+            else
+                MessageBox.Show("Счетчик не принял запись", "ВНИМАНИЕ!!!");
+        }
+
         private ClassTasks Tasks()
         {
             ClassTasks tasks = new ClassTasks(argument.socket, argument.serialPort, argument.metodAddItemListBox, argument.clientAdress,
@@ -127,7 +166,8 @@ namespace alsaVia
             ClassTasks tasks = Tasks();
             tasks.maxRecord = commands.Count;
             BasicClass.executionThread = 1;
-            List<AnswerResult> answers = await tasks.executeFlowCmmandAsync(commands);
+            // Ответ из нескольких кадров и блоков собирается в один, как на других экранах.
+            List<AnswerResult> answers = BasicClass.ConvertListSegment(await tasks.executeFlowCmmandAsync(commands));
             BasicClass.executionThread = 0;
             grid.ItemsSource = Present(Decode(answers, argument.metodAddItemListBox), answers);
             argument.metosCircularProgressBar(0, 1);
@@ -143,7 +183,7 @@ namespace alsaVia
             List<AnswerResult> answers = await Tasks().executeFlowCmmandAsync(frames);
             BasicClass.executionThread = 0;
             argument.metosCircularProgressBar(0, 1);
-            if (answers.Count == frames.Count && answers.All(a => BasicClass.massivByteToString(a.ReadAnswer).Contains("C501C100")))
+            if (answers.Count == frames.Count && answers.All(a => BasicClass.setAccepted(BasicClass.massivByteToString(a.ReadAnswer))))
             {
                 Saved(tbxValue.Text.Trim());
                 await Read();

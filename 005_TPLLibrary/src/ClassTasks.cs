@@ -138,7 +138,8 @@ namespace TPLLibrary
         }
 
         /// <summary>
-        /// Записывает массив data в атрибут "класс,OBIS,атрибут": одним кадром, если помещается, иначе блоками.
+        /// Записывает массив data в атрибут "класс,OBIS,атрибут" целиком (без идентификатора суточного профиля):
+        /// одним кадром, если помещается, иначе блоками.
         /// </summary>
         public List<AnswerResult> executeFlowWritteBlock(List<string> data, string obis)
         {
@@ -166,7 +167,7 @@ namespace TPLLibrary
                     ? CreateCommnadHDLC.setRequestUanTransfer(clientAdress, serverAdress, BasicClass.lastByteTypeFrame,
                         classId, param[1], attribute, 1, blocks[i], string.Empty)
                     : CreateCommnadHDLC.setRequestWithBlockTransfer(clientAdress, serverAdress, BasicClass.lastByteTypeFrame,
-                        classId, param[1], attribute, 1, blocks[i], i + 1, data.Count, 0, blocks.Count);
+                        classId, param[1], attribute, 1, blocks[i], i + 1, data.Count, -1, blocks.Count);
                 AnswerResult answer = exchange(Command.createCommand(frame, obis, 0), profileTimeout());
                 if (answer == null)
                     break;

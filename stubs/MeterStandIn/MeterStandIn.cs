@@ -1,7 +1,7 @@
 // Stand-in for an electricity meter (a device is not rebuilt here): it listens on a loopback TCP
 // port and answers DLMS/COSEM over HDLC as far as ClassTasks and the decoders need: SNRM -> UA,
 // AARQ -> AARE, get (normal and with selective access by range or by entries, in blocks and HDLC
-// segments when long), set (stores the value), action (acknowledged; a profile's method 1 clears
+// segments when long), set (stores the value; in datablocks, each acknowledged), action (acknowledged; a profile's method 1 clears
 // it, a disconnector's methods 1 and 2 open and close its relay), get-next, DISC -> UA. Values come from the tables its caller fills.
 using System;
 using System.Collections.Generic;
@@ -33,6 +33,8 @@ namespace MeterStandIn
         private byte[] server;
         private readonly Queue<byte[]> segments = new Queue<byte[]>();
         private readonly List<byte[]> blocks = new List<byte[]>();
+        private string setKey;
+        private readonly List<byte> setData = new List<byte>();
 
         /// <summary>Listens on the loopback port given (0: any free port).</summary>
         public MeterStandIn(int port = 0)
@@ -211,6 +213,13 @@ namespace MeterStandIn
                 case 0xC1 when a[1] == 0x01:
                     Objects[Key(a, 3)] = Hex(a.Skip(13).ToArray());
                     return Hex("C501C100");
+                case 0xC1 when a[1] == 0x02:
+                    // set-request-with-first-datablock: the attribute, no selective access, then the first block.
+                    setKey = Key(a, 3);
+                    setData.Clear();
+                    return SetBlock(a, 13);
+                case 0xC1 when a[1] == 0x03:
+                    return SetBlock(a, 3);
                 case 0xC3:
                     string action = Key(a, 3);
                     Actions.Add(action);
@@ -261,6 +270,28 @@ namespace MeterStandIn
             byte[] part = blocks[number - 1];
             string head = "C402C1" + (number == blocks.Count ? "01" : "00") + number.ToString("X8") + "00" + Length(part.Length);
             return Hex(head).Concat(part).ToArray();
+        }
+
+        /// <summary>
+        /// A datablock of a set at a[at]: last-block flag, block number, raw data (BER length). Each block is
+        /// acknowledged; the last stores the joined data and answers with the result.
+        /// </summary>
+        private byte[] SetBlock(byte[] a, int at)
+        {
+            string number = Hex(a.Skip(at + 1).Take(4).ToArray());
+            int length = a[at + 5], data = at + 6;
+            if (length > 0x80)
+            {
+                int bytes = length - 0x80;
+                length = a.Skip(data).Take(bytes).Aggregate(0, (n, b) => (n << 8) | b);
+                data += bytes;
+            }
+            setData.AddRange(a.Skip(data).Take(length));
+            string invoke = a[2].ToString("X2");
+            if (a[at] == 0)
+                return Hex("C502" + invoke + number);
+            Objects[setKey] = Hex(setData.ToArray());
+            return Hex("C503" + invoke + "00" + number);
         }
 
         /// <summary>Rows chosen by a range descriptor (selector 1: from and to date-time) or an entry descriptor (selector 2).</summary>
