@@ -82,7 +82,7 @@ namespace Tests
                 .SelectMany(p => new[] { p.Key, p.Key.Substring(0, p.Key.Length - 2) + "02" }).Take(4).ToList();
             Meter.Objects[commands[0]] = "02020FFF1623";
             Meter.Objects[commands[1]] = "1208FC";
-            List<resultRead> rows = DriverResults.createDriverResults().riverResultsThersholdFixing(RawRows(Tasks().executeFlowCmmand(commands)));
+            List<resultRead> rows = DriverResults.createDriverResults().riverResultsThersholdFixing(DriverResults.decodeAnswers(Tasks().executeFlowCmmand(commands), null));
             resultRead row = rows.Single();
             Assert.Equal(commands[1], row.descriptionParameter);
             Assert.Equal(230.0, double.Parse(row.valueParameter), 3);

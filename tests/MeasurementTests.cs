@@ -20,7 +20,7 @@ namespace Tests
         }
 
         /// <summary>Each answer decoded by its class's decoder, then post-processed by DriverResults, as the screens fill their grids.</summary>
-        private static List<resultRead> Rows(List<AnswerResult> answers) => DriverResults.createDriverResults().riverResults(RawRows(answers));
+        private static List<resultRead> Rows(List<AnswerResult> answers) => DriverResults.createDriverResults().riverResults(DriverResults.decodeAnswers(answers, null));
 
         private static resultRead Row(List<resultRead> rows, string describ) => rows.Single(r => r.descriptionParameter == describ);
 

@@ -61,26 +61,5 @@ namespace Tests
             decoder.createAllDictionary();
             return decoder.MetodDecoder(answer.WtriteCommand.describCommand, 1)(BasicClass.massivByteToString(answer.ReadAnswer));
         }
-
-        /// <summary>Each answer decoded by its class's decoder, as it comes (ManagmentReadPage.DecodeRows).</summary>
-        internal static List<resultRead> RawRows(List<AnswerResult> answers)
-        {
-            var rows = new List<resultRead>();
-            foreach (AnswerResult answer in answers)
-            {
-                string describ = answer.WtriteCommand.describCommand;
-                AbstraсtDecoderClass decoder = fabricaDecoderClass.createFabricaDecoderClass(null)
-                    .createSpecificCDecoder(0, Convert.ToInt32(describ.Split(',')[0]));
-                decoder.createAllDictionary();
-                dgDecoderMetod metod = decoder.MetodDecoder(describ, 1);
-                if (metod == null) continue;
-                resultRead row = resultRead.createresultRead();
-                row.nameParameter = decoder.metodNameParametersToMetod(describ, 1);
-                row.descriptionParameter = describ;
-                row.valueParameter = metod(BasicClass.massivByteToString(answer.ReadAnswer));
-                rows.Add(row);
-            }
-            return rows;
-        }
     }
 }

@@ -22,7 +22,7 @@ namespace Tests
         private IEnumerable<string> Records(string command, string marker)
         {
             List<AnswerResult> answers = BasicClass.ConvertListSegment(Tasks().executeFlowCmmand(new List<string> { command }));
-            return DriverResults.createDriverResults().riverResults(RawRows(answers)).Single().valueParameter.Split('$').Where(s => s.StartsWith(marker));
+            return DriverResults.createDriverResults().riverResults(DriverResults.decodeAnswers(answers, null)).Single().valueParameter.Split('$').Where(s => s.StartsWith(marker));
         }
 
         /// <summary>A table page's save: the grid's rows as array elements, written whole by executeFlowWritteBlock.</summary>

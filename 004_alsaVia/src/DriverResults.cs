@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DecoderLibrary;
 using DefinitionLibrary;
 using System.Windows;
 using Microsoft.Win32;
@@ -23,6 +24,29 @@ namespace alsaVia
         public static DriverResults createDriverResults()
         {
             return new DriverResults();
+        }
+
+        /// <summary>Каждый ответ, декодированный декодером своего класса, как он есть (без обработки riverResults).</summary>
+        public static List<resultRead> decodeAnswers(List<AnswerResult> answers, dgaddItemListBox addItem)
+        {
+            List<resultRead> rows = new List<resultRead>();
+            fabricaDecoderClass factory = fabricaDecoderClass.createFabricaDecoderClass(addItem);
+            foreach (AnswerResult answer in answers)
+            {
+                string describ = answer.WtriteCommand.describCommand;
+                AbstraсtDecoderClass decoder = factory.createSpecificCDecoder(0, System.Convert.ToInt32(describ.Split(',')[0]));
+                if (decoder == null) continue;
+                decoder.createAllDictionary();
+                dgDecoderMetod metod = decoder.MetodDecoder(describ, 1);
+                if (metod == null) continue;
+                resultRead row = resultRead.createresultRead();
+                row.nameParameter = decoder.metodNameParametersToMetod(describ, 1);
+                row.descriptionParameter = describ;
+                row.valueParameter = metod(BasicClass.massivByteToString(answer.ReadAnswer));
+                row.dateParameters = System.DateTime.Now.ToString();
+                rows.Add(row);
+            }
+            return rows;
         }
 
         /// <summary>

@@ -127,30 +127,7 @@ namespace alsaVia
         /// <summary>Каждый ответ декодируется декодером своего класса; значения обрабатывает DriverResults.</summary>
         public static List<resultRead> Decode(List<AnswerResult> answers, dgaddItemListBox addItem)
         {
-            return DriverResults.createDriverResults().riverResults(DecodeRows(answers, addItem));
-        }
-
-        /// <summary>Каждый ответ, декодированный декодером своего класса, как он есть (без DriverResults).</summary>
-        public static List<resultRead> DecodeRows(List<AnswerResult> answers, dgaddItemListBox addItem)
-        {
-            List<resultRead> rows = new List<resultRead>();
-            fabricaDecoderClass factory = fabricaDecoderClass.createFabricaDecoderClass(addItem);
-            foreach (AnswerResult answer in answers)
-            {
-                string describ = answer.WtriteCommand.describCommand;
-                AbstraсtDecoderClass decoder = factory.createSpecificCDecoder(0, System.Convert.ToInt32(describ.Split(',')[0]));
-                if (decoder == null) continue;
-                decoder.createAllDictionary();
-                dgDecoderMetod metod = decoder.MetodDecoder(describ, 1);
-                if (metod == null) continue;
-                resultRead row = resultRead.createresultRead();
-                row.nameParameter = decoder.metodNameParametersToMetod(describ, 1);
-                row.descriptionParameter = describ;
-                row.valueParameter = metod(BasicClass.massivByteToString(answer.ReadAnswer));
-                row.dateParameters = System.DateTime.Now.ToString();
-                rows.Add(row);
-            }
-            return rows;
+            return DriverResults.createDriverResults().riverResults(DriverResults.decodeAnswers(answers, addItem));
         }
 
         protected async Task Read()

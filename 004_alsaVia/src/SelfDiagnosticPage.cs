@@ -25,7 +25,7 @@ namespace alsaVia
         {
             List<SelfDiagnosticResult> errors = new List<SelfDiagnosticResult>();
             // Слово состояния берется числом, как его дал декодер (DriverResults прочел бы его как текст).
-            foreach (resultRead row in DecodeRows(answers, argument.metodAddItemListBox))
+            foreach (resultRead row in DriverResults.decodeAnswers(answers, argument.metodAddItemListBox))
             {
                 string hex = row.valueParameter ?? string.Empty;
                 if (hex.Length % 2 != 0 || hex.Any(c => !System.Uri.IsHexDigit(c)))

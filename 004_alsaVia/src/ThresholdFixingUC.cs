@@ -39,7 +39,7 @@ namespace alsaVia
         {
             Remember(answers);
             // Значение и масштаб каждого порога сводит riverResultsThersholdFixing, поэтому ответы берутся как есть.
-            return DriverResults.createDriverResults().riverResultsThersholdFixing(DecodeRows(answers, argument.metodAddItemListBox));
+            return DriverResults.createDriverResults().riverResultsThersholdFixing(DriverResults.decodeAnswers(answers, argument.metodAddItemListBox));
         }
 
         /// <summary>Тип значения каждого прочитанного атрибута и масштаб порогов класса 3 — для записи.</summary>
