@@ -95,14 +95,24 @@ namespace alsaVia
                 return;
             }
             if (table == null || !await Associated()) return;
+            if (await Written(tasks => tasks.executeFlowWritteBlock(table.Value.Value, table.Value.Key),
+                answers => answers.Count > 0 && Accepted(answers.Last())))
+                await Read();
+        }
+
+        private static bool Accepted(AnswerResult answer) => BasicClass.setAccepted(BasicClass.massivByteToString(answer.ReadAnswer));
+
+        /// <summary>Запись через ClassTasks; true — счетчик ее принял, иначе сообщение об отказе.</summary>
+        private async Task<bool> Written(System.Func<ClassTasks, List<AnswerResult>> send, System.Func<List<AnswerResult>, bool> accepted)
+        {
             BasicClass.executionThread = 1;
-            List<AnswerResult> answers = await Task.Run(() => Tasks().executeFlowWritteBlock(table.Value.Value, table.Value.Key));
+            List<AnswerResult> answers = await Task.Run(() => send(Tasks()));
             BasicClass.executionThread = 0;
             argument.metosCircularProgressBar(0, 1);
-            if (answers.Count > 0 && BasicClass.setAccepted(BasicClass.massivByteToString(answers.Last().ReadAnswer)))
-                await Read();
-            else
-                MessageBox.Show("Счетчик не принял запись", "ВНИМАНИЕ!!!");
+            if (accepted(answers))
+                return true;
+            MessageBox.Show("Счетчик не принял запись", "ВНИМАНИЕ!!!");
+            return false;
         }
 
         private ClassTasks Tasks()
@@ -156,18 +166,10 @@ namespace alsaVia
             if (commands == null || commands.Count == 0) return;
             if (!await Associated()) return;
             List<Command> frames = CreateCommnadHDLC.createCommandForConnection(commands, BasicClass.lastByteTypeFrame, argument.clientAdress, argument.serverAdress);
-            BasicClass.executionThread = 1;
-            List<AnswerResult> answers = await Tasks().executeFlowCmmandAsync(frames);
-            BasicClass.executionThread = 0;
-            argument.metosCircularProgressBar(0, 1);
-            if (answers.Count == frames.Count && answers.All(a => BasicClass.setAccepted(BasicClass.massivByteToString(a.ReadAnswer))))
+            if (await Written(tasks => tasks.executeFlowCmmand(frames), answers => answers.Count == frames.Count && answers.All(Accepted)))
             {
                 Saved(tbxValue.Text.Trim());
                 await Read();
-            }
-            else
-            {
-                MessageBox.Show("Счетчик не принял запись", "ВНИМАНИЕ!!!");
             }
         }
 
