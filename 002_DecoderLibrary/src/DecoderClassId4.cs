@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using DefinitionLibrary;
 
 namespace DecoderLibrary
@@ -33,21 +32,12 @@ namespace DecoderLibrary
 
         public override dgDecoderMetod MetodDecoder(string x, int typeRequest)
         {
-            string[] temp = x.Split(',');
-            if (temp.Length != 3)
-                return null;
-            Dictionary<string, dgDecoderMetod> table =
-                typeRequest == (int)TypeR.getRequestBasic ? dictayDecoderMetod : dictayDecoderMetodToMetod;
-            dgDecoderMetod metod;
-            return table.TryGetValue(temp[2], out metod) ? metod : null;
+            return decoderByAttribute(typeRequest == (int)TypeR.getRequestBasic ? dictayDecoderMetod : dictayDecoderMetodToMetod, x);
         }
 
         public override string metodNameParametersToMetod(string x, int typeRequest)
         {
-            string[] temp = x.Split(',');
-            if (temp.Length == 3 && typeRequest == (int)TypeR.getRequestBasic)
-                return dictayNameParameters.FirstOrDefault(p => p.Key.EndsWith("," + temp[2])).Value ?? string.Empty;
-            return string.Empty;
+            return typeRequest == (int)TypeR.getRequestBasic ? nameByAttribute(dictayNameParameters, x) : string.Empty;
         }
 
         public override Dictionary<string, dgDecoderMetod> createDictayDecoderMetod()

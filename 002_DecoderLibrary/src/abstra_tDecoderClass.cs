@@ -1,5 +1,6 @@
 using DefinitionLibrary;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace DecoderLibrary
 {
@@ -28,6 +29,29 @@ namespace DecoderLibrary
         public string metodNameParametersToMetod(string x)
         {
             return metodNameParametersToMetod(x, (int)TypeR.getRequestBasic);
+        }
+
+        /// <summary>Атрибут ключа "класс,OBIS,атрибут" без выборочного доступа после "$"; null — в ключе меньше трех частей.</summary>
+        private static string attribute(string[] key)
+        {
+            return key.Length < 3 ? null : key[2].Split('$')[0];
+        }
+
+        /// <summary>Декодер из table: сначала по полному ключу "класс,OBIS,атрибут", затем по атрибуту.</summary>
+        protected static dgDecoderMetod decoderByAttribute(Dictionary<string, dgDecoderMetod> table, string x)
+        {
+            string[] key = x.Split(',');
+            string attribute = AbstraсtDecoderClass.attribute(key);
+            dgDecoderMetod metod;
+            return attribute != null && (table.TryGetValue(key[0] + "," + key[1] + "," + attribute, out metod) || table.TryGetValue(attribute, out metod))
+                ? metod : null;
+        }
+
+        /// <summary>Имя параметра из names по атрибуту ключа; пустая строка, если его нет.</summary>
+        protected static string nameByAttribute(Dictionary<string, string> names, string x)
+        {
+            string attribute = AbstraсtDecoderClass.attribute(x.Split(','));
+            return attribute == null ? string.Empty : names.FirstOrDefault(p => p.Key.EndsWith("," + attribute)).Value ?? string.Empty;
         }
     }
 }

@@ -35,29 +35,17 @@ namespace DecoderLibrary
         }
 
         /// <summary>
-        /// Для чтения (typeRequest = 1) декодер выбирается по атрибуту ключа; выборочный доступ
+        /// Для чтения (typeRequest = 1) декодер выбирается по ключу или его атрибуту; выборочный доступ
         /// после "$" в атрибуте не учитывается.
         /// </summary>
         public override dgDecoderMetod MetodDecoder(string x, int typeRequest)
         {
-            string[] temp = x.Split(',');
-            if (temp.Length < 3)
-                return null;
-            string attribute = temp[2].Split('$')[0];
-            Dictionary<string, dgDecoderMetod> table =
-                typeRequest == (int)TypeR.getRequestBasic ? dictayDecoderMetod : dictayDecoderMetodToMetod;
-            dgDecoderMetod metod;
-            return table.TryGetValue(temp[0] + "," + temp[1] + "," + attribute, out metod) || table.TryGetValue(attribute, out metod)
-                ? metod : null;
+            return decoderByAttribute(typeRequest == (int)TypeR.getRequestBasic ? dictayDecoderMetod : dictayDecoderMetodToMetod, x);
         }
 
         public override string metodNameParametersToMetod(string x, int typeRequest)
         {
-            string[] temp = x.Split(',');
-            if (temp.Length < 3 || typeRequest != (int)TypeR.getRequestBasic)
-                return string.Empty;
-            string attribute = temp[2].Split('$')[0];
-            return dictayNameParameters.FirstOrDefault(p => p.Key.EndsWith("," + attribute)).Value ?? string.Empty;
+            return typeRequest == (int)TypeR.getRequestBasic ? nameByAttribute(dictayNameParameters, x) : string.Empty;
         }
 
         public override Dictionary<string, dgDecoderMetod> createDictayDecoderMetod()
