@@ -29,14 +29,14 @@ namespace alsaVia
         protected override IEnumerable Present(List<resultRead> rows, List<AnswerResult> answers)
         {
             List<DefinitionLibrary.IndicationX> list = new List<DefinitionLibrary.IndicationX>();
+            fabricaDecoderClass factory = fabricaDecoderClass.createFabricaDecoderClass(argument.metodAddItemListBox);
             foreach (AnswerResult answer in answers)
             {
                 string objects = decoderClassid7.analysis07_XX_03(BasicClass.massivByteToString(answer.ReadAnswer));
                 foreach (string column in objects.Split('$').Select(ClassFunctionDecoder.obisCodColumnsProfil).Where(c => !string.IsNullOrEmpty(c)))
                 {
                     string[] parts = column.Split(',');
-                    AbstraсtDecoderClass decoder = fabricaDecoderClass.createFabricaDecoderClass(argument.metodAddItemListBox)
-                        .createSpecificCDecoder(0, System.Convert.ToInt32(parts[0]));
+                    AbstraсtDecoderClass decoder = factory.createSpecificCDecoder(0, System.Convert.ToInt32(parts[0]));
                     decoder?.createAllDictionary();
                     DefinitionLibrary.IndicationX item = DefinitionLibrary.IndicationX.createIndicationX();
                     item.np = (list.Count + 1).ToString();
