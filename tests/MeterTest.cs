@@ -6,7 +6,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using DecoderLibrary;
 using DefinitionLibrary;
 using TPLLibrary;
 using Xunit;
@@ -53,13 +52,10 @@ namespace Tests
             });
         }
 
+        /// <summary>The answer decoded by its class's decoder, as the pages decode it.</summary>
         internal static string Decode(AnswerResult answer)
         {
-            string[] describ = answer.WtriteCommand.describCommand.Split(',');
-            AbstraсtDecoderClass decoder = fabricaDecoderClass.createFabricaDecoderClass(null)
-                .createSpecificCDecoder(0, Convert.ToInt32(describ[0]));
-            decoder.createAllDictionary();
-            return decoder.MetodDecoder(answer.WtriteCommand.describCommand, 1)(BasicClass.massivByteToString(answer.ReadAnswer));
+            return alsaVia.DriverResults.decodeAnswers(new List<AnswerResult> { answer }, null).Single().valueParameter;
         }
     }
 }
