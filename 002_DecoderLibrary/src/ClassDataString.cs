@@ -438,7 +438,7 @@ namespace DecoderLibrary
         
         /// <summary>
         /// Accepts either a bare identifier or a full "class,identifier,attribute" string. With
-        /// exactly three comma parts it takes da[0], the first part; otherwise it uses the argument
+        /// exactly three comma parts it takes da[1], the identifier part; otherwise it uses the argument
         /// whole. For example "00.00.99.98.00.255" gives "07,00.00.99.98.00.255,07" and
         /// "07,00.00.99.98.00.255,08".
         /// </summary>
@@ -448,7 +448,7 @@ namespace DecoderLibrary
             string _obisKod = string.Empty;
             if (da.Length == 3)
             {
-                _obisKod = da[0];
+                _obisKod = da[1];
             }
             else
             {
