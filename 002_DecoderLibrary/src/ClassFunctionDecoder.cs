@@ -1935,11 +1935,8 @@ namespace DecoderLibrary
                 ibuffer = date.IndexOf("090C");
                 if (ibuffer >= 0)
                 {
-                    // This line takes a substring of length date.Length-4 starting at ibuffer, not
-                    // up to the end of the string. For ibuffer > 4 it throws
-                    // ArgumentOutOfRangeException, and that exception is outside the try block, so
-                    // it reaches the caller.
-                    subdate = date.Substring(ibuffer, date.Length - 4);
+                    // This line takes the substring from ibuffer up to the end of the string.
+                    subdate = date.Substring(ibuffer, date.Length - ibuffer);
                 }
                 if (subdate.Length < 64)
                 {
@@ -1992,7 +1989,7 @@ namespace DecoderLibrary
                 ibuffer = date.IndexOf("090C");
                 if (ibuffer >= 0)
                 {
-                    subdate = date.Substring(ibuffer, date.Length - 4);
+                    subdate = date.Substring(ibuffer, date.Length - ibuffer);
                 }
                 if (subdate.Length < 50)
                 {
@@ -2162,7 +2159,7 @@ namespace DecoderLibrary
                 ibuffer = date.IndexOf("090C");
                 if (ibuffer >= 0)
                 {
-                    subdate = date.Substring(ibuffer, date.Length - 4);
+                    subdate = date.Substring(ibuffer, date.Length - ibuffer);
                 }
                 if (subdate.Length < 50)
                 {
@@ -2330,7 +2327,7 @@ namespace DecoderLibrary
                 ibuffer = date.IndexOf("090C");
                 if (ibuffer >= 0)
                 {
-                    subdate = date.Substring(ibuffer, date.Length - 4);
+                    subdate = date.Substring(ibuffer, date.Length - ibuffer);
                 }
                 if (subdate.Length < 46)
                 {
