@@ -164,7 +164,6 @@ namespace DecoderLibrary
         // анализ результата содержимого объекта  Логическое имя объекта - обьект = 20,00.00.13.00.00.255,01 , 20,00.00.13.00.00.255,02 ,  20,00.00.13.00.00.255,06
         public string analysis20_00_00_13_00_00_255_01(string answer)
         {
-            if (string.IsNullOrEmpty(answer)) return string.Empty;
             string strResult = string.Empty;
             answer = answer.Replace(" ", "");
             try
@@ -217,15 +216,15 @@ namespace DecoderLibrary
 
                 if (e6e700 > 0)
                 {
-                    // Parses the hex digits as decimal, and the value is not used afterwards.
-                    int baseByteTemp = Convert.ToInt32(answer.Substring(e6e700 + 8, 2));
+                    // Parses the hex digits as hex, and the value is not used afterwards.
+                    int baseByteTemp = (int)BasicClass.HexToInt(answer.Substring(e6e700 + 8, 2));
                     //second byte block  информация о размере блока
                     int countParametrs = (int)BasicClass.HexToInt(answer.Substring(e6e700 + 10, 2));
 
 
-                    for (int i = 1; i <= countParametrs; i++)
+                    for (int i = 0; i < countParametrs; i++)
                     {
-                        if (i < countParametrs)
+                        if (i < countParametrs - 1)
                         {
                             // Each entry takes 18 hex characters (9 bytes). Entries are joined
                             // with "$", with none after the last one.
@@ -458,6 +457,7 @@ namespace DecoderLibrary
         public string analysis20_00_00_13_00_00_255_10(string answer)
         {
 
+            if (string.IsNullOrEmpty(answer)) return string.Empty;
             string result = string.Empty;
             int answerIndex = 0;
             answer = answer.Replace(" ", "");
