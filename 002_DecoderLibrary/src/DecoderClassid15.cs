@@ -334,15 +334,15 @@ namespace DecoderLibrary
                 byte ba1 = BasicClass.str_To_Byte(answer.Substring(nIndex + 8, 2))[0];
                 byte ba3 = BasicClass.str_To_Byte(answer.Substring(nIndex + 10, 2))[0];
                 // The check compares nIndex + 2·ba3 with the length, but the substring below
-                // starts at nIndex + 12 and takes only ba3 characters. A short response can still
+                // starts at nIndex + 12 and takes 2·ba3 characters. A short response can still
                 // pass the check and then throw inside Substring, which lands in the catch.
                 if ((nIndex + 2 * ba3) > answer.Length)
                 {
                     return "incorrect response length";
                 }
-                // The length byte ba3 is used as a character count, not a byte count. With ba3 =
-                // 6, only 6 hex characters (3 bytes) are returned.
-                return answer.Substring((nIndex + 12), ba3).ToString();
+                // The length byte ba3 is a byte count, so 2·ba3 hex characters are returned. With
+                // ba3 = 6, 12 hex characters (6 bytes) are returned.
+                return answer.Substring((nIndex + 12), 2 * ba3).ToString();
 
             }
             catch (SystemException er)
@@ -375,24 +375,23 @@ namespace DecoderLibrary
                 if (nIndex > 0)
                 {
 
-                    // leleAnswer is parsed as decimal and not used afterwards. Hex digits at this
-                    // spot still throw and turn the whole result empty.
-                    int leleAnswer = Convert.ToInt32(answer.Substring(nIndex + 8, 2));
+                    // leleAnswer is parsed as hex and not used afterwards.
+                    int leleAnswer = (int)BasicClass.HexToInt(answer.Substring(nIndex + 8, 2));
 
                     // The element count is a single byte, so it ranges from 0 to 255. A count of 0
                     // gives an empty string.
                     int nCountElements = (int)BasicClass.HexToInt(answer.Substring(nIndex + 10, 2));
 
-                    for (int i = 1; i <= nCountElements; i++)
+                    for (int i = 0; i < nCountElements; i++)
                     {
 
 
-                        if (i < nCountElements)
+                        if (i < nCountElements - 1)
                         {
                             // Element i starts at nIndex + 12 + 18·i, so the first element is read
-                            // from +30, which skips 18 characters right after the count. For
+                            // from +12, right after the count. For
                             // example, with nIndex = 10 and a count of 2, the elements are taken
-                            // at 40 and 58.
+                            // at 22 and 40.
                             Result = Result + answer.Substring(nIndex + 10 + 2 + i * 18, 18) + "$";
                         }
                         else
