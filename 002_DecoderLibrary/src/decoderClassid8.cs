@@ -479,11 +479,11 @@ namespace DecoderLibrary
                 List<byte> ieo1 = BasicClass.str_To_Byte(answer.Substring(index + 10, 2));
                 // The byte after the tag is the length of the octet string that follows.
                 byte len = ieo1[0];
-                if (index + (2 * len) > answer.Length)
+                if (index + 12 + (2 * len) > answer.Length)
                     return "incorrect response length";
 
                 // Returns the raw hex text starting after the length byte, not a decoded date.
-                return (answer.Substring(index + 12, len).ToString());
+                return (answer.Substring(index + 12, 2 * len).ToString());
             }
             catch (SystemException e)
             {
