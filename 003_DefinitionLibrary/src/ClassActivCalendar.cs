@@ -45,8 +45,8 @@ namespace DefinitionLibrary
         /// <returns></returns>
         public static bool UniqueListWeekCalendar(List<ClassActivCalendar> t1)
         {
-            // Consumes the list: each pass removes the head, so the caller's list ends with at
-            // most one element. An empty or one-item list returns true.
+            // Works on a copy, so the caller's list is left intact; an empty or one-item list returns true.
+            t1 = new List<ClassActivCalendar>(t1);
             while (t1.Count > 1)
             {
                 ClassActivCalendar t2 = t1[0];

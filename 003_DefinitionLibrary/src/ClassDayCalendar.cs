@@ -30,7 +30,8 @@ namespace DefinitionLibrary
         /// <returns></returns>
         public static bool UniqueListWeekCalendar(List<ClassDayCalendar> t1)
         {
-            // Empties the caller's list down to one element or fewer; an empty list returns true.
+            // Works on a copy, so the caller's list is left intact; an empty list returns true.
+            t1 = new List<ClassDayCalendar>(t1);
             while (t1.Count > 1)
             {
                 ClassDayCalendar t2 = t1[0];

@@ -62,7 +62,8 @@ namespace DefinitionLibrary
         /// <returns></returns>
         public static bool UniqueListWeekCalendar(List<ClassWeekCalendar> t1)
         {
-            // Destructive: removes items from the caller's list as it checks, leaving at most one.
+            // Works on a copy, so the caller's list is left intact; an empty or one-item list returns true.
+            t1 = new List<ClassWeekCalendar>(t1);
             while (t1.Count > 1)
             {
                 ClassWeekCalendar t2 = t1[0];
