@@ -1627,10 +1627,9 @@ namespace DefinitionLibrary
 
 
             resStr += BasicClass.intToHex4byte(numBlock);
-            // A payload longer than 128 bytes gets the prefix 81 before its one-byte length, as in
-            // BER long form: 200 bytes becomes 81 C8. A payload of exactly 128 bytes keeps the
-            // short form 80.
-            if(sall.Length/2 >128)
+            // A payload of 128 bytes or more gets the prefix 81 before its one-byte length, as in
+            // BER long form: 200 bytes becomes 81 C8, and 128 bytes becomes 81 80.
+            if(sall.Length/2 >=128)
                 resStr = resStr+"81"+BasicClass.intToHex1byte(sall.Length/2);
             else
             resStr += BasicClass.intToHex1byte(sall.Length/2);
@@ -2565,8 +2564,8 @@ namespace DefinitionLibrary
             resStr = resStr + BasicClass.IntToHexLength(year, 4);
             resStr = resStr + BasicClass.IntToHexLength(dt.Month, 2);
             resStr = resStr + BasicClass.IntToHexLength(dt.Day, 2);
-            // DayOfWeek is used as .NET numbers it, so Sunday is 0 and Saturday is 6.
-            resStr = resStr + BasicClass.IntToHexLength((int)dt.DayOfWeek, 2);
+            // Monday is 1 and Saturday is 6 as .NET numbers them; Sunday is written as 7.
+            resStr = resStr + BasicClass.IntToHexLength(dt.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)dt.DayOfWeek, 2);
             resStr = resStr + BasicClass.IntToHexLength(dt.Hour, 2);
             resStr = resStr + BasicClass.IntToHexLength(dt.Minute, 2);
             resStr = resStr + BasicClass.IntToHexLength(dt.Second, 2);
