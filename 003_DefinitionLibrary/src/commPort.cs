@@ -15,8 +15,7 @@ namespace DefinitionLibrary
         {
             this.x = x;
             // Any exception from a setter, such as an empty port name or an out-of-range baud
-            // rate, is swallowed, leaving serialPort partly configured with the remaining
-            // defaults.
+            // rate, is passed on to the caller.
             try
             {
                 this.serialPort = new SerialPort();
@@ -45,8 +44,8 @@ namespace DefinitionLibrary
                     this.serialPort.Parity = System.IO.Ports.Parity.Mark;
                 }
                 // stopBit 0, 1, 2 and 5 map to None, One, Two and OnePointFive; other values keep
-                // the default. StopBits.None is rejected by SerialPort and ends the setup in the
-                // catch.
+                // the default. StopBits.None is rejected by SerialPort and ends the setup with an
+                // exception.
                 if (x.stopBit == 0)
                 {
                     this.serialPort.StopBits = System.IO.Ports.StopBits.None;
@@ -73,7 +72,7 @@ namespace DefinitionLibrary
                 this.serialPort.RtsEnable = true;
                 this.serialPort.DtrEnable = true;
             }
-            catch { }
+            catch { throw; }
         }
         /// <summary>
         /// Создать объект
