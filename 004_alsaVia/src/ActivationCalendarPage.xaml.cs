@@ -360,9 +360,9 @@ namespace alsaVia
             // carry it. Only the method invocation itself activates the calendar.
             string time12OktetNew = BasicClass.dateTime12OctetString(DateTime.Now.ToString());
             argument.metodClearListBox();
-            // TestConnectProfil is called here without the null check the other handlers use. The
+            // TestConnectProfil is called here only when it is set, as in the other handlers. The
             // returned status decides whether association recovery runs.
-            int first_LoadProfil = argument.TestConnectProfil(argument.metodAddItemListBox, argument.metodAddAllItemListBox);
+            int first_LoadProfil = argument.TestConnectProfil != null ? argument.TestConnectProfil(argument.metodAddItemListBox, argument.metodAddAllItemListBox) : -1;
             // A nonzero status from the connection test is treated as a lost association. When
             // recovery also returns nonzero, the command is abandoned before any frame is built.
             if (first_LoadProfil != 0)
