@@ -61,6 +61,7 @@ namespace alsaVia
             templateTime = templateTime.Replace(" ", "_");
             templateTime = templateTime.Replace(":", "_");
             templateTime = templateTime.Replace(".", "_");
+            templateTime = templateTime.Replace("/", "_");
             string nameFultTemplateTime = name + "_" + DefinitionLibrary.BasicClass.workNumberMeter + "___" + templateTime;
 
             // Example: name "X", meter number "N", time text "dd.MM.yyyy HH:mm:ss" gives
@@ -312,6 +313,7 @@ namespace alsaVia
             templateTime = templateTime.Replace(" ", "_");
             templateTime = templateTime.Replace(":", "_");
             templateTime = templateTime.Replace(".", "_");
+            templateTime = templateTime.Replace("/", "_");
             string nameFultTemplateTime = name + "_" + DefinitionLibrary.BasicClass.workNumberMeter + "___" + templateTime;
 
             puthFile = catalogTest + "\\" + nameFultTemplateTime + ".pdf";
@@ -477,6 +479,7 @@ namespace alsaVia
             templateTime = templateTime.Replace(" ", "_");
             templateTime = templateTime.Replace(":", "_");
             templateTime = templateTime.Replace(".", "_");
+            templateTime = templateTime.Replace("/", "_");
             string nameFultTemplateTime = name + "_" + DefinitionLibrary.BasicClass.workNumberMeter + "___" + templateTime;
 
             // puthFile and pathFileForReports are separate values, and this constructor sets both.

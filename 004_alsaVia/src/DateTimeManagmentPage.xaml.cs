@@ -1907,6 +1907,7 @@ namespace alsaVia
             date = date.Replace(" ", "_");
             date = date.Replace(":", "_");
             date = date.Replace(".", "_");
+            date = date.Replace("/", "_");
             var fileName = name + "_" + BasicClass.workNumberMeter + "___" + date;
             fileName = BasicClass.folderMeasurement + @"\" + fileName + ".pdf";
             // One width of 100 per column. For example, 4 columns give "100 100 100 100".

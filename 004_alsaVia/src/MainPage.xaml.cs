@@ -1247,6 +1247,7 @@ namespace alsaVia
             data_ = data_.Replace(" ", "_");
             data_ = data_.Replace(":", "_");
             data_ = data_.Replace(".", "_");
+            data_ = data_.Replace("/", "_");
             string fileName = name + "_" + BasicClass.workNumberMeter + "___" + data_;
 
             fileName = puth + @"\" + fileName + ".pdf";
