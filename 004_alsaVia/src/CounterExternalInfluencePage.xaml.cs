@@ -105,14 +105,14 @@ namespace alsaVia
             tk.maxRecord = stringCommand.Count;
             var awaiter = tk.executeFlowCmmandAsync(stringCommand).GetAwaiter();
             // The continuation runs on the captured WPF context, so it may set ItemsSource and
-            // re-enable the button directly. GetResult rethrows any fault from the read, and that
-            // rethrow happens before the try starts.
+            // re-enable the button directly. GetResult rethrows any fault from the read inside the
+            // try, so the catch reports it and re-enables the button.
             awaiter.OnCompleted(() =>
             {
                 List<resultRead> resultRead = new List<resultRead>();
-               List< AnswerResult> rA = awaiter.GetResult();
                 try
                 {
+                    List< AnswerResult> rA = awaiter.GetResult();
                     foreach (AnswerResult r in rA)
                     {
                         resultRead r1 = new resultRead();
@@ -257,7 +257,7 @@ namespace alsaVia
                         r1.nameParameter = dcd.metodNameParametersToMetod(r.WtriteCommand.describCommand, 1);
                         r1.descriptionParameter = r.WtriteCommand.describCommand;
                         dgDecoderMetod X = dcd.MetodDecoder(r.WtriteCommand.describCommand, 1);
-                        r1.valueParameter = X(BasicClass.massivByteToString(r.ReadAnswer));
+                        r1.valueParameter = X?.Invoke(BasicClass.massivByteToString(r.ReadAnswer));
                         if (X != null)
 
                         {
@@ -451,9 +451,9 @@ namespace alsaVia
             awaiter.OnCompleted(() =>
             {
                 List<resultRead> resultRead = new List<resultRead>();
-                List<AnswerResult> rA = awaiter.GetResult();
                 try
                 {
+                    List<AnswerResult> rA = awaiter.GetResult();
                     foreach (AnswerResult r in rA)
                     {
                         resultRead r1 = new resultRead();
