@@ -246,8 +246,8 @@ namespace alsaVia
                 canvas.Children.Add(branch);
 
                 //Прорисовка треугольника стрелки трех- угольником, находящимся на расстоянии lineBranch-lineSideSmall от начала ветви
-                double CordinatX = endPointBranchX + (lengthBranch - lineBranch);
-                double corsinatY = endPointBranchY;
+                double CordinatX = endPointBranchX;
+                double corsinatY = endPointBranchY + lineBranch;
 
                 //Соединение сторон способом вычисления координат начала линии через угол,тангенс и длину стороны.
                 double leftAngleX = CordinatX + lineSideSmall / 2 * Math.Sin(angle);
@@ -827,9 +827,16 @@ namespace alsaVia
 
                 // GetResult rethrows any exception from the reading task here, inside the UI
                 // callback.
-                var result = task1Profil.GetAwaiter().GetResult();
+                try
+                    {
+                    var result = task1Profil.GetAwaiter().GetResult();
 
-                ResultProfilToTable(result);
+                    ResultProfilToTable(result);
+                    }
+                catch (Exception e)
+                    {
+                    MessageBox.Show(e.Message, "ВНИМАНИЕ!!!");
+                    }
             });
             }
 
@@ -890,12 +897,12 @@ namespace alsaVia
             task1Profil.GetAwaiter().OnCompleted(() =>
             {
 
-                // GetResult rethrows a failed task's exception here. That happens before the try
-                // block, so it is not turned into the "not fixed" message.
-                var result = task1Profil.GetAwaiter().GetResult();
-
+                // GetResult rethrows a failed task's exception here. That happens inside the try
+                // block, so it is turned into the "not fixed" message.
                 try
                     {
+                    var result = task1Profil.GetAwaiter().GetResult();
+
                     // Success: result 0 right after the action answer's header. An empty result
                     // throws and shows the "not fixed" message; a refusal shows no message at all.
                     if(BasicClass.massivByteToString(result[0].ReadAnswer).Contains("E6E700" + BasicClass.titleNormalActionRequest + "00")) {
