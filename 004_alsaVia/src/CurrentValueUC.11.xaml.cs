@@ -584,6 +584,7 @@ namespace alsaVia
                             if (t.Length - lenValue - 2 >= 0) t = t.Substring(lenValue + 2, t.Length - lenValue - 2);
 
                         }
+                        else t = t.Substring(2, t.Length - 2);
                     }
 
                 }
@@ -721,7 +722,7 @@ namespace alsaVia
                 catch (SystemException se)
                 {
                     MessageBox.Show(se.Message + se.Source + se.StackTrace.ToString() + "n= " + i.ToString()
-                        + "   scaleN[n].Substring(6, 2)=" + scaleN[i].Substring(6, 2) + " w=" + onotation + "  t=" + fff);
+                        + "   scaleN[n].Substring(6, 2)=" + (i < scaleN.Length && scaleN[i].Length >= 8 ? scaleN[i].Substring(6, 2) : string.Empty) + " w=" + onotation + "  t=" + fff);
 
                 }
             }
