@@ -546,7 +546,20 @@ namespace alsaVia
             task.GetAwaiter().OnCompleted(() =>
             {
 
-                List<AnswerResult> result = task.GetAwaiter().GetResult();
+                List<AnswerResult> result;
+                try
+                {
+                    result = task.GetAwaiter().GetResult();
+                }
+                catch (OperationCanceledException)
+                {
+                    return;
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                    return;
+                }
 
                 if (DefinitionLibrary.BasicClass.typeTelemetry == (int)DefinitionLibrary.typeAccounting.Segment)
                 {
@@ -635,9 +648,12 @@ namespace alsaVia
             string angelUcUa = ValueForName("Угол между напряжениями Фазы C и Фазы A ");
             string angelUcUb = ValueForName("Угол между напряжениями Фазы C и Фазы B ");
 
-            double iia = Convert.ToDouble(IA);
-            double iib = Convert.ToDouble(IB);
-            double iic = Convert.ToDouble(IC);
+            double iia;
+            double.TryParse(IA, out iia);
+            double iib;
+            double.TryParse(IB, out iib);
+            double iic;
+            double.TryParse(IC, out iic);
             double icosphiA = Convert.ToDouble(cosphiA);
             double icosphiB = Convert.ToDouble(cosphiB);
             double icosphiC = Convert.ToDouble(cosphiC);
@@ -680,7 +696,7 @@ namespace alsaVia
                 return;
             }
 
-            double iActive = Convert.ToDouble(Active);
+            double iActive;
             bool value4 = double.TryParse(Active,out iActive);
             if (value4 == false)
             {
@@ -691,9 +707,12 @@ namespace alsaVia
 
 
 
-            double iuaExtracted = Convert.ToDouble(UA);
-            double iubExtracted = Convert.ToDouble(UB);
-            double iucExtracted = Convert.ToDouble(UC);
+            double iuaExtracted;
+            double.TryParse(UA, out iuaExtracted);
+            double iubExtracted;
+            double.TryParse(UB, out iubExtracted);
+            double iucExtracted;
+            double.TryParse(UC, out iucExtracted);
             // A phase voltage with magnitude under 5 is taken as missing, and the nominal
             // 120°/240° spacing is used instead of the measured angles, which may then be
             // meaningless.
@@ -863,6 +882,9 @@ namespace alsaVia
             }
 
 
+            // The B-C angle is turned into radians once, since UC below uses angelUcUbd as radians.
+            angelUcUbd = 3.14 * angelUcUbd / 180;
+
             double iUbExtracted;
             bool ValueIUb = double.TryParse((UB), out iUbExtracted);
             if (ValueIUb)
@@ -873,10 +895,7 @@ namespace alsaVia
                 if (iUbExtracted > 0)
                 {
 
-                    // The B-C angle is turned into radians here, inside the UB branch. UC below
-                    // uses angelUcUbd as radians, so when UB is not parsed or is not positive, UC
-                    // gets a value still in degrees.
-                    angelUcUbd = 3.14 * angelUcUbd / 180;
+                    // The B-A angle is turned into radians here, inside the UB branch.
                     double angelAbUadRad = 3.14 * angelAbUad / 180;
                     // UB is drawn angelAbUad clockwise from UA, which points straight up (1.57
                     // rad). With the angle at 120°, valueA = 1.57 - 2.093 = -0.523 rad.
