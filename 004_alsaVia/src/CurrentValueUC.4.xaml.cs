@@ -723,6 +723,7 @@ namespace alsaVia
                     if (p4c >= 0 && p4c < listResultReadAfter.Count)
                     {
                         double potok = Convert.ToDouble(listResultReadAfter[p4c].valueParameter);
+                        double potokIn = potok;
                         if (Math.Abs(potok) > 1)
                         {
                             if (potok > 0)
@@ -737,9 +738,9 @@ namespace alsaVia
                             temp[p4c].valueParameter = potok.ToString("F3");
                         }
 
-                        if (Math.Abs(potok) > 1)
+                        if (Math.Abs(potokIn) > 1)
                         {
-                            int p3 = NumberElemntCollection(listResultReadAfter, "Активная мощность С");
+                            int p3 = NumberElemntCollection(listResultReadAfter, "Активная мощность фазы С");
                             double potok3 = Convert.ToDouble(listResultReadAfter[p3].valueParameter);
 
                             int p5 = NumberElemntCollection(listResultReadAfter, "Полная мощность фазы С");
@@ -902,7 +903,11 @@ namespace alsaVia
 
             string nameP = "Общий коэффициент мощности";
             string cosfi = ValueForName(nameP);
-            double cosfid = Convert.ToDouble(cosfi);
+            if (!double.TryParse(cosfi, out double cosfid))
+            {
+                MessageBox.Show("Нет значения Общий коэффициент мощности");
+                return;
+            }
             string qp = ValueForName("Реактивная мощность");
             string ap = ValueForName("Активная мощность");
             string spp = ValueForName("Полная мощность");
@@ -1003,7 +1008,9 @@ namespace alsaVia
         private void BtnExportExcel_OnClick(object sender, RoutedEventArgs e)
         {
             // Excel sheet collections are 1-based, so [1] is the first sheet.
-            var workSheet = Event3ParamPage.CrerateExcelSheet("Значения энергии")[1] as Worksheet;
+            var worksheets = Event3ParamPage.CrerateExcelSheet("Значения энергии");
+            if (worksheets == null) return;
+            var workSheet = worksheets[1] as Worksheet;
             // This cast only works when the grid's ItemsSource is a List<resultRead>. Any other
             // source throws InvalidCastException.
             var temp = (List<resultRead>)this.GridCurrentValue.Items.SourceCollection;
