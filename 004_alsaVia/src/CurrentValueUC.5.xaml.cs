@@ -31,7 +31,7 @@ namespace alsaVia
             DrawingBranch(canProfil.ActualWidth / 2, 1.570, Brushes.Black, canProfil, 0.3);
             String _CosAll = "Общий коэффициент мощности";
             string cos_p1 = ValueForName(_CosAll);
-            double cos_p1s1 = Convert.ToDouble(cos_p1); // Конверт из строки в дабл
+            double cos_p1s1; double.TryParse(cos_p1, out cos_p1s1); // Конверт из строки в дабл
             String _S1_1 = "Реактивная мощность";
             string V1 = ValueForName(_S1_1); //метод который подтягивает выбранное значение
             String _S1_2 = "Активная мощность";
@@ -136,7 +136,7 @@ namespace alsaVia
             DrawingBranchAutomaticReport(powerCanvas.Width / 2, 1.570, Brushes.Black, powerCanvas, 0.3);
             String _CosAll = "Общий коэффициент мощности";
             string cos_p1 = ValueForName(_CosAll);
-            double cos_p1s1 = Convert.ToDouble(cos_p1); // Конверт из строки в дабл
+            double cos_p1s1; double.TryParse(cos_p1, out cos_p1s1); // Конверт из строки в дабл
             String _S1_1 = "Реактивная мощность";
             string V1 = ValueForName(_S1_1); //метод который подтягивает выбранное значение
             String _S1_2 = "Активная мощность";
@@ -271,15 +271,15 @@ namespace alsaVia
 
             string US_3 = ValueForName("Угол между напряжениями Фазы 3 и Фазы 2 ");
 
-            double I0B_1 = Convert.ToDouble(I0A);
+            double I0B_1 = ParseOrNaN(I0A);
 
-            double I0B_2 = Convert.ToDouble(I0B);
+            double I0B_2 = ParseOrNaN(I0B);
 
-            double I0B_3 = Convert.ToDouble(I0C);
+            double I0B_3 = ParseOrNaN(I0C);
 
-            double IG_Pn1 = Convert.ToDouble(P1A);
-            double IG_Pn2 = Convert.ToDouble(P2A);
-            double IG_Pn3 = Convert.ToDouble(P3A);
+            double IG_Pn1 = ParseOrNaN(P1A);
+            double IG_Pn2 = ParseOrNaN(P2A);
+            double IG_Pn3 = ParseOrNaN(P3A);
 
             double US_1_value;
             // An angle between voltages that cannot be read becomes 0. In this method a zero angle
@@ -313,7 +313,7 @@ namespace alsaVia
                 System.Windows.MessageBox.Show("Не определена реактивная мощность");
                 return;
             }
-            double WaAll_value = Convert.ToDouble(WaAll);
+            double WaAll_value;
             if (!double.TryParse(WaAll, out WaAll_value))
             {
                 System.Windows.MessageBox.Show("Не определена активная мощность");
@@ -322,8 +322,8 @@ namespace alsaVia
 
             double Wa1 = Convert.ToDouble(ValueForName("Активная мощность фазы А"));
             double Wr1 = Convert.ToDouble(ValueForName("Реактивная мощность фазы А"));
-            double Wa2 = Convert.ToDouble(ValueForName("Активная мощность С"));
-            double Wr2 = Convert.ToDouble(ValueForName("Реактивная мощность С"));
+            double Wa2 = Convert.ToDouble(ValueForName("Активная мощность фазы С"));
+            double Wr2 = Convert.ToDouble(ValueForName("Реактивная мощность фазы С"));
 
             ///  рисуем векторы
 
@@ -451,7 +451,7 @@ namespace alsaVia
                             double FiC = Math.Acos(IG_Pn3);
                             DrawingBranch(65, 1.57 - US_2_value + FiC, Brushes.Red, canVoltage, 2);
                         }
-                        if ((WrAll_value > 0) && (WaAll_value < 0) && Math.Abs(I0B_3) > 0 && Math.Abs(IG_Pn3) <= 1)
+                        if ((Wa2 > 0) && (Wr2 < 0) && Math.Abs(I0B_3) > 0 && Math.Abs(IG_Pn3) <= 1)
                         {
                             double FiC = Math.Acos(IG_Pn3);
                             DrawingBranch(65, 1.57 - US_2_value - FiC, Brushes.Red, canVoltage, 2);
@@ -463,6 +463,12 @@ namespace alsaVia
 
         }
 
+
+        private static double ParseOrNaN(string s)
+        {
+            double v;
+            return double.TryParse(s, out v) ? v : double.NaN;
+        }
 
         /// <summary>
         /// This is a second drawing of the voltage and current vectors. It clamps the power factors
@@ -559,15 +565,12 @@ namespace alsaVia
                 System.Windows.MessageBox.Show("Не определена реактивная мощность");
                 return;
             }
-            double WaAll_value = Convert.ToDouble(WaAll);
+            double WaAll_value;
             if (!double.TryParse(WaAll, out WaAll_value))
             {
                 System.Windows.MessageBox.Show("Не определена активная мощность");
                 return;
             }
-            Convert.ToDouble(V0A);
-            Convert.ToDouble(V0B);
-            Convert.ToDouble(V0C);
 
             ///  рисуем векторы
 
@@ -682,10 +685,6 @@ namespace alsaVia
                 double Wr3 = Convert.ToDouble(ValueForName("Реактивная мощность фазы В"));
                 if (V0B_value > 0)
                 {
-                    // The angle from phase A to phase C is converted to radians only when the
-                    // phase B voltage is positive.
-                    US_2_value = (3.14 * US_2_value) / 180;
-
                     double Urus = 3.14 * US_1_value / 180;
 
                     // UB is drawn clockwise from vertical by the angle between phases B and A.
