@@ -69,12 +69,12 @@ namespace alsaVia
             string strbb = ValueForName("Угол между напряжениями Фазы B и Фазы A ");
             string strba = ValueForName("Угол между напряжениями Фазы C и Фазы A ");
             string strca = ValueForName("Угол между напряжениями Фазы C и Фазы B ");
-            double dblIA = Convert.ToDouble(strValueIA);
-            double dblIB = Convert.ToDouble(strValueIB);
-            double dblIC = Convert.ToDouble(strValueIC);
-            double dblPA = Convert.ToDouble(strValuePA);
-            double dblPB = Convert.ToDouble(strValuePB);
-            double dblPC = Convert.ToDouble(strValuePC);
+            double dblIA; double.TryParse(strValueIA, out dblIA);
+            double dblIB; double.TryParse(strValueIB, out dblIB);
+            double dblIC; double.TryParse(strValueIC, out dblIC);
+            double dblPA; double.TryParse(strValuePA, out dblPA);
+            double dblPB; double.TryParse(strValuePB, out dblPB);
+            double dblPC; double.TryParse(strValuePC, out dblPC);
             double dblbb, dblba, dblca;
             // A missing or unparsable angle falls back to 0. The affected voltage vector is then
             // drawn on top of UA instead of the whole diagram being aborted.
@@ -91,7 +91,7 @@ namespace alsaVia
             {
                 dblca = 0.0;
             }
-            double dbla = dblba;
+            double dbla = 3.14 * dblba / 180;
             //Реактивная мощность
             string strValueQ = ValueForName("Реактивная мощность");
             string strValueW = ValueForName("Активная мощность");
@@ -110,17 +110,17 @@ namespace alsaVia
                 return;
             }
             dblW = Convert.ToDouble(strValueW);
-            double dblUA = Convert.ToDouble(strValueUA);
-            double dblUB = Convert.ToDouble(strValueUB);
-            double dblUC = Convert.ToDouble(strValueUC);
+            double dblUA; double.TryParse(strValueUA, out dblUA);
+            double dblUB; double.TryParse(strValueUB, out dblUB);
+            double dblUC; double.TryParse(strValueUC, out dblUC);
             double cfaP, cfaI;
             // Phase A sets the reference. UA always points at 1.57 rad (straight up), and the
             // other voltages are placed relative to it.
             if (double.TryParse(strValueUA, out cfaP) && cfaP > 0)
             {
                 double BaseU = 1.57; // base coordinate for for adding at value angle
-                double dblPAphase = Convert.ToDouble(ValueForName("Активная мощность фазы А"));
-                double dblQAphase = Convert.ToDouble(ValueForName("Реактивная мощность фазы А"));
+                double dblPAphase; double.TryParse(ValueForName("Активная мощность фазы А"), out dblPAphase);
+                double dblQAphase; double.TryParse(ValueForName("Реактивная мощность фазы А"), out dblQAphase);
                 DrawingBranchText(130, 1.57, Brushes.Yellow, canVoltage, "UA");
                 DrawingBranch(130, 1.57, Brushes.Yellow, canVoltage, 2);
                 if (Math.Abs(dblIA) > 0.0)
@@ -234,15 +234,11 @@ namespace alsaVia
             double cfaQ = 0.0;
             if (double.TryParse(strValueUB, out cfaI))
             {
-                double dblPBphase = Convert.ToDouble(ValueForName("Активная мощность фазы В"));
-                double dblQBphase = Convert.ToDouble(ValueForName("Реактивная мощность фазы В"));
+                double dblPBphase; double.TryParse(ValueForName("Активная мощность фазы В"), out dblPBphase);
+                double dblQBphase; double.TryParse(ValueForName("Реактивная мощность фазы В"), out dblQBphase);
                 if (cfaI > 0)
                 {
-                    // dbla is converted from degrees to radians here, and the UC block reuses the
-                    // converted value. UC is therefore placed correctly only when phase B was
-                    // parsed and positive. Otherwise dbla stays in degrees when it reaches the UC
-                    // formula.
-                    dbla = 3.14 * dbla / 180;
+                    // dbla already holds the C–A angle in radians, and the UC block reuses it.
                     double B2CR = 3.14 * dblbb / 180;
                     // UB is drawn clockwise from UA by the measured B–A angle. For example, 120°
                     // gives B2CR = 2.0933 and cfaQ = -0.5233 rad.
@@ -352,11 +348,11 @@ namespace alsaVia
                     ang = angle;
                     DrawingBranchText(130, ang, Brushes.Red, canVoltage, "UC");
                     DrawingBranch(130, ang, Brushes.Red, canVoltage, 2);
-                    double dblPCphase = Convert.ToDouble(ValueForName("Реактивная мощность фазы С"));
+                    double dblPCphase; double.TryParse(ValueForName("Реактивная мощность фазы С"), out dblPCphase);
                     // dblPCphase is read from the reactive power reading and dblQCphase from the
                     // active one. The phase C sign tests below therefore check active power
                     // through dblQCphase and reactive power through dblPCphase.
-                    double dblQCphase = Convert.ToDouble(ValueForName("Активная мощность фазы С"));
+                    double dblQCphase; double.TryParse(ValueForName("Активная мощность фазы С"), out dblQCphase);
                     if (Math.Abs(dblIC) > 0.0)
                     {
                         if (dblPCphase >= 0.0 && dblQCphase > 0.0 && Math.Abs(dblIC) > 0.0)
