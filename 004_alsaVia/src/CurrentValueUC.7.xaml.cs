@@ -87,14 +87,14 @@ namespace alsaVia
 
 
             //Токи по фазам
-            double Ia = Convert.ToDouble(allphaValueCurrents1);
-            double Ib = Convert.ToDouble(allphaValueCurrents2);
-            double Ic = Convert.ToDouble(allphaValueCurrents3);
+            double.TryParse(allphaValueCurrents1, out double Ia);
+            double.TryParse(allphaValueCurrents2, out double Ib);
+            double.TryParse(allphaValueCurrents3, out double Ic);
 
             //Кмощности по фазам
-            double cosIa = Convert.ToDouble(allphaValuePower1);
-            double cosIb = Convert.ToDouble(allphaValuePower2);
-            double cosIc = Convert.ToDouble(allphaValuePower3);
+            double.TryParse(allphaValuePower1, out double cosIa);
+            double.TryParse(allphaValuePower2, out double cosIb);
+            double.TryParse(allphaValuePower3, out double cosIc);
 
             //Углы между напряжениями
 
@@ -136,7 +136,7 @@ namespace alsaVia
                 return;
             }
 
-            double Pp = Convert.ToDouble(Sa);
+            double Pp = 0;
             // The total active power is checked the same way. If parsing fails, the method returns
             // before any phase is drawn.
             if (!double.TryParse(Sa, out Pp))
@@ -145,9 +145,9 @@ namespace alsaVia
                 return;
             }
 
-            double U_a = Convert.ToDouble(allphaValueVoltage1);
-            double U_b = Convert.ToDouble(allphaValueVoltage2);
-            double U_c = Convert.ToDouble(allphaValueVoltage3);
+            double.TryParse(allphaValueVoltage1, out double U_a);
+            double.TryParse(allphaValueVoltage2, out double U_b);
+            double.TryParse(allphaValueVoltage3, out double U_c);
 
 
             // Phase A is drawn only when its voltage parses and is positive. Otherwise it is
