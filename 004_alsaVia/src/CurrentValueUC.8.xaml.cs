@@ -84,9 +84,9 @@ namespace alsaVia
             string name17 = ValueForName("Угол между напряжениями Фазы C и Фазы A ");
             string name18 = ValueForName("Угол Ubc");
 
-            double V1 = Convert.ToDouble(dataChar4);
-            double V2 = Convert.ToDouble(dataChar5);
-            double V3 = Convert.ToDouble(dataChar6);
+            double V1; double.TryParse(dataChar4, out V1);
+            double V2; double.TryParse(dataChar5, out V2);
+            double V3; double.TryParse(dataChar6, out V3);
 
             double koef11 = Convert.ToDouble(koefName1);
             double koef12 = Convert.ToDouble(koefName2);
@@ -122,15 +122,15 @@ namespace alsaVia
                 return;
             }
 
-            double activePowerdouble = Convert.ToDouble(activePower);
+            double activePowerdouble;
             if (!double.TryParse(activePower, out activePowerdouble))
             {
                 MessageBox.Show("Не определена активная мощность");
                 return;
             }
-            double voltageEu1 = Convert.ToDouble(dataChar1);
-            double voltageEu2 = Convert.ToDouble(dataChar2);
-            double voltageEu3 = Convert.ToDouble(dataChar3);
+            double voltageEu1; double.TryParse(dataChar1, out voltageEu1);
+            double voltageEu2; double.TryParse(dataChar2, out voltageEu2);
+            double voltageEu3; double.TryParse(dataChar3, out voltageEu3);
 
             // When a phase voltage is below 5 in magnitude, the measured angles are replaced by
             // fixed 120° steps. The diagram then keeps a symmetric layout instead of using angles
@@ -474,9 +474,9 @@ namespace alsaVia
                             {
                                 double angleCGUU = (Math.Acos(Math.Abs(koef13)));
                                 double angleCGUUU = Math.Acos(koef13);
-                                // Adding 3.14 turns the leading-current direction to the opposite
-                                // side of UC.
-                                DrawingBranch(65, angle182 - angleCGUU + 3.14, Brushes.Red, canVoltage, 2);
+                                // Adding the offset places the leading current ahead of UC, as
+                                // for phases A and B.
+                                DrawingBranch(65, angle182 + angleCGUU, Brushes.Red, canVoltage, 2);
                             }
                         }
                         if ((reactiveVolС > 0) && (acVolС < 0) && (Math.Abs(V3) > 0))
@@ -638,7 +638,7 @@ namespace alsaVia
                 return;
             }
 
-            double activePowerdouble = Convert.ToDouble(activePower);
+            double activePowerdouble;
             if (!double.TryParse(activePower, out activePowerdouble))
             {
                 MessageBox.Show("Не определена активная мощность");
@@ -730,6 +730,9 @@ namespace alsaVia
 
                 }
             }
+            // The phase C block below reads angle17 as radians, and this is the only place
+            // it is converted. Keep this step ahead of the phase C block.
+            angle17 = 3.14 * angle17 / 180;
             double Vb;
             if (double.TryParse(dataChar2, out Vb))
             {
@@ -737,10 +740,6 @@ namespace alsaVia
                 double reactiveVolB = Convert.ToDouble(ValueForName("Реактивная мощность фазы В"));
                 if (Vb > 0)
                 {
-                    // The phase C block below reads angle17 as radians, and this is the only place
-                    // it is converted, so the conversion happens only when phase B parses and is
-                    // positive. Keep this step ahead of the phase C block.
-                    angle17 = 3.14 * angle17 / 180;
                     double Uabm = 3.14 * angle16 / 180;
                     // UB is laid out clockwise from UA, which is drawn straight up at 1.57 rad.
                     // With angle16 = 120°, Uabm = 2.093, so Vc = 1.57 − 2.093 = −0.523 rad.
@@ -786,7 +785,7 @@ namespace alsaVia
             {
                 if (Vd > 0)
                 {
-                    // The angle17 here is in radians from the phase B block. UC is placed at 6.28
+                    // The angle17 here is already in radians. UC is placed at 6.28
                     // minus that angle plus 1.57. With the default 240°, 4.186 rad gives 6.28 −
                     // 4.186 + 1.57 = 3.664 rad.
                     double degreeOfOut120to60 = 6.28 - angle17;
@@ -796,8 +795,8 @@ namespace alsaVia
                     double angle182 = angleA;
                     DrawingBranchText(130, angle182, Brushes.Red, canVoltage, "UC");
                     DrawingBranchAutomaticReport(130, angle182, Brushes.Red, canVoltage, 2);//физ угол
-                    double reactiveVolС = Convert.ToDouble(ValueForName("Реактивная мощность С"));
-                    double acVolС = Convert.ToDouble(ValueForName("Активная мощность С"));
+                    double reactiveVolС = Convert.ToDouble(ValueForName("Реактивная мощность фазы С"));
+                    double acVolС = Convert.ToDouble(ValueForName("Активная мощность фазы С"));
                     if (Math.Abs(V3) > 0)
                     {
                         if ((reactiveVolС >= 0) && (acVolС > 0) && (Math.Abs(V3) > 0) && (Math.Abs(koef13) <= 1))
