@@ -79,12 +79,12 @@ namespace alsaVia
             string strCornerVoltage2 = ValueForName("Угол между напряжениями Фазы B и Фазы A ");//в градусах
             string strCornerVoltage3 = ValueForName("Угол между напряжениями Фазы C и Фазы A ");
             string strCornerVoltage32 = ValueForName("Угол между напряжениями Фазы C и Фазы B ");
-            double current1 = Convert.ToDouble(Current1);
-            double current2 = Convert.ToDouble(Current2);
-            double current3 = Convert.ToDouble(Current3);
-            double cosinusA = Convert.ToDouble(cosinus1);
-            double cosinusB = Convert.ToDouble(cosinus2);
-            double cosinusC = Convert.ToDouble(cosinus3);
+            double.TryParse(Current1, out double current1);
+            double.TryParse(Current2, out double current2);
+            double.TryParse(Current3, out double current3);
+            double.TryParse(cosinus1, out double cosinusA);
+            double.TryParse(cosinus2, out double cosinusB);
+            double.TryParse(cosinus3, out double cosinusC);
 
 
 
@@ -114,9 +114,9 @@ namespace alsaVia
                 return;
             }
 
-            double voltageValueA = Convert.ToDouble(Voltage1);
-            double voltageValueB = Convert.ToDouble(Voltage2);
-            double voltageValueC = Convert.ToDouble(Voltage3);
+            double.TryParse(Voltage1, out double voltageValueA);
+            double.TryParse(Voltage2, out double voltageValueB);
+            double.TryParse(Voltage3, out double voltageValueC);
             // If a phase voltage is below 5 in magnitude, its measured angles are replaced with
             // the nominal 120° and 240°. These checks run in A, B, C order, so a later match
             // overwrites an earlier one.
@@ -157,13 +157,13 @@ namespace alsaVia
 
                         DrawingBranchAutomaticReport(65, radianCurrentA + acosA, Brushes.Yellow, canVoltage, 2);
                     }
-                    // With P < 0 and Q > 0, the base angle is UA + π − φ. That base is replaced
+                    // With P < 0 and Q > 0, the base angle is UA + π + φ. That base is replaced
                     // when cos is exactly 0 (UA − φ) or negative (−UA + φ). This branch also uses
                     // line thickness 5 instead of 2.
                     if (reactivePowerPhaseA > 0 && activePowerPhaseA < 0 && Math.Abs(current1) > 0 && Math.Abs(cosinusA) <= 1)
                     {
                         double acosA = Math.Acos(Math.Abs(cosinusA));
-                        double angleFinish = radianCurrentA + 3.14 - acosA;
+                        double angleFinish = radianCurrentA + 3.14 + acosA;
                         if (cosinusA == 0)
                             angleFinish = radianCurrentA - acosA;
                         if (cosinusA != 0 && cosinusA < 0)
@@ -184,6 +184,9 @@ namespace alsaVia
                     }
                 }
             }
+            // cornerCA is converted from degrees to radians here, before phase B, so phase C
+            // always reads radians.
+            cornerCA = cornerCA * 3.14 / 180;
             // Phase B is drawn whenever its voltage text parses. A parse failure only shows a
             // message, and drawing continues with phase C.
             if (double.TryParse(Voltage2, out double voltageB))
@@ -192,10 +195,6 @@ namespace alsaVia
                 double reactivePowerPhaseB = Convert.ToDouble(ValueForName("Реактивная мощность фазы В"));
                 if (voltageB > 0)
                 {
-                    // cornerCA is converted from degrees to radians only here, inside the phase B
-                    // block. Phase C reads cornerCA afterwards, so it gets radians only if this
-                    // line has run.
-                    cornerCA = cornerCA * 3.14 / 180;
                     // UB is placed at π/2 minus the B–A angle. For example, 120° gives
                     // 3.14·120/180 = 2.093, so UB is drawn at 1.57 − 2.093 = −0.523 rad.
                     double angleCurrentB = 3.14 * cornerBA / 180;
@@ -250,7 +249,7 @@ namespace alsaVia
                 {
                     // UC is placed at 2π − (C–A angle) + π/2. For example, 240° is 4.186 rad after
                     // conversion, giving 6.28 − 4.186 + 1.57 = 3.664 rad. This expects cornerCA to
-                    // be in radians already (see phase B).
+                    // be in radians already (converted before phase B).
                     double anglePhaseCB = 6.28 - cornerCA + 1.57;
                     DrawingBranchText(130, anglePhaseCB, Brushes.Red, canVoltage, "UC");
                     DrawingBranchAutomaticReport(130, anglePhaseCB, Brushes.Red, canVoltage, 2);
