@@ -73,16 +73,15 @@ namespace alsaVia
 				}
 			}
 			bool flag = true;
-			// Needs two decoded probe answers. With fewer, list3[1] throws
-			// ArgumentOutOfRangeException, and this code is outside the try block. Here the first
+			// Needs two decoded probe answers. With fewer, flag stays true, which gives 0. Here the first
 			// probe failing while the second succeeds gives typeCounter 0; the first succeeding
 			// while the second fails gives 1; both succeeding or both failing keep flag true,
 			// which also gives 0.
-			if (list3[0].valueParameter.Contains("код ошибки") && !list3[1].valueParameter.Contains("код ошибки"))
+			if (list3.Count >= 2 && list3[0].valueParameter.Contains("код ошибки") && !list3[1].valueParameter.Contains("код ошибки"))
 			{
 				flag = true;
 			}
-			if (!list3[0].valueParameter.Contains("код ошибки") && list3[1].valueParameter.Contains("код ошибки"))
+			if (list3.Count >= 2 && !list3[0].valueParameter.Contains("код ошибки") && list3[1].valueParameter.Contains("код ошибки"))
 			{
 				flag = false;
 			}
@@ -305,13 +304,13 @@ namespace alsaVia
 			// The mapping is the reverse of readCurrentValue. Here the first probe failing while
 			// the second succeeds gives flag false and typeCounter 0, the three-phase list. The
 			// first succeeding while the second fails, both succeeding, or both failing all leave
-			// flag true and give typeCounter 1. As above, fewer than two probe answers throw
-			// outside the try block.
-			if (list3[0].valueParameter.Contains("код ошибки") && !list3[1].valueParameter.Contains("код ошибки"))
+			// flag true and give typeCounter 1. Fewer than two probe answers also leave flag
+			// true.
+			if (list3.Count >= 2 && list3[0].valueParameter.Contains("код ошибки") && !list3[1].valueParameter.Contains("код ошибки"))
 			{
 				flag = false;
 			}
-			if (!list3[0].valueParameter.Contains("код ошибки") && list3[1].valueParameter.Contains("код ошибки"))
+			if (list3.Count >= 2 && !list3[0].valueParameter.Contains("код ошибки") && list3[1].valueParameter.Contains("код ошибки"))
 			{
 				flag = true;
 			}
