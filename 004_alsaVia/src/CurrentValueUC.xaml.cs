@@ -309,10 +309,13 @@ namespace alsaVia {
 					List<AnswerResult> lst1 = awaiter.GetResult();
 
 
-					// An empty answer list returns before the buttons are re-enabled, so the
-					// controls remain disabled after a read that got no answers.
+					// An empty answer list ends the read here; the buttons are re-enabled first
+					// so another read can be started.
 					if (lst1.Count == 0) {
 						argument.metosCircularProgressBar(0, 1);
+						button.IsEnabled = true;
+						btnReadFixed.IsEnabled = true;
+						chkBox.IsEnabled = true;
 						return;
 					}
 					List<AnswerResult> lstAnswerResult_02 = ListResultForIdClass(lst1, 1);
