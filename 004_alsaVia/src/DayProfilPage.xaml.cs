@@ -149,7 +149,10 @@ namespace alsaVia
                             }
                             if (!string.IsNullOrEmpty(maskPeriodIntegr))
                             {
-                                periodIntegration = Convert.ToInt32(maskPeriodIntegr);
+                                if (!int.TryParse(maskPeriodIntegr, out periodIntegration))
+                                {
+                                    periodIntegration = -1;
+                                }
                                 analusisPeriodIntegr(maskPeriodIntegr);
                             }
                             else
@@ -308,7 +311,10 @@ namespace alsaVia
                 string a = BasicClass.intToHex1byte(numberColumn1);
                 // The count comes from the first answer only. The count derived above is not used
                 // for the return value.
-                NumberColumn = listColumn[0].numberColumns;
+                if (listColumn.Count > 0)
+                {
+                    NumberColumn = listColumn[0].numberColumns;
+                }
             }
             return NumberColumn;
         }
@@ -409,6 +415,7 @@ namespace alsaVia
             {
                 argument.metosCircularProgressBar(0, 1);
                 List<AnswerResult> listAnswerC = listResultReadID7atr4atr7();
+                if (listAnswerC == null) { return; }
                 foreach (var l in listAnswerC)
                 {
                     string[] param = l.WtriteCommand.describCommand.Split(',');
@@ -609,6 +616,7 @@ namespace alsaVia
             flagThread = 1;
             stopThread = 0;
             argument.metodAddItemListBox(DateTime.Now.ToString() + " Начало измрений");
+            CancellationToken readToken = token;
             var awaiter =
                 cs.executeFlowCmmandProfil3ArgumentaAsync(obisCodProfil, obisCodScaleProfil, obisProfil, token).
                 GetAwaiter();
@@ -617,6 +625,7 @@ namespace alsaVia
             // flags are cleared before the result is examined.
             awaiter.OnCompleted(() =>
             {
+                if (readToken.IsCancellationRequested) { return; }
                 flagThread = 0;
                 stopThread = 0;
                 try
@@ -625,7 +634,7 @@ namespace alsaVia
                     argument.metodAddItemListBox(DateTime.Now.ToString() + " Начало обработки данных");
                     // After a Stop the received data is dropped, which matches the Stop prompt
                     // that says nothing will be shown.
-                    if (token.IsCancellationRequested)
+                    if (readToken.IsCancellationRequested)
                     {
                         argument.metosCircularProgressBar(0, 1);
                         flagThread = 0;
@@ -939,17 +948,19 @@ namespace alsaVia
 
             flagThread = 1;
             stopThread = 0;
+            CancellationToken readToken = token;
             var awaiter =
                 cs.executeFlowCmmandProfil3ArgumentaAsync(obisCodProfil, obisCodScaleProfil, obisProfil, token).
                 GetAwaiter();
 
             awaiter.OnCompleted(() =>
             {
+                if (readToken.IsCancellationRequested) { return; }
                 try
                 {
                     List<resultRead> resultReadCommandProfil = new List<resultRead>();
                     List<AnswerResult> listAnswerResult = awaiter.GetResult();
-                    if (token.IsCancellationRequested)
+                    if (readToken.IsCancellationRequested)
                     {
                         argument.metosCircularProgressBar(0, 1);
                         flagThread = 0;
@@ -2259,17 +2270,19 @@ namespace alsaVia
 
             flagThread = 1;
             stopThread = 0;
+            CancellationToken readToken = token;
             var awaiter =
                 cs.executeFlowCmmandProfil3ArgumentaAsync(obisCodProfil, obisCodScaleProfil, obisProfil, token).GetAwaiter();
 
             awaiter.OnCompleted(() =>
             {
+                if (readToken.IsCancellationRequested) { return; }
 
                 try
                 {
                     List<resultRead> resultReadCommandProfil = new List<resultRead>();
                     List<AnswerResult> listAnswerResult = awaiter.GetResult();
-                    if (token.IsCancellationRequested)
+                    if (readToken.IsCancellationRequested)
                     {
                         argument.metosCircularProgressBar(0, 1);
                         flagThread = 0;
@@ -2364,8 +2377,7 @@ namespace alsaVia
             TimeSpan diffDate = timeToDataTime - timeToDataTime1;
             // Ticks divided by 86400 and then by 10^7 give whole days. For example, a 30-day span
             // gives 30, so cs.maxRecord is 120.
-            int getMaxRecord = (int)(diffDate.Ticks / 86400L);
-            getMaxRecord /= 10000000;
+            int getMaxRecord = (int)(diffDate.Ticks / 86400L / 10000000L);
             cs.maxRecord = 4 * getMaxRecord;
             cs.CircularProgress = argument.metosCircularProgressBar;
             List<string> obisCodProfil = new List<string>();
@@ -2781,14 +2793,10 @@ namespace alsaVia
                 {
                     ResultAnswerProfil result = listResultProfil[i];
                     buffer[i, 0] = result.commitTime;
-                    buffer[i, 1] = result.param1;
-                    buffer[i, 2] = result.param2;
-                    buffer[i, 3] = result.param3;
-                    buffer[i, 4] = result.param4;
-                    buffer[i, 5] = result.param5;
-                    buffer[i, 6] = result.param6;
-                    buffer[i, 7] = result.param7;
-                    buffer[i, 8] = result.param8;
+                    for (int j = 1; j < dataGrid.Columns.Count; j++)
+                    {
+                        buffer[i, j] = result.IndexatorAnswerResult(j);
+                    }
                 }
 
                 Excel.Range c1 = wsWorksheet.Cells[2, 1] as Excel.Range;
