@@ -110,10 +110,10 @@ namespace alsaVia
                             itemRead.nameParameter = item.nameParameter;
                             try
                             {
-                                int iResult;
-                                // The int check only picks the branch; parsing as Int64 is what
+                                long iResult;
+                                // The Int64 check picks the branch; parsing as Int64 is what
                                 // gives the scale multiply its range.
-                                if (int.TryParse(itemRead.valueParameter, out iResult))
+                                if (long.TryParse(itemRead.valueParameter, out iResult))
                                 {
                                     itemRead.valueParameter = ((Convert.ToInt64(itemRead.valueParameter)) *
                                         Math.Pow(10, Convert.ToInt32(scaleStr[0]))).ToString();
