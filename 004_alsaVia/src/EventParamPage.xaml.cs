@@ -315,8 +315,10 @@ namespace alsaVia
             }
 
 
-            // No token source is created for this call. The shared token field of the last read,
-            // possibly already cancelled, is passed on.
+            // A fresh token source is created for this call, because the previous one may already
+            // be cancelled.
+            cancelTokenSource = new CancellationTokenSource();
+            token = cancelTokenSource.Token;
             TPLLibrary.ClassTasks task = new TPLLibrary.ClassTasks(argument.socket, argument.serialPort,
                 argument.metodAddItemListBox, argument.clientAdress, argument.serverAdress, argument.metodAddAllItemListBox, argument.numberOfAttempts, argument.nextReading);
             List<string> listComand = new List<string>();
@@ -350,10 +352,10 @@ namespace alsaVia
                         if (listAnswerResult != null)
                         {
                             string answer = string.Empty;
-                            // The answer is decoded only when more than one result came back, and
-                            // then the first result is used. With a single result the answer stays
-                            // empty and no message is shown.
-                            if (listAnswerResult.Count > 1)
+                            // The answer is decoded when at least one result came back, and then
+                            // the first result is used. With no result the answer stays empty and
+                            // no message is shown.
+                            if (listAnswerResult.Count > 0)
                             {
                                 answer = decoderMetod(BasicClass.massivByteToString(listAnswerResult[0].ReadAnswer));
                             }
