@@ -487,10 +487,9 @@ namespace alsaVia
             groupE = (int)DefinitionLibrary.BasicClass.HexToInt(str);
             str = logical_name.Substring(10, 2);
             groupF = (int)DefinitionLibrary.BasicClass.HexToInt(str);
-            // Appends to the existing text rather than replacing it, so calling Set twice without
-            // Reset doubles the description; the result reads "class;A.B.C.D.E.F;attribute", e.g.
+            // Replaces the existing text; the result reads "class;A.B.C.D.E.F;attribute", e.g.
             // "3;1.0.1.8.0.255;2".
-            strPushObject = strPushObject + class_id.ToString() + ";" +
+            strPushObject = class_id.ToString() + ";" +
                 groupA.ToString() + "." +
                 groupB.ToString() + "." +
                 groupC.ToString() + "." +
