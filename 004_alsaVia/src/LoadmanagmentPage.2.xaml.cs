@@ -109,9 +109,9 @@ namespace alsaVia
                             continue;
                         int numberBytes = Convert.ToInt32(numberByte[0]);
                         DecoderLibrary.AbstraсtDecoderClass abstraсtDecoderClass = fabricaD.createSpecificCDecoder(numberTypeCounters, numberBytes);
-                        abstraсtDecoderClass.createAllDictionary();
-                        // The null check comes after createAllDictionary has already been called,
-                        // so a null decoder fails on that call and lands in the catch block below.
+                        abstraсtDecoderClass?.createAllDictionary();
+                        // createAllDictionary is only called on a non-null decoder, so a null
+                        // decoder simply skips this answer.
                         if (abstraсtDecoderClass != null)
                         {
                             string nameParameters = string.Empty;
@@ -247,7 +247,7 @@ namespace alsaVia
                             continue;
                         int numberBytes = Convert.ToInt32(numberByte[0]);
                         DecoderLibrary.AbstraсtDecoderClass abstraсtDecoderClass = fabricaD.createSpecificCDecoder(numberTypeCounters, numberBytes);
-                        abstraсtDecoderClass.createAllDictionary();
+                        abstraсtDecoderClass?.createAllDictionary();
                         if (abstraсtDecoderClass != null)
                         {
                             rResult.nameParameter = abstraсtDecoderClass.metodNameParametersToMetod(answerResult.WtriteCommand.describCommand, 1);
@@ -370,9 +370,9 @@ namespace alsaVia
                     int numberBytes = Convert.ToInt32(numberByte[0]);
                     int numberTypeCounters = 0;
                     DecoderLibrary.AbstraсtDecoderClass abstraсtDecoderClass = fabricaD.createSpecificCDecoder(numberTypeCounters, numberBytes);
-                    // createAllDictionary is called before the null check, so a null decoder
-                    // throws here; this handler has no try/catch.
-                    abstraсtDecoderClass.createAllDictionary();
+                    // createAllDictionary is only called on a non-null decoder; a null decoder
+                    // takes the branch below. This handler has no try/catch.
+                    abstraсtDecoderClass?.createAllDictionary();
                     if (abstraсtDecoderClass == null)
                     {
                         argument.metosCircularProgressBar(0, 1);
