@@ -304,6 +304,7 @@ namespace alsaVia
                                     if (parseParameterTriple.Length < 2)
                                     {
                                          strRes = listResultRead03[0].descriptionParameter;
+                                         parseParameterTriple = new string[] { parseParameterTriple[0], String.Empty };
                                     }
                                 // The scale is a power of ten. For example, an exponent of -2
                                 // gives a factor of 0.01, so a raw value of 1500 is shown as 15
@@ -350,9 +351,12 @@ namespace alsaVia
                                 if (boolParseParameter)
                                     {
                                         // Rows 3 and 4 use the same factor and unit as row 2.
-                                        double Imax = Convert.ToDouble(ResultDecript[3].valueParameter) * saleRes;
-                                        string strImax = $"{Imax.ToString()}" + "   " + $"{parseParameterTriple[1]}";
-                                        ResultDecript[3].valueParameter = strImax;
+                                        if (double.TryParse(ResultDecript[3].valueParameter, out double resImax))
+                                        {
+                                            double Imax = resImax * saleRes;
+                                            string strImax = $"{Imax.ToString()}" + "   " + $"{parseParameterTriple[1]}";
+                                            ResultDecript[3].valueParameter = strImax;
+                                        }
 
                                         double Uoff = Convert.ToDouble(ResultDecript[4].valueParameter) * saleRes;
                                         string strUoff = $"{Uoff.ToString()}" + "   " + $"{parseParameterTriple[1]}";
@@ -381,7 +385,7 @@ namespace alsaVia
                                     // The grid gets the final list here, and again after the
                                     // if/else. Setting it twice binds the same list both times.
                                     dgrLimitrs.ItemsSource = ResultDecript;
-                                    argument.metosCircularProgressBar(0, 1);
+                                    argument.metosCircularProgressBar?.Invoke(0, 1);
                                 }
                                 else
                                 {
@@ -394,7 +398,7 @@ namespace alsaVia
                                     ResultDecript[6].valueParameter = strUres;
 
                                     dgrLimitrs.ItemsSource = ResultDecript;
-                                    argument.metosCircularProgressBar(0, 1);
+                                    argument.metosCircularProgressBar?.Invoke(0, 1);
                                 }
 
                                 dgrLimitrs.ItemsSource = ResultDecript;
