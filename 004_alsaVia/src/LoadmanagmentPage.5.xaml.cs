@@ -84,9 +84,10 @@ namespace alsaVia
                         MessageBox.Show("активная мощность должна быть числом ", "Внимание!!!");
                         return;
                     }
-                    if (value > 167772.15)
+                    if (value > 167772.15 || value < 0)
                     {
                         MessageBox.Show("активная мощность в в пределах 0..167772,15", "Внимание!!!");
+                        return;
                     }
                     // The entered value is in display units and is divided by the multiplier to
                     // get the raw meter value. The cast to int below drops the fraction. For
@@ -140,9 +141,10 @@ namespace alsaVia
                         MessageBox.Show("активная мощность должна быть числом ", "Внимание!!!");
                         return;
                     }
-                    if (value > 167772.15)
+                    if (value > 167772.15 || value < 0)
                     {
                         MessageBox.Show("активная мощность в в пределах 0..167772,15", "Внимание!!!");
+                        return;
                     }
                     value = (float)(value / multiple);
                     stCommand command = stCommand.createStCommand(ObisEorLimitersAttribut(cmbTypeLimitersSave.Text, 5), 1);
@@ -167,6 +169,10 @@ namespace alsaVia
                             return;
                         }
                         command.valueUanParameters = "03" + BasicClass.intToHex1byte((int)value);
+                    }
+                    if (typeValue == "17")
+                    {
+                        command.valueUanParameters = "17" + BasicClass.intToHexT17byte(value);
                     }
                     commands.Add(command);
                 }
@@ -324,6 +330,7 @@ namespace alsaVia
                             }
                             command.valueUanParameters = "03" + BasicClass.intToHex1byte(Convert.ToInt32(tbxAttribut4.Text));
                         }
+                        commands.Add(command);
                     }
                     else
                     {
@@ -363,6 +370,7 @@ namespace alsaVia
                             }
                             command.valueUanParameters = "03" + BasicClass.intToHex1byte(Convert.ToInt32(tbxAttribut5.Text));
                         }
+                        commands.Add(command);
                     }
                     else
                     {
@@ -643,7 +651,7 @@ namespace alsaVia
                             {
                                 command.valueUanParameters = "14" + BasicClass.intToHex8byte(Convert.ToInt64(tbxAttribut7.Text));
                             }
-                            if (typeValue == "15")
+                            if (typeValueDuration == "15")
                             {
                                 command.valueUanParameters = "15" + BasicClass.intToHex8byte(Convert.ToUInt64(tbxAttribut7.Text));
                             }
@@ -833,7 +841,7 @@ namespace alsaVia
                             {
                                 command.valueUanParameters = "14" + BasicClass.intToHex8byte(Convert.ToInt64(tbxAttribut7.Text));
                             }
-                            if (typeValue == "15")
+                            if (typeValueDuration == "15")
                             {
                                 command.valueUanParameters = "15" + BasicClass.intToHex8byte(Convert.ToUInt64(tbxAttribut7.Text));
                             }
@@ -1027,7 +1035,7 @@ namespace alsaVia
                             {
                                 command.valueUanParameters = "14" + BasicClass.intToHex8byte(Convert.ToInt64(tbxAttribut7.Text));
                             }
-                            if (typeValue == "15")
+                            if (typeValueDuration == "15")
                             {
                                 command.valueUanParameters = "15" + BasicClass.intToHex8byte(Convert.ToUInt64(tbxAttribut7.Text));
                             }
@@ -1186,7 +1194,7 @@ namespace alsaVia
                             {
                                 command.valueUanParameters = "14" + BasicClass.intToHex8byte(Convert.ToInt64(tbxAttribut7.Text));
                             }
-                            if (typeValue == "15")
+                            if (typeValueDuration == "15")
                             {
                                 command.valueUanParameters = "15" + BasicClass.intToHex8byte(Convert.ToUInt64(tbxAttribut7.Text));
                             }
@@ -1341,7 +1349,7 @@ namespace alsaVia
                     tbxAttribut6.Text = "1";
                     if (uint.TryParse(tbxAttribut6.Text, out value))
                     {
-                        if (value != 1)
+                        if (value == 1)
                         {
                             stCommand command = stCommand.createStCommand(ObisEorLimitersAttribut(cmbTypeLimitersSave.Text, 6), 1);
                             command.signSetParameters = 1;
@@ -1361,6 +1369,7 @@ namespace alsaVia
                             {
                                 command.valueUanParameters = "03" + BasicClass.intToHex1byte(Convert.ToInt32(tbxAttribut6.Text));
                             }
+                            commands.Add(command);
                         }
                         else
                         {
@@ -1386,7 +1395,7 @@ namespace alsaVia
                     {
                         command.valueUanParameters = "14" + BasicClass.intToHex8byte(Convert.ToInt64(tbxAttribut7.Text));
                     }
-                    if (typeValue == "15")
+                    if (typeValueDuration == "15")
                     {
                         command.valueUanParameters = "15" + BasicClass.intToHex8byte(Convert.ToUInt64(tbxAttribut7.Text));
                     }
@@ -1394,6 +1403,7 @@ namespace alsaVia
                     {
                         command.valueUanParameters = "03" + BasicClass.intToHex1byte(Convert.ToInt32(tbxAttribut7.Text));
                     }
+                    commands.Add(command);
                 }
                 if (!string.IsNullOrEmpty(typeAction.Text) && !string.IsNullOrEmpty(typeAction1.Text))
                 {
