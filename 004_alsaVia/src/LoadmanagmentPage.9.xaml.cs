@@ -203,11 +203,11 @@ namespace alsaVia {
                                     ResultDecript[3].valueParameter = "";
                                 }
                                 double testPDcPCSB;
-                                testCode = double.TryParse(ResultDecript[4].valueParameter, out testPDcPCSB);
+                                testCode = double.TryParse(ResultDecript[3].valueParameter, out testPDcPCSB) && double.TryParse(ResultDecript[4].valueParameter, out testPDcPCSB);
                                 if (testCode == true)
                                 {
                                     // Rows 3 and 4 use the same multiplier as row 2. They are
-                                    // scaled only when row 4 parses as a number. When the scaler
+                                    // scaled only when rows 3 and 4 parse as numbers. When the scaler
                                     // did not parse, unitWorth stays 0 and the products come out
                                     // as 0.
                                     double value = Convert.ToDouble(ResultDecript[3].valueParameter) * unitWorth;
