@@ -389,6 +389,8 @@ namespace alsaVia
                             // because its commands come from that batch's answers.
                             res1_03.GetAwaiter().OnCompleted(() =>
                             {
+                                try
+                                {
 
                                 List<DefinitionLibrary.AnswerResult> listAnswerResult03 = res1_03.GetAwaiter().GetResult();
 
@@ -524,6 +526,11 @@ namespace alsaVia
                                         argument.metosCircularProgressBar(0, 1);
                                         return;
                                     }
+                                }
+                                }
+                                catch (System.SystemException ex03)
+                                {
+                                    MessageBox.Show(ex03.Message + ex03.Source + ex03.StackTrace.ToString());
                                 }
 
                             });
