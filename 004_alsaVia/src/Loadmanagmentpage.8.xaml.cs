@@ -43,7 +43,7 @@ namespace alsaVia
                 if (!string.IsNullOrEmpty(tb.Text))
                 {
                     double value;
-                    if (double.TryParse(tbxAttribut4.Text, out value) == false)
+                    if (double.TryParse(tb.Text, out value) == false)
                     {
                         MessageBox.Show("активная мощность должна быть числом ", "Внимание!!!");
                         tb.Text = string.Empty;
@@ -143,7 +143,7 @@ namespace alsaVia
                 if (!string.IsNullOrEmpty(tb.Text))
                 {
                     double value;
-                    if (double.TryParse(tbxAttribut4.Text, out value) == false)
+                    if (double.TryParse(tb.Text, out value) == false)
                     {
                         MessageBox.Show("Значение порога должно быть числом в пределах от 0 до 150", "Внимание!!!");
                         tb.Text = string.Empty;
@@ -661,7 +661,7 @@ namespace alsaVia
                             }
                             // These last two matches compare descriptionParameter, the command
                             // text, rather than the decoded name.
-                            if (rd.descriptionParameter == "Не баланс токов")
+                            if (rd.descriptionParameter == "03,01.00.91.07.132.255,02")
                             {
                                 tbxLimiterUbbalanceRead.Text = rd.valueParameter;   
                             }
@@ -776,7 +776,7 @@ namespace alsaVia
                 }
                 // The decoded scaler_unit is expected as "scaler,unit". Without a comma nothing is
                 // written for the imbalance limit.
-                string[] temp = res.valueParameter.Split(',');
+                string[] temp = (res.valueParameter ?? string.Empty).Split(',');
 
                 if (temp.Length > 1)
                 {
@@ -791,8 +791,9 @@ namespace alsaVia
                         // The raw value is the entered value divided by 10^scaler. With scaler -2,
                         // mu is 0.01, so an entered 5 becomes 500. Convert.ToInt32 above accepts
                         // only integers, and anything else reaches the catch.
-                        h11 = (int)(h11 / mu);
-                        if (h11 < 4294967295)
+                        double raw = h11 / mu;
+                        h11 = (int)raw;
+                        if (raw >= 0 && raw <= int.MaxValue)
                         {
                             string u1 = BasicClass.intToHex4byte(h11);
                             stCommand sw = stCommand.createStCommand(ListString1[0], 1);
