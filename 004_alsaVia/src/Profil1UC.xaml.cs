@@ -102,9 +102,9 @@ namespace alsaVia
                     if (stringCommand[2] == "04")
                     {
                         str = decoderClassid7.analysis07_XX_04(BasicClass.massivByteToString(lsreg.ReadAnswer));
-                        // Convert.ToInt32 throws on a non-numeric answer, so a bad period answer
-                        // aborts construction of the control.
-                        periodIntegration = Convert.ToInt32(str);
+                        // Convert.ToInt32 throws on a non-numeric answer, so a bad non-empty period
+                        // answer aborts construction of the control.
+                        if (!string.IsNullOrEmpty(str)) periodIntegration = Convert.ToInt32(str);
 
                         analusisPeriodIntegr(str);
                     }
@@ -198,9 +198,15 @@ namespace alsaVia
         /// <param name="e"></param>
         private void btnReadAttribut2A_OnClick1(object sender, RoutedEventArgs e)
         {
-            // Reads the whole profile. This handler does not consult or set flagThread, unlike the
-            // range handlers.
+            // Reads the whole profile. This handler refuses to start while a range read is running,
+            // but does not set flagThread itself.
             e.Handled = true;
+
+            if (flagThread > 0)
+            {
+                MessageBox.Show("Поток на измерение уже запущен", "ВНИМАНИЕ!!!");
+                return;
+            }
 
             // A fresh source per read, so an earlier Stop does not cancel this read at once.
             cancelTokenSource = new CancellationTokenSource();
@@ -1080,15 +1086,21 @@ namespace alsaVia
             // Method 1 with a "00" parameter is sent instead of an attribute read.
             command.Add("07," + strObis + ",01$00");
 
-            // This uses the token of the last read. If that read was stopped, this request is
-            // issued with an already-cancelled token.
+            // This uses the token of the last read. If that read was stopped, a fresh source is
+            // made so this request is not issued with an already-cancelled token.
+            if (token.IsCancellationRequested)
+            {
+                cancelTokenSource = new CancellationTokenSource();
+                token = cancelTokenSource.Token;
+            }
             var resultAs = task.executeFlowCmmandProfilAsync(command, token);
             var awaiter = resultAs.GetAwaiter();
             awaiter.OnCompleted(() =>
             {
+                try
+                {
 
-                // This continuation has no try/catch, so an exception from GetResult or from
-                // decoding is not caught here.
+                // An exception from GetResult or from decoding is caught and reported below.
                 List<AnswerResult> rsO = awaiter.GetResult();
 
                 if (rsO.Count == 0)
@@ -1129,6 +1141,11 @@ namespace alsaVia
                 else
                 {
                     MessageBox.Show("Декодер для 07," + OBIS + ",0100не определен", "ВНИМАНИЕ!!!");
+                }
+                }
+                catch (SystemException sex)
+                {
+                    MessageBox.Show(sex.Message + sex.Source + sex.StackTrace.ToString(), "LoadProfilePage");
                 }
                 
                
