@@ -14,8 +14,9 @@ namespace alsaVia
 
         public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // Both values must already be doubles; unboxing anything else, such as UnsetValue,
-            // throws here.
+            // Both values must already be doubles; anything else, such as UnsetValue,
+            // yields UnsetValue so the binding falls back.
+            if (!(values[0] is double) || !(values[1] is double)) return DependencyProperty.UnsetValue;
             double width = (double)values[0];
             double height = (double)values[1];
             return new Rect(0, 0, width, height);
