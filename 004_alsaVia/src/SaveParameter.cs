@@ -172,7 +172,7 @@ namespace alsaVia
             try
             {
                 string myDocumentPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-                pathFileIni = myDocumentPath + @"\SyretecSpodes\" + @"CopyFile.xml";
+                string pathFileIni = myDocumentPath + @"\SyretecSpodes\" + @"CopyFile.xml";
                 if (File.Exists(pathFileIni))
                 {
                     return true;
@@ -246,7 +246,7 @@ namespace alsaVia
             try
             {
                 string myDocumentPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-                pathFileIni = myDocumentPath + @"\SyretecSpodes\" + @"ManualCopyFile.xml";
+                string pathFileIni = myDocumentPath + @"\SyretecSpodes\" + @"ManualCopyFile.xml";
                 if (File.Exists(pathFileIni))
                 {
 
@@ -380,7 +380,7 @@ namespace alsaVia
             {
                 foreach (var item in parameters)
                 {
-                    if (string.IsNullOrEmpty(readValueparameters(pathIniFile, item.Key.ToString())))
+                    if (string.IsNullOrEmpty(GetPrivateString(item.Key.ToString(), pathIniFile + nameFile)))
                     { WritePrivateString("appSetting", item.Key, item.Value, pathIniFile + nameFile); }
                 }
             }
