@@ -57,8 +57,8 @@ namespace alsaVia
             }
 
             var btn = sender as Button;
-            // The button is disabled for the whole sequence. The association-failure path below
-            // turns it back on.
+            // The button is disabled for the whole sequence. It is turned back on when the
+            // sequence ends or stops early.
             btn.IsEnabled = false;
             argument.metosCircularProgressBar(0, 1);
             argument.metodClearListBox();
@@ -397,6 +397,14 @@ namespace alsaVia
                     }
                 }
 
+                if (multiple == 0)
+                {
+                    MessageBox.Show("Не удалось прочитать масштаб мощности", "Внимание!!!");
+                    argument.metosCircularProgressBar(0, 1);
+                    btn.IsEnabled = true;
+                    return;
+                }
+
                 // Converts the limit into device units. With the example above and a scaler of -1,
                 // 15180 / 0.1 = 151800. The cast drops any fraction.
                 int activepower = (int)(maxPower / multiple);
@@ -466,11 +474,12 @@ namespace alsaVia
                                                              argument.clientAdress,
                                                              argument.serverAdress);
 
-                // Not awaited. The progress bar is reset, and the method returns, while these
-                // writes may still be on the link.
-                class3.executeFlowCmmandAsync(listResetAccessParameters1);
+                // Runs to completion before the progress bar is reset and the method returns.
+                class3.executeFlowCmmand(listResetAccessParameters1);
                 argument.metosCircularProgressBar(0, 1);
             }
+
+            btn.IsEnabled = true;
         }
 
         /// <summary>
@@ -838,6 +847,13 @@ namespace alsaVia
                     }
                 }
 
+                if (multiple == 0)
+                {
+                    MessageBox.Show("Не удалось прочитать масштаб мощности", "Внимание!!!");
+                    argument.metosCircularProgressBar(0, 1);
+                    return;
+                }
+
                 // Power in watts divided by the scaler multiplier, truncated to an integer before
                 // the four-byte write.
                 int activepower = (int)(maxPower / multiple);
@@ -896,14 +912,14 @@ namespace alsaVia
                                                              argument.clientAdress,
                                                              argument.serverAdress);
 
-                // Started without waiting. The completion message below can appear before these
+                // Runs to completion, so the completion message below appears only after these
                 // limiter writes finish.
-                class3.executeFlowCmmandAsync(listResetAccessParameters1);
+                class3.executeFlowCmmand(listResetAccessParameters1);
                 argument.metosCircularProgressBar(0, 1);
             }
 
-            // Shown on every path that gets past association, including when the four-answer check
-            // skipped all the limit writes.
+            // Shown on every path that gets past association and the scaler check, including when
+            // the four-answer check skipped all the limit writes.
             MessageBox.Show("Запись параметров для сертификационной утилиты закончена", "Внимание!!!");
         }
     }
