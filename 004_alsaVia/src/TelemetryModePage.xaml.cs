@@ -1079,6 +1079,11 @@ namespace alsaVia
         /// </summary>
         private void SaveTelemetryMode_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            if (BasicClass.executionThread == 1)
+            {
+                MessageBox.Show("Процесс измерений уже запущен", "Внимание!!!");
+                return;
+            }
             string valueParametr02 = string.Empty;
             string valueParametr03 = string.Empty;
             if (BasicClass.typeTelemetry == 0)
@@ -1137,11 +1142,11 @@ namespace alsaVia
             }
 
 
-            // For typeTelemetry 1 an extra 96.04.02 entry is appended to the standard list. Only
-            // entries for 96.04.02 get the chosen value, so every other entry is built without
-            // one.
+            // For typeTelemetry 1 the list holds only the 96.04.02 entry, which gets the chosen
+            // value.
             if (BasicClass.typeTelemetry == 1)
             {
+                listCommand = new List<string>();
                 listCommand.Add("01,00.00.96.04.02.255,02");
 
                 
