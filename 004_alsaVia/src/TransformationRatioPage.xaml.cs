@@ -143,6 +143,7 @@ namespace alsaVia
                     if (ret != 0)
                     {
                         MessageBox.Show("Ассоциацию восстановить не удалось");
+                        b.IsEnabled = true;       //разрешить нажатие кнопки
                         return;
                     }
                 }
@@ -492,6 +493,7 @@ namespace alsaVia
                     if (ret != 0)
                     {
                         MessageBox.Show("Ассоциацию восстановить не удалось");
+                        b.IsEnabled = true;       //разрешить нажатие кнопки
                         return;
                     }
                 }
@@ -1584,11 +1586,14 @@ namespace alsaVia
             //список команд для записи коэффциентов трансформации по току и по напряжению
             List<stCommand> stCommands = new List<stCommand>();
 
-            stCommand stCommandCurrentSet = stCommand.createStCommand("01,00.00.135.220.00.255,02", 1);
-            stCommandCurrentSet.signSetParameters = 1;
+            if (!string.IsNullOrEmpty(cmxSetRatioCurrentS.Text))
+            {
+                stCommand stCommandCurrentSet = stCommand.createStCommand("01,00.00.135.220.00.255,02", 1);
+                stCommandCurrentSet.signSetParameters = 1;
 
-            stCommandCurrentSet.valueUanParameters = "11" + BasicClass.intToHex1byte(ratioCurrentP);
-            stCommands.Add(stCommandCurrentSet);
+                stCommandCurrentSet.valueUanParameters = "11" + BasicClass.intToHex1byte(ratioCurrentP);
+                stCommands.Add(stCommandCurrentSet);
+            }
  
 
             if (!string.IsNullOrEmpty(cmxSetRatioVoltageI.Text))
