@@ -180,19 +180,19 @@ namespace alsaVia
                         {
                             if (LastWrite01IndexPortE != "0")
                             {
-                                cmbeNumberPort.Text = this.LastWrite01IndexPortS;
+                                cmbeNumberPort.Text = this.LastWrite01IndexPortE;
                             }
                             else
                             {
-                                cmbNumbPort_S.SelectedIndex = 0;
-                                tbxPort_S.Text = "";
+                                cmbeNumberPort.SelectedIndex = 0;
+                                tbxPort.Text = "";
                             }
                         }
                         // A real port from the meter becomes the remembered value for the next
                         // port-0 answer.
                         if (port != 0)
                         {
-                            LastWrite01IndexPortS = cmbeNumberPort.Text;
+                            LastWrite01IndexPortE = cmbeNumberPort.Text;
                            
                         }
                         // Skips the four chars of the port E element, so the port S element comes
@@ -281,7 +281,7 @@ namespace alsaVia
                         {
                             if (LastWrite00IndexPortS != "0")
                             {
-                                cmbeNumberPort.Text = this.LastWrite00IndexPortS;
+                                cmbNumbPort_S.Text = this.LastWrite00IndexPortS;
                             }
                             else
                             {
@@ -293,7 +293,7 @@ namespace alsaVia
                         }
                         if (port_S != 0)
                         {
-                            LastWrite00IndexPortS = cmbeNumberPort.Text;
+                            LastWrite00IndexPortS = cmbNumbPort_S.Text;
                            
                         }
                     }
