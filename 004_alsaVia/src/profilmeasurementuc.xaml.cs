@@ -95,6 +95,13 @@ namespace alsaVia
         {
             string periodInegr = string.Empty;
 
+            // While a read is running, the tab setup is skipped so that its gate, token and
+            // per-tab fields stay as that read set them.
+            if (flagThread > 0)
+            {
+                return;
+            }
+
             // The five if blocks below are not else-chained, but only one can match because
             // tSelectIndex is a single value.
             tSelectIndex = this.tbcProfil1.SelectedIndex;
@@ -186,18 +193,23 @@ namespace alsaVia
 
               
                 //Обработка кнопки полного считывания профиля мгновенных значений
+               this.BasisProfilUc.btnReadAttribut2.Click -= Btn_Read_Attribut2_OnClick;
                this.BasisProfilUc.btnReadAttribut2.Click += Btn_Read_Attribut2_OnClick;
                 //Обработка кнопки селективного считывания с указанием начального и конечного номера записи
+               this.BasisProfilUc.btnSelectiveRecord.Click -= btnSelectiveRecord_OnClick;
                this.BasisProfilUc.btnSelectiveRecord.Click += btnSelectiveRecord_OnClick;
                 //Обработка кнопки селективного считывания диапазон даты
+               this.BasisProfilUc.btnSelectiveDateTimeRecord.Click -= btnSelectiveData_OnClick;
                this.BasisProfilUc.btnSelectiveDateTimeRecord.Click += btnSelectiveData_OnClick;
 
                // Stop button, click path: asks for confirmation, then cancels the current token
                // source.
+               this.BasisProfilUc.btnStopREad.Click -= BtnStopRead_Click;
                this.BasisProfilUc.btnStopREad.Click += BtnStopRead_Click;
 
                // Preview runs before Click, so stopThread is already 1 when the confirmation
                // dialog opens, even if the user then answers No.
+               this.BasisProfilUc.btnStopREad.PreviewMouseLeftButtonDown-= BtnStopREad_PreviewMouseLeftButtonDown;
                this.BasisProfilUc.btnStopREad.PreviewMouseLeftButtonDown+= BtnStopREad_PreviewMouseLeftButtonDown;
             
             }
@@ -277,15 +289,20 @@ namespace alsaVia
 
 
                 //Обработка кнопки полного считывания профиля мгновенных значений
+                this.BasisProfilUc1.btnReadAttribut2.Click -= Btn_Read_Attribut2X_OnClick;
                 this.BasisProfilUc1.btnReadAttribut2.Click += Btn_Read_Attribut2X_OnClick;
                 //Обработка кнопки селективного считывания с указанием начального и конечного номера записи
+                this.BasisProfilUc1.btnSelectiveRecord.Click -= this.btnSelectiveRecordX_OnClick;
                 this.BasisProfilUc1.btnSelectiveRecord.Click += this.btnSelectiveRecordX_OnClick;
                 //Обработка кнопки селективного считывания диапазон даты
+                this.BasisProfilUc1.btnSelectiveDateTimeRecord.Click -= this.btnSelectiveDataX_OnClick;
                 this.BasisProfilUc1.btnSelectiveDateTimeRecord.Click += this.btnSelectiveDataX_OnClick;
 
+                this.BasisProfilUc1.btnStopREad.Click -= this.BtnStopReadX_Click;
                 this.BasisProfilUc1.btnStopREad.Click += this.BtnStopReadX_Click;
 
                 // Shares the tab-0 preview handler; it only sets stopThread.
+                this.BasisProfilUc1.btnStopREad.PreviewMouseLeftButtonDown -= BtnStopREad_PreviewMouseLeftButtonDown;
                 this.BasisProfilUc1.btnStopREad.PreviewMouseLeftButtonDown += BtnStopREad_PreviewMouseLeftButtonDown;
 
             }
@@ -358,14 +375,19 @@ namespace alsaVia
 
 
                 //Обработка кнопки полного считывания профиля мгновенных значений
+                this.BasisProfilUc2.btnReadAttribut2.Click -= Btn_Read_Attribut2Y_OnClick;
                 this.BasisProfilUc2.btnReadAttribut2.Click += Btn_Read_Attribut2Y_OnClick;
                 //Обработка кнопки селективного считывания с указанием начального и конечного номера записи
+                this.BasisProfilUc2.btnSelectiveRecord.Click -= this.btnSelectiveRecordY_OnClick;
                 this.BasisProfilUc2.btnSelectiveRecord.Click += this.btnSelectiveRecordY_OnClick;
                 //Обработка кнопки селективного считывания диапазон даты
+                this.BasisProfilUc2.btnSelectiveDateTimeRecord.Click -= this.btnSelectiveDataY_OnClick;
                 this.BasisProfilUc2.btnSelectiveDateTimeRecord.Click += this.btnSelectiveDataY_OnClick;
 
+                this.BasisProfilUc2.btnStopREad.Click -= this.BtnStopReadY_Click;
                 this.BasisProfilUc2.btnStopREad.Click += this.BtnStopReadY_Click;
 
+                this.BasisProfilUc2.btnStopREad.PreviewMouseLeftButtonDown -= BtnStopREad_PreviewMouseLeftButtonDown2;
                 this.BasisProfilUc2.btnStopREad.PreviewMouseLeftButtonDown += BtnStopREad_PreviewMouseLeftButtonDown2;
 
             }
@@ -433,14 +455,19 @@ namespace alsaVia
                 else BasisProfilUcD.labelPeriodIntegrir.Content = "";
 
                 //Обработка кнопки полного считывания профиля мгновенных значений
+                this.BasisProfilUcD.btnReadAttribut2.Click -= Btn_Read_Attribut2D_OnClick;
                 this.BasisProfilUcD.btnReadAttribut2.Click += Btn_Read_Attribut2D_OnClick;
                 //Обработка кнопки селективного считывания с указанием начального и конечного номера записи
+                this.BasisProfilUcD.btnSelectiveRecord.Click -= this.btnSelectiveRecordD_OnClick;
                 this.BasisProfilUcD.btnSelectiveRecord.Click += this.btnSelectiveRecordD_OnClick;
                 //Обработка кнопки селективного считывания диапазон даты
+                this.BasisProfilUcD.btnSelectiveDateTimeRecord.Click -= this.btnSelectiveDataD_OnClick;
                 this.BasisProfilUcD.btnSelectiveDateTimeRecord.Click += this.btnSelectiveDataD_OnClick;
 
+                this.BasisProfilUcD.btnStopREad.Click -= this.BtnStopReadD_Click;
                 this.BasisProfilUcD.btnStopREad.Click += this.BtnStopReadD_Click;
 
+                this.BasisProfilUcD.btnStopREad.PreviewMouseLeftButtonDown -= BtnStopREad_PreviewMouseLeftButtonDown1;
                 this.BasisProfilUcD.btnStopREad.PreviewMouseLeftButtonDown += BtnStopREad_PreviewMouseLeftButtonDown1;
             }
 
@@ -505,14 +532,19 @@ namespace alsaVia
                 else BasisProfilUcM.labelPeriodIntegrir.Content = "";
 
                 //Обработка кнопки полного считывания профиля мгновенных значений
+                this.BasisProfilUcM.btnReadAttribut2.Click -= Btn_Read_Attribut2M_OnClick;
                 this.BasisProfilUcM.btnReadAttribut2.Click += Btn_Read_Attribut2M_OnClick;
                 //Обработка кнопки селективного считывания с указанием начального и конечного номера записи
+                this.BasisProfilUcM.btnSelectiveRecord.Click -= this.btnSelectiveRecordM_OnClick;
                 this.BasisProfilUcM.btnSelectiveRecord.Click += this.btnSelectiveRecordM_OnClick;
                 //Обработка кнопки селективного считывания диапазон даты
+                this.BasisProfilUcM.btnSelectiveDateTimeRecord.Click -= this.btnSelectiveDataM_OnClick;
                 this.BasisProfilUcM.btnSelectiveDateTimeRecord.Click += this.btnSelectiveDataM_OnClick;
 
+                this.BasisProfilUcM.btnStopREad.Click -= this.BtnStopReadM_Click;
                 this.BasisProfilUcM.btnStopREad.Click += this.BtnStopReadM_Click;
 
+                this.BasisProfilUcM.btnStopREad.PreviewMouseLeftButtonDown -= BtnStopREad_PreviewMouseLeftButtonDown3;
                 this.BasisProfilUcM.btnStopREad.PreviewMouseLeftButtonDown += BtnStopREad_PreviewMouseLeftButtonDown3;
             }
 
