@@ -48,6 +48,10 @@ namespace Tests
             Assert.Equal(new[] { 2, 3 }, rows.Select(r => r.commitTime.Hour));
             Assert.Equal("2", rows[0].param4);
             Assert.Equal("180", rows[1].timeSec);
+            // A record whose date-time follows another element is decoded from that date-time on.
+            ResultEvent shifted = ClassFunctionDecoder.metodResultEventForString(Voltage)("02071100" + "090C07E8030F0501000000800000"
+                + "1601" + "120001" + "120000" + "0600000001" + "060000003C");
+            Assert.Equal(1, shifted.commitTime.Hour);
         }
 
         [Fact]

@@ -50,6 +50,9 @@ namespace Tests
             }
             List<resultRead> rows = Rows(Tasks().executeFlowCmmand(commands));
             Assert.Equal("5000", Row(rows, "03,01.00.01.08.04.255,02").valueParameter);
+            // A count past the int range keeps its low digits.
+            Meter.Objects["03,01.00.01.08.00.255,02"] = "06FFFFFFF1";
+            Assert.Equal("4294967281", Row(Rows(Tasks().executeFlowCmmand(commands)), "03,01.00.01.08.00.255,02").valueParameter);
             Assert.Equal("Вт*ч", Row(rows, "03,01.00.01.08.00.255,02").typeParameter);
         }
 
@@ -96,6 +99,9 @@ namespace Tests
             Assert.Equal("090C07EA0C0D07120509" + "00" + "00B4" + "00", Meter.Objects["08,00.00.01.00.00.255,02"]);
             AnswerResult read = Tasks().executeFlowCmmand(new List<string> { "08,00.00.01.00.00.255,02" }).Single();
             Assert.Equal(moment.ToString(), Decode(read));
+            // The summer-time start is shown as all twelve bytes of its date-time.
+            Meter.Objects["08,00.00.01.00.00.255,05"] = "090C" + "FFFF03FE0702000000800000";
+            Assert.Equal("FFFF03FE0702000000800000", Decode(Tasks().executeFlowCmmand(new List<string> { "08,00.00.01.00.00.255,05" }).Single()));
         }
 
         [Fact]
