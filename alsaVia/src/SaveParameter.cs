@@ -172,8 +172,8 @@ namespace alsaVia
             try
             {
                 string myDocumentPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-                string pathFileIni = myDocumentPath + @"\SyretecSpodes\" + @"CopyFile.xml";
-                if (File.Exists(pathFileIni))
+                string pathFileXml = myDocumentPath + @"\SyretecSpodes\" + @"CopyFile.xml";
+                if (File.Exists(pathFileXml))
                 {
                     return true;
                 }
@@ -246,8 +246,8 @@ namespace alsaVia
             try
             {
                 string myDocumentPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-                string pathFileIni = myDocumentPath + @"\SyretecSpodes\" + @"ManualCopyFile.xml";
-                if (File.Exists(pathFileIni))
+                string pathFileXml = myDocumentPath + @"\SyretecSpodes\" + @"ManualCopyFile.xml";
+                if (File.Exists(pathFileXml))
                 {
 
                     return true;
