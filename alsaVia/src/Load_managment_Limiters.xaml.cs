@@ -326,8 +326,8 @@ namespace alsaVia
             // button is activated from the keyboard.
             btnSaveLimiters.PreviewMouseDown += BtnSaveLimiters_PreviewMouseDown;
 
-            btnAAAAA = (Button)FindName(nameof(btnAAAAA));
-            btnAAAAA.Click += BtnAAAAA_Click;
+            btnDecodeScriptSample = (Button)FindName(nameof(btnDecodeScriptSample));
+            btnDecodeScriptSample.Click += BtnDecodeScriptSample_Click;
 
             cmbAction = (ComboBox)FindName(nameof(cmbAction));
 

@@ -1084,7 +1084,7 @@ namespace alsaVia
 
         }
 
-        private void BtnAAAAA_Click(object sender, RoutedEventArgs e)
+        private void BtnDecodeScriptSample_Click(object sender, RoutedEventArgs e)
         {
             DecoderClass9.analysis09_00_00_10_00_106_255_02("7E A0 61 61 02 31 B8 E4 7B E6 E7 00 C4 01 C1 00 01 03 " +
                                                             "02 02 12 00 01 01 01 02 05 16 01 12 00 01 09 06 00 00 60 03 0A FF 0F 03 0F 00 " +
