@@ -625,6 +625,8 @@ namespace alsaVia
             // flags are cleared before the result is examined.
             awaiter.OnCompleted(() =>
             {
+                // After a Stop the received data is dropped, which matches the Stop prompt
+                // that says nothing will be shown; Stop has already reset the flags and buttons.
                 if (readToken.IsCancellationRequested) { return; }
                 flagThread = 0;
                 stopThread = 0;
@@ -632,16 +634,6 @@ namespace alsaVia
                 {
                     List<AnswerResult> listAnswerResultprofil = awaiter.GetResult();
                     argument.metodAddItemListBox(DateTime.Now.ToString() + " Начало обработки данных");
-                    // After a Stop the received data is dropped, which matches the Stop prompt
-                    // that says nothing will be shown.
-                    if (readToken.IsCancellationRequested)
-                    {
-                        argument.metosCircularProgressBar(0, 1);
-                        flagThread = 0;
-                        stopThread = 0;
-                        BasisProfilUcD.ManagmentButton(true);
-                        return;
-                    }
                     if (listAnswerResultprofil.Count == 0)
                     {
                         argument.metosCircularProgressBar(0, 1);
@@ -955,19 +947,13 @@ namespace alsaVia
 
             awaiter.OnCompleted(() =>
             {
+                // After a Stop the received data is dropped, which matches the Stop prompt
+                // that says nothing will be shown; Stop has already reset the flags and buttons.
                 if (readToken.IsCancellationRequested) { return; }
                 try
                 {
                     List<resultRead> resultReadCommandProfil = new List<resultRead>();
                     List<AnswerResult> listAnswerResult = awaiter.GetResult();
-                    if (readToken.IsCancellationRequested)
-                    {
-                        argument.metosCircularProgressBar(0, 1);
-                        flagThread = 0;
-                        stopThread = 0;
-                        BasisProfilUcD.ManagmentButton(true);
-                        return;
-                    }
                     if (listAnswerResult.Count == 0)
                     {
                         argument.metosCircularProgressBar(0, 1);
@@ -2276,20 +2262,14 @@ namespace alsaVia
 
             awaiter.OnCompleted(() =>
             {
+                // After a Stop the received data is dropped, which matches the Stop prompt
+                // that says nothing will be shown; Stop has already reset the flags and buttons.
                 if (readToken.IsCancellationRequested) { return; }
 
                 try
                 {
                     List<resultRead> resultReadCommandProfil = new List<resultRead>();
                     List<AnswerResult> listAnswerResult = awaiter.GetResult();
-                    if (readToken.IsCancellationRequested)
-                    {
-                        argument.metosCircularProgressBar(0, 1);
-                        flagThread = 0;
-                        stopThread = 0;
-                        BasisProfilUcD.ManagmentButton(true);
-                        return;
-                    }
                     if (listAnswerResult.Count == 0)
                     {
                         argument.metosCircularProgressBar(0, 1);
