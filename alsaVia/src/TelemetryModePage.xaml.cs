@@ -1142,12 +1142,10 @@ namespace alsaVia
             }
 
 
-            // For typeTelemetry 1 the list holds only the 96.04.02 entry, which gets the chosen
-            // value.
+            // For typeTelemetry 1, modeTelemetry gives only the 96.04.02 entry, which gets the
+            // chosen value.
             if (BasicClass.typeTelemetry == 1)
             {
-                listCommand = new List<string>();
-                listCommand.Add("01,00.00.96.04.02.255,02");
 
                 
                 argument.metosCircularProgressBar(0, 1);
