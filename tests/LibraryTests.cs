@@ -25,6 +25,9 @@ namespace Tests
             Assert.Equal("03,01.00.12.07.00.255,02", commands[0].describCommand);
             // The next frame carries the next send and receive sequence numbers.
             Assert.Equal(0x32, BasicClass.lastByteTypeFrame);
+            // A segment's receipt is a bare HDLC frame with no LLC bytes and no APDU.
+            Assert.Equal(22, CreateCommnadHDLC.createCommandForConfirmationSegment(new List<stCommand> { stCommand.createStCommand("03,01.00.12.07.00.255,02", 1) },
+                0x21, 0x03, 0x31)[0].commnad.Replace(" ", "").Length);
         }
 
         [Fact]

@@ -50,6 +50,9 @@ namespace Tests
             RelayMethod("02");
             Assert.Equal("1", RelayState());
             Assert.Equal("1", BreakerRow("70,00.00.96.03.10.255,02"));
+            // The overvoltage count at the end of the list is asked for by its full logical name.
+            Meter.Objects["03,01.00.148.36.00.255,02"] = "120007";
+            Assert.Equal("7", BreakerRow("03,01.00.148.36.00.255,02"));
         }
 
         [Fact]

@@ -61,8 +61,11 @@ namespace Tests
         {
             Meter.Objects["01,00.00.96.01.00.255,02"] = "0908" + "3132333435363738";
             Meter.Objects["01,00.00.96.01.01.255,02"] = "0A04" + "54455354";
+            Meter.Objects["01,00.00.96.01.09.255,02"] = "0904" + "4D4F4445";
             List<resultRead> rows = Rows(Tasks().executeFlowCmmand(ClassDataString.passportDataCounter08()));
             Assert.Equal("12345678", Row(rows, "01,00.00.96.01.00.255,02").valueParameter);
+            // The model identifier comes first in the list and is found under its comma key.
+            Assert.Equal("MODE", Row(rows, "01,00.00.96.01.09.255,02").valueParameter);
         }
 
         [Fact]

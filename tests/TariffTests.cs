@@ -61,6 +61,10 @@ namespace Tests
                 Records(Calendar + "09", "020211").SelectMany(ClassDayCalendar.createFromRecord).Select(r => (r.dayId, r.startTime, r.scriptLogicalName, r.scriptSelector)));
             Assert.Equal(specialDays.Select(r => (r.index, r.specialDayDate, r.dayId)), Records(ClassDataString.tableSpecialDate()[0], "020312")
                 .Select(ResultAnswerTableSpecialDay.createFromRecord).Select(r => (r.index, r.specialDayDate, r.dayId)));
+            // A row read back beside the one it repeats is a repeat, though a separate object.
+            Assert.False(ClassActivCalendar.UniqueListWeekCalendar(seasons.Append(ClassActivCalendar.createFromRecord(seasons[0].toRecord())).ToList()));
+            Assert.False(ClassWeekCalendar.UniqueListWeekCalendar(weeks.Append(ClassWeekCalendar.createFromRecord(weeks[1].toRecord())).ToList()));
+            Assert.False(ClassDayCalendar.UniqueListWeekCalendar(days.Concat(ClassDayCalendar.toRecords(days.Take(1).ToList()).SelectMany(ClassDayCalendar.createFromRecord)).ToList()));
         }
 
         [Fact]

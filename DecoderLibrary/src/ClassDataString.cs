@@ -189,9 +189,8 @@ namespace DecoderLibrary
             obisKode.Add("03,01.00.00.06.01.255,03");
             obisKode.Add("03,01.00.00.06.03.255,02");
             obisKode.Add("03,01.00.00.06.03.255,03");
-            // This identifier has five groups where the other entries have six.
-            obisKode.Add("03,01.148.36.00.255,02");
-            obisKode.Add("03,01.148.36.00.255,03");
+            obisKode.Add("03,01.00.148.36.00.255,02");
+            obisKode.Add("03,01.00.148.36.00.255,03");
 
             return obisKode;
         }

@@ -123,9 +123,7 @@ namespace DecoderLibrary
             dictayDecoderMetod.Add("01,00.00.96.98.00.255,02", analysis01_00_00_96_15_00_255_02);
             dictayDecoderMetod.Add("01,00.00.96.98.01.255,02", analysis01_00_00_96_15_00_255_02);
             dictayDecoderMetod.Add("01,00.00.96.98.02.255,02", analysis01_00_00_96_15_00_255_02);
-            // This key uses a dot after the leading 01, not a comma, so it matches only a caller
-            // string written the same way.
-            dictayDecoderMetod.Add("01.00.00.96.01.09.255,02", analysis01_00_00_96_01_09_255_02);
+            dictayDecoderMetod.Add("01,00.00.96.01.09.255,02", analysis01_00_00_96_01_09_255_02);
             dictayDecoderMetod.Add("01,00.00.96.05.131.255,01", analysis01_00_00_00_00_00_255_01);
             dictayDecoderMetod.Add("01,00.00.96.05.131.255,02", analysis01_00_00_96_15_00_255_02);
             dictayDecoderMetod.Add("01,00.00.96.51.00.255,02", analysis01_00_00_123_03_00_255_02);

@@ -52,9 +52,8 @@ namespace DefinitionLibrary
                 ClassActivCalendar t2 = t1[0];
                 t1.RemoveAt(0);
 
-                // Contains uses Equals, which this class does not override, so only the same
-                // instance counts as a repeat, not equal field values.
-                if (t1.Contains(t2))
+                // A repeat is a calendar with the same name, date and week, built apart or not.
+                if (t1.Exists(t => t.nameCalendar == t2.nameCalendar && t.dateTimeActivCalendar == t2.dateTimeActivCalendar && t.week == t2.week))
                 {
                     return false;
                 }

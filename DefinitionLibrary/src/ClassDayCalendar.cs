@@ -37,9 +37,9 @@ namespace DefinitionLibrary
                 ClassDayCalendar t2 = t1[0];
                 t1.RemoveAt(0);
 
-                // No Equals override here, so two profiles with identical fields are not treated
-                // as repeats; only a shared reference is.
-                if (t1.Contains(t2))
+                // A repeat is a switch with the same fields, built apart or not.
+                if (t1.Exists(t => t.dayId == t2.dayId && t.startTime == t2.startTime && t.scriptLogicalName == t2.scriptLogicalName
+                                   && t.scriptSelector == t2.scriptSelector))
                 {
                     return false;
                 }

@@ -69,9 +69,7 @@ namespace DefinitionLibrary
                 ClassWeekCalendar t2 = t1[0];
                 t1.RemoveAt(0);
 
-                // Contains relies on reference equality here, not on EquivalentCalendar, so two
-                // separate profiles with the same days are not reported.
-                if (t1.Contains(t2))
+                if (t1.Exists(t => EquivalentCalendar(t, t2)))
                 {
                     return false;
                 }

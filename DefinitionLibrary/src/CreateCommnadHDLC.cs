@@ -2660,8 +2660,7 @@ namespace DefinitionLibrary
                 // стандартный запрос 
                 if (com.typeCommand == 1)
                     tCommand = Command.createCommand(
-                           confirmationBlock(clientAdress, serverAdress, lastInfPacket, com2,
-                                         numCommand), com.sCommand, 1);
+                           confirmationSegment(clientAdress, serverAdress, lastInfPacket), com.sCommand, 1);
 
                
                 if (tCommand != null)

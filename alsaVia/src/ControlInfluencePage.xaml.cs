@@ -131,12 +131,10 @@ namespace alsaVia
                 }
                 catch (SystemException se) {
                     btnReadControlInfluence.IsEnabled = true;
+                    MainWindow.endAsyncTask = 0;
                     MessageBox.Show(se.Message + se.Source + se.StackTrace.ToString());
                    }
             });
-            // This reset runs right after the request starts, before the callback fires, so the
-            // flag is 0 for most of the read.
-            MainWindow.endAsyncTask = 0;
 
         }
         /// <summary>

@@ -1795,16 +1795,15 @@ namespace alsaVia
             // entry only if that text ever parses, which it does not.
             var timeZoneText = cmbTimeZone.Text;
             int timeZoneHours;
-            // The hour digits are read from fixed positions in the TimeZoneInfo display string.
-            // For "(UTC+03:00) ...", Substring(5, 2) is "03", which gives 3 hours, or 180 minutes.
-            // Only those two digits are parsed, so a string shorter than 7 characters, or one
-            // whose digits do not parse, adds no time-zone command.
+            // The hour digits are read from fixed positions in the TimeZoneInfo display string, and
+            // a string shorter than 7 characters, or one whose digits do not parse, adds no
+            // time-zone command.
             if (timeZoneText != null && timeZoneText.Length >= 7 &&
                 int.TryParse(timeZoneText.Substring(5, 2), out timeZoneHours))
             {
-                // The deviation is sent in minutes after the prefix "10". For example, 3 hours is
-                // 3 * 60 = 180 minutes.
-                var deviation = "10" + BasicClass.intToHex2byte(timeZoneHours * 60);
+                // The deviation is sent in minutes after the prefix "10", with its sign: "(UTC+03:00)"
+                // is 180, "(UTC-05:00)" is -300 and "(UTC+05:30)" is 330.
+                var deviation = "10" + BasicClass.intToHex2byte(BasicClass.ConvertTimeZoneToShort(timeZoneText));
                 var stTimeZone = stCommand.createStCommand("08,00.00.01.00.00.255,03", 1);
                 stTimeZone.signSetParameters = 1;
                 stTimeZone.valueUanParameters = deviation;

@@ -2722,6 +2722,7 @@ namespace alsaVia
         private void BtnExportToExcel_OnClick(object sender, RoutedEventArgs e)
         {
             Excel.Sheets s = CommercialProfilPage.CrerateExcelSheet();
+            if (s == null) { return; }
             Excel.Worksheet worksheet = s.get__Default(1) as Excel.Worksheet;
             ExportToXLS(gcProfilD, worksheet, listResultProfil);
         }

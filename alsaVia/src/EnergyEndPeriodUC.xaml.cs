@@ -222,19 +222,15 @@ namespace alsaVia
                             ReportParametersUC.puthDirectory);
                     argument.metosCircularProgressBar(0, 1);
                     button.IsEnabled = true;
-                    // The flag is cleared only on success. The catch path does not reset it.
                     MainWindow.endAsyncTask = 0;
                 }
                 catch (SystemException ss)
                 {
                     button.IsEnabled = true;
+                    MainWindow.endAsyncTask = 0;
                     MessageBox.Show(ss.Message + ss.Source + ss.StackTrace.ToString());
                 }
             });
-
-            // This line runs right after the continuation is registered, not when the read ends.
-            // So the flag is 0 again while the commands may still be running.
-            MainWindow.endAsyncTask = 0;
         }
 
 
@@ -545,7 +541,9 @@ namespace alsaVia
         private void BtnExportExcel_OnClick(object sender, RoutedEventArgs e)
         {
             // Index 1 is used because Excel sheet collections count from 1.
-            var excelSheet = Event3ParamPage.CrerateExcelSheet("Значения энергии")[1] as Worksheet;
+            var sheets = Event3ParamPage.CrerateExcelSheet("Значения энергии");
+            if (sheets == null) return;
+            var excelSheet = sheets[1] as Worksheet;
             var ListResultRead = (List<resultRead>)GridEnergyEndOfPeriod.Items.SourceCollection;
             MeasurementUC.ExportToXLS(GridEnergyEndOfPeriod, excelSheet, ListResultRead, "energyValue");
         }
@@ -1089,8 +1087,9 @@ namespace alsaVia
         public static resultRead analysAnswer(List<AnswerResult> listUOC, ArgumentListProfil argument)
         {
             // Folds all answers for one code into one row. The last field of each description
-            // picks which property the decoded value goes to.
-            var resultePar = new resultRead();
+            // picks which property the decoded value goes to. The date is the read time, as in the
+            // other reads, unless attribute 5 gives one.
+            var resultePar = new resultRead { dateParameters = DateTime.Now.ToString() };
             // One decoder serves all answers of the code. Its dictionaries are built once per
             // call.
             var adecodeClass = new DecoderClassId4(argument.metodAddItemListBox);
@@ -1132,7 +1131,7 @@ namespace alsaVia
                         argument.metodAddItemListBox("decoderMetod 4 " + vs.WtriteCommand.describCommand);
                 }
 
-                // Attribute 5 gives the date. Without it the row is rejected below.
+                // Attribute 5 gives the date.
                 if (Convert.ToInt32(vsss[2]) == 5)
                 {
                     var adecodeTegMetod = adecodeClass.MetodDecoder(vs.WtriteCommand.describCommand);
@@ -1348,13 +1347,10 @@ namespace alsaVia
                 catch (SystemException ss)
                 {
                     argument.metosCircularProgressBar(0, 1);
+                    MainWindow.endAsyncTask = 0;
                     MessageBox.Show(ss.Message + ss.Source + ss.StackTrace.ToString());
                 }
             });
-
-            // This resets the flag as soon as the continuation is registered, not when it
-            // finishes.
-            MainWindow.endAsyncTask = 0;
         }
 
         /// <summary>

@@ -684,7 +684,6 @@ namespace alsaVia
                
               
 
-                MainWindow.endAsyncTask = 0;
            
             return;
         }

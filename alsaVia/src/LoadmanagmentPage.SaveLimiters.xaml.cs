@@ -684,9 +684,11 @@ namespace alsaVia
             if (cmbTypeLimitersSave.Text == "небаланс токов")
             {
                 // For current imbalance, attribute 3 is taken as an integer without scaling.
-                // Convert throws on text that is not an integer, and nothing in this handler
-                // catches it.
-                if (!string.IsNullOrEmpty(tbxAttribut3.Text))
+                if (!string.IsNullOrEmpty(tbxAttribut3.Text) && !uint.TryParse(tbxAttribut3.Text, out _))
+                {
+                    MessageBox.Show("Небаланс токов.Введено не целое положительное число", "Внимание!!!");
+                }
+                else if (!string.IsNullOrEmpty(tbxAttribut3.Text))
                 {
                     stCommand command = stCommand.createStCommand(ObisEorLimitersAttribut(cmbTypeLimitersSave.Text, 3), 1);
                     command.signSetParameters = 1;

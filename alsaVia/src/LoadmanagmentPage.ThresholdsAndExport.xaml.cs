@@ -373,9 +373,6 @@ namespace alsaVia {
                 }
                 return;
             });
-            // This line runs as soon as the continuation has been registered, before any answer
-            // arrives, so the flag is 0 while the read is still in progress.
-            MainWindow.endAsyncTask = 0;
         }
 
         private void SaveThresholdValueLimiuters_CanExecuted(object sender, System.Windows.Input.CanExecuteRoutedEventArgs e) {

@@ -263,14 +263,11 @@ namespace alsaVia
                 catch (SystemException ex)
                 {
                     button.IsEnabled = true;
+                    MainWindow.endAsyncTask = 0;
                     MessageBox.Show(ex.Message + ex.Source + ex.StackTrace.ToString());
                 }
 
             });
-            // Runs right after OnCompleted registers the callback, before the reading finishes, so
-            // endAsyncTask is 0 for most of the reading. Only the success path inside the callback
-            // writes 0 again.
-            MainWindow.endAsyncTask = 0;
         }//
 
         /// <summary>
@@ -797,6 +794,7 @@ namespace alsaVia
         {
      
             Sheets sheets = Event3ParamPage.CrerateExcelSheet("Значения энергии");
+            if (sheets == null) return;
             Microsoft.Office.Interop.Excel.Worksheet sheet =
                 (Microsoft.Office.Interop.Excel.Worksheet)sheets.get_Item(1);
             // SourceCollection is cast to List<resultRead>. Before the first reading it is not
@@ -1117,8 +1115,7 @@ namespace alsaVia
             var task1 = classtask.executeFlowCmmandAsync(flowCommand, (cancelTokenSource = new CancellationTokenSource()).Token);
             var awaiter = task1.GetAwaiter();
             // Same continuation as in BtnCurrentEnergy_OnClick, but there is no button to
-            // re-enable here. An exception inside is only shown in a message box, and endAsyncTask
-            // is not reset on that path.
+            // re-enable here.
             awaiter.OnCompleted(() =>
             {
 
@@ -1177,14 +1174,11 @@ namespace alsaVia
                 }
                 catch (SystemException ex)
                 {
+                    MainWindow.endAsyncTask = 0;
                     MessageBox.Show(ex.Message + ex.Source + ex.StackTrace.ToString());
                 }
 
             });
-            // This line runs as soon as the continuation is registered, not when the reading ends,
-            // so endAsyncTask goes back to 0 while the exchange with the meter is still running.
-            // The continuation sets it to 0 again on success only.
-            MainWindow.endAsyncTask = 0;
         }//
 
         #endregion

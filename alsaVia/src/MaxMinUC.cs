@@ -584,8 +584,7 @@ namespace alsaVia
 				listUOC.Add("04,01.00.04.06.04.255,04");
 				listUOC.Add("04,01.00.04.06.04.255,05");
 		    }
-		    // Mode 1 sends four attributes per object, but the grouping below still requires five
-		    // replies. With these commands, no groups pass that check.
+		    // Mode 1 sends four attributes per object, so the grouping below takes four replies there.
 		    if (BasicClass.typeTelemetry == 1)
 		    {
 			    listUOC.Add("04,01.00.01.06.00.255,02");
@@ -629,7 +628,7 @@ namespace alsaVia
 			    foreach (var res in listObisObject)
 			    {
 				    var lAnswer = listResultObisCod(answerResult, res);
-				    if (lAnswer.Count == 5)
+				    if (lAnswer.Count == (BasicClass.typeTelemetry == 1 ? 4 : 5))
 				    {
 					    var ans = analysAnswer(lAnswer, argument);
 					    if (ans!=null)
@@ -1060,7 +1059,9 @@ namespace alsaVia
 		/// </summary>
 		private void BtnExportExcel_OnClick(object sender, RoutedEventArgs e)
 		{
-			Excel.Worksheet s = Event3ParamPage.CrerateExcelSheet("Максимумы минимумы").Item[1] as Excel.Worksheet;
+			Excel.Sheets sheets = Event3ParamPage.CrerateExcelSheet("Максимумы минимумы");
+			if (sheets == null) return;
+			Excel.Worksheet s = sheets.Item[1] as Excel.Worksheet;
 			List<resultRead> listResult = (List<resultRead>)GridMaxMinValue.Items.SourceCollection;
 
 			MeasurementUC.ExportToXLS(GridMaxMinValue, s, listResult, "maxMin");
@@ -1158,9 +1159,7 @@ namespace alsaVia
 
 
 		/// <summary>
-		/// Rows of the selected items only. Columns are index-mapped: name, value, type, date,
-		/// description. Unit is not copied here, unlike the all-records table, so the column order
-		/// of CreateDataTable must match both methods.
+		/// Rows of the selected items only, in the grid's six columns as in the all-records table.
 		/// </summary>
 		public DataTable CopyToDataTable(DataGrid x)
 		{
@@ -1175,9 +1174,10 @@ namespace alsaVia
 					DataRow newRow = table.NewRow();
 					newRow[0] = BasicClass.CheckingUnicodeString(readParam.nameParameter);
 					newRow[1] = BasicClass.CheckingUnicodeString(readParam.valueParameter);
-					newRow[2] = BasicClass.CheckingUnicodeString(readParam.typeParameter);
-					newRow[3] = readParam.dateParameters;
-					newRow[4] = readParam.descriptionParameter;
+					newRow[2] = BasicClass.CheckingUnicodeString(readParam.dimensionParameters);
+					newRow[3] = BasicClass.CheckingUnicodeString(readParam.typeParameter);
+					newRow[4] = readParam.dateParameters;
+					newRow[5] = readParam.descriptionParameter;
 					table.Rows.Add(newRow);
 				}
 			}

@@ -221,12 +221,11 @@ namespace alsaVia
                         new dgDataGridToDataTable(MeasurementUC.CopyToDataTableAllRecordCarValue));
 
                     argument.metosCircularProgressBar(0, 1);
-                    // The button is re-enabled only on success. After an exception it stays
-                    // disabled.
                     button.IsEnabled = true;
                 }
                 catch (SystemException ex)
                 {
+                    button.IsEnabled = true;
                     if (argument.metodAddItemListBox != null)
                         //если пользователь подключил функцию вывода результатов в свое окно
 
@@ -821,8 +820,8 @@ namespace alsaVia
                 }
                 catch (SystemException ex)
                 {
-                    // Errors in this path are shown in a message box rather than the list box, and
-                    // the button stays disabled.
+                    // Errors in this path are shown in a message box rather than the list box.
+                    button.IsEnabled = true;
                     MessageBox.Show(ex.Message + ex.Source +
                                     ex.StackTrace.ToString());
                 }
@@ -864,8 +863,9 @@ namespace alsaVia
 
         public void BtnExportExcel_OnClick(object sender, RoutedEventArgs e)
         {
-            // Here the sheet is used without the null check that BtnExcel_OnClick has.
             var pExcelSheet = Event3ParamPage.CrerateExcelSheet("Паспортные данные");
+            if (pExcelSheet == null)
+                return;
             var objWorkSheet = pExcelSheet.Item[1];
             var listOfRecords =
                 GridPassportValue.Items.SourceCollection as
