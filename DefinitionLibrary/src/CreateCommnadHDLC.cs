@@ -2645,13 +2645,9 @@ namespace DefinitionLibrary
 
 
 
-            int numCommand = 1;
-
             //обработака списока с командами 
             foreach (stCommand com in fCommand)
             {
-                string com2 = com.sCommand;
-
                 string finishCom = string.Empty;
 
 
