@@ -1794,12 +1794,11 @@ namespace alsaVia
             // hour digits, the time-zone command is added, and this includes the "Не использовать"
             // entry only if that text ever parses, which it does not.
             var timeZoneText = cmbTimeZone.Text;
-            int timeZoneHours;
             // The hour digits are read from fixed positions in the TimeZoneInfo display string, and
             // a string shorter than 7 characters, or one whose digits do not parse, adds no
             // time-zone command.
             if (timeZoneText != null && timeZoneText.Length >= 7 &&
-                int.TryParse(timeZoneText.Substring(5, 2), out timeZoneHours))
+                int.TryParse(timeZoneText.Substring(5, 2), out _))
             {
                 // The deviation is sent in minutes after the prefix "10", with its sign: "(UTC+03:00)"
                 // is 180, "(UTC-05:00)" is -300 and "(UTC+05:30)" is 330.
